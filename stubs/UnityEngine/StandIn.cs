@@ -1,11 +1,12 @@
-// The host's side of the engine stand-in: what the Unity player and a user's fingers would do.
+// The host's side of the stand-ins: what the Unity player and a user's fingers would do. Each
+// stand-in folder adds its part (another Photon player, a finished video ad) in its own file.
 // The game's scripts never call it; the example host and the tests do.
 using System;
 using System.Collections.Generic;
 
 namespace UnityEngine.StandIn
 {
-	public static class Host
+	public static partial class Host
 	{
 		public const float FRAME_TIME = 1f / 60f;
 
