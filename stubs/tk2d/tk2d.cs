@@ -1,0 +1,157 @@
+// Stand-in for 2D Toolkit (tk2d, global namespace): sprites, sliced sprites and text meshes hold
+// what is set on them (colour, scale, sprite name and id, dimensions, text) and draw nothing.
+// tk2dLocalizer is the maker's own localisation helper; only its debug flag is read.
+using UnityEngine;
+
+// One sprite of a collection: its name and its size in world units (no art here: 1 x 1).
+public class tk2dSpriteDefinition
+{
+	public string name = "";
+	public Vector3 boundsSize = Vector3.one;
+}
+
+// A sprite collection asset: its sprites by id.
+public class tk2dSpriteCollectionData : Object
+{
+	public tk2dSpriteDefinition[] spriteDefinitions = new tk2dSpriteDefinition[0];
+
+	// The id of the sprite with that name, or -1.
+	public int GetSpriteIdByName( string name )
+	{
+		for( int i = 0; i < spriteDefinitions.Length; ++i )
+		{
+			if( spriteDefinitions[i] != null && spriteDefinitions[i].name == name ) return i;
+		}
+		return -1;
+	}
+}
+
+public class tk2dBaseSprite : MonoBehaviour
+{
+	[SerializeField] private Color m_Color = Color.white;
+	[SerializeField] private Vector3 m_Scale = Vector3.one;
+	[SerializeField] private tk2dSpriteCollectionData m_Collection;
+	[SerializeField] private int m_SpriteId;
+	// The sprite shown when no collection is set (art is not here): only its name is known.
+	[SerializeField] private string m_SpriteName = "";
+
+	public Color color
+	{
+		get { return m_Color; }
+		set { m_Color = value; }
+	}
+	public Vector3 scale
+	{
+		get { return m_Scale; }
+		set { m_Scale = value; }
+	}
+	public tk2dSpriteCollectionData Collection
+	{
+		get { return m_Collection; }
+		set { m_Collection = value; }
+	}
+	public int spriteId
+	{
+		get { return m_SpriteId; }
+		set
+		{
+			m_SpriteId = value;
+			m_SpriteName = "";
+		}
+	}
+
+	// The sprite shown: the collection's definition for spriteId, else one holding the set name.
+	public tk2dSpriteDefinition CurrentSprite
+	{
+		get
+		{
+			if( m_Collection != null && m_SpriteId >= 0 && m_SpriteId < m_Collection.spriteDefinitions.Length && m_Collection.spriteDefinitions[m_SpriteId] != null )
+			{
+				return m_Collection.spriteDefinitions[m_SpriteId];
+			}
+			return new tk2dSpriteDefinition { name = m_SpriteName ?? "" };
+		}
+	}
+
+	// Shows the sprite of that name. With a collection, an unknown name is an error and nothing
+	// changes; without one, any name is taken.
+	public bool SetSprite( string spriteName )
+	{
+		if( m_Collection != null )
+		{
+			int id = m_Collection.GetSpriteIdByName( spriteName );
+			if( id < 0 )
+			{
+				Debug.LogError( "SetSprite - Sprite not found in collection: " + spriteName );
+				return false;
+			}
+			spriteId = id;
+			return true;
+		}
+		m_SpriteId = 0;
+		m_SpriteName = spriteName ?? "";
+		return true;
+	}
+
+	// Rebuilds the mesh: nothing is drawn here.
+	public void Build() { }
+
+	// Local bounds: the sprite's size times scale, centred on the object.
+	public Bounds GetBounds()
+	{
+		return new Bounds( Vector3.zero, Vector3.Scale( CurrentSprite.boundsSize, Abs( m_Scale ) ) );
+	}
+	public Bounds GetUntrimmedBounds() { return GetBounds(); }
+
+	private static Vector3 Abs( Vector3 v )
+	{
+		return new Vector3( Mathf.Abs( v.x ), Mathf.Abs( v.y ), Mathf.Abs( v.z ) );
+	}
+}
+
+public class tk2dSprite : tk2dBaseSprite
+{
+}
+
+// A nine-sliced sprite stretched to its dimensions (in pixels).
+public class tk2dSlicedSprite : tk2dBaseSprite
+{
+	[SerializeField] private Vector2 m_Dimensions = new Vector2( 50, 50 );
+
+	public Vector2 dimensions
+	{
+		get { return m_Dimensions; }
+		set { m_Dimensions = value; }
+	}
+}
+
+public class tk2dTextMesh : MonoBehaviour
+{
+	[SerializeField] private string m_Text = "";
+	[SerializeField] private Color m_Color = Color.white;
+	[SerializeField] private Vector3 m_Scale = Vector3.one;
+
+	public string text
+	{
+		get { return m_Text; }
+		set { m_Text = value ?? ""; }
+	}
+	public Color color
+	{
+		get { return m_Color; }
+		set { m_Color = value; }
+	}
+	public Vector3 scale
+	{
+		get { return m_Scale; }
+		set { m_Scale = value; }
+	}
+
+	// Applies the changes to the mesh: nothing is drawn here.
+	public void Commit() { }
+}
+
+public static class tk2dLocalizer
+{
+	public static bool isDebug = false;
+}
