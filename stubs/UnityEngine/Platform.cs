@@ -3,7 +3,6 @@
 // namespaces (imported, no type used), ISerializationCallbackReceiver, and Unity Ads
 // (UnityEngine.Advertisements: no ad is ever ready, so a show fails at once).
 using System;
-using System.Collections.Generic;
 
 namespace UnityEngine
 {
@@ -52,17 +51,14 @@ namespace UnityEngine.Advertisements
 
 	public static class Advertisement
 	{
-		// Only a test's own call (StandIn.Ads) makes a placement ready.
-		internal static readonly HashSet<string> s_Ready = new HashSet<string>();
-		internal static ShowResult s_NextResult = ShowResult.Finished;
+		// No Unity Ads video is ever ready here; a show fails at once. (Video ads that a test can
+		// finish come through the maio stand-in, which AdManager tries first.)
 		public static bool isSupported { get { return true; } }
 		public static void Initialize( string gameId ) { }
-		public static bool IsReady( string placementId ) { return s_Ready.Contains( placementId ?? "" ); }
+		public static bool IsReady( string placementId ) { return false; }
 		public static void Show( string placementId, ShowOptions options )
 		{
-			ShowResult result = IsReady( placementId ) ? s_NextResult : ShowResult.Failed;
-			s_Ready.Remove( placementId ?? "" );
-			if( options != null && options.resultCallback != null ) options.resultCallback( result );
+			if( options != null && options.resultCallback != null ) options.resultCallback( ShowResult.Failed );
 		}
 	}
 }
