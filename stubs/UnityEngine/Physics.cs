@@ -54,6 +54,13 @@ namespace UnityEngine
 		public bool isTrigger;
 		public PhysicMaterial material;
 		internal virtual bool Hit( Ray ray, float maxDistance, out float distance ) { distance = 0f; return false; }
+		public bool Raycast( Ray ray, out RaycastHit hitInfo, float maxDistance )
+		{
+			float d = 0f;
+			bool hit = enabled && Hit( ray, maxDistance, out d );
+			hitInfo = hit ? new RaycastHit { point = ray.origin + ray.direction * d, distance = d, collider = this } : default( RaycastHit );
+			return hit;
+		}
 	}
 
 	public class BoxCollider : Collider

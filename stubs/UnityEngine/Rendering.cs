@@ -9,6 +9,9 @@ namespace UnityEngine
 	public class Texture2D : Texture
 	{
 		public Texture2D( int width, int height ) { this.width = width; this.height = height; }
+		// Nothing is rendered here, so reading the screen leaves the texture blank.
+		public void ReadPixels( Rect source, int destX, int destY ) { }
+		public void Apply() { }
 	}
 	public class RenderTexture : Texture { }
 	public class Sprite : Object { }
@@ -89,6 +92,11 @@ namespace UnityEngine
 			return transform.position + transform.rotation * local;
 		}
 		public Ray ScreenPointToRay( Vector3 s ) { return new Ray( ScreenToWorldPoint( s ), transform.forward ); }
+	}
+
+	public static class RectTransformUtility
+	{
+		public static Ray ScreenPointToRay( Camera cam, Vector2 screenPos ) { return cam.ScreenPointToRay( screenPos ); }
 	}
 
 	public static class Graphics
