@@ -64,7 +64,14 @@ namespace UnityEngine
 			return null;
 		}
 		public static T FindObjectOfType<T>() where T : Object { return (T)FindObjectOfType( typeof( T ) ); }
-		public static Object[] FindObjectsOfType( Type type ) { return Engine.FindAll( type ).ToArray(); }
+		// As in Unity, the array is made of the requested type, so it can be cast to T[].
+		public static Object[] FindObjectsOfType( Type type )
+		{
+			List<Object> all = Engine.FindAll( type );
+			Object[] array = (Object[])Array.CreateInstance( type, all.Count );
+			all.CopyTo( array );
+			return array;
+		}
 		public static T[] FindObjectsOfType<T>() where T : Object { return Engine.FindAll( typeof( T ) ).ConvertAll( o => (T)o ).ToArray(); }
 
 		//------------------------------------------------------------------
