@@ -108,7 +108,7 @@ public class TurnProduction : MonoBehaviour {
 		// had.
 		if( GameSaveData.CheckSelectGameMode( GameSaveData.MainGameMode.REAL_TIME ) )
 		{
-			if( _playerNo == GameSaveData.GetPlayerNum( _isUsedOnline: false ) )
+			if( _playerNo == GameSaveData.GetPlayerNum( _offset: false ) )
 			{
 				text[0].TextureName = "tex_player_network_" + 0;
 				text[0].Color = ColorPalet.white;
@@ -123,7 +123,7 @@ public class TurnProduction : MonoBehaviour {
 			// In other modes, when MemberNum equals that count the plain player label is used.
 			// Otherwise the network label is used, white for player 0 and a fixed color for the
 			// rest.
-			if( SingletonCustom<MainPlayerManager>.Instance.MemberNum == GameSaveData.GetPlayerNum( _isUsedOnline: false ) )
+			if( SingletonCustom<MainPlayerManager>.Instance.MemberNum == GameSaveData.GetPlayerNum( _offset: false ) )
 			{
 				text[0].TextureName = "tex_player_" + _playerNo;
 			}

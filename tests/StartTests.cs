@@ -1,0 +1,71 @@
+using UnityEngine;
+using UnityEngine.StandIn;
+using Xunit;
+
+// The start, scene changes, the back key and dialogs.
+public class StartTests : GameTest
+{
+	[Fact]
+	public void TitleLeadsToSingleGameSelectAndAMenuSceneIsKeptForItsReturn()
+	{
+		Scene_Title title = Find<Scene_Title>();
+		title.ClickSingle();
+		Settle();
+		Assert.True( Scene.CheckNowScene( SceneManager.SceneType.GAME_SELECT ) );
+		Assert.True( GameSaveData.CheckSelectGameMode( GameSaveData.MainGameMode.SINGLE ) );
+		Assert.False( title.gameObject.activeInHierarchy );
+
+		// The back key goes to the title again, the same object reactivated.
+		Host.PressKey( KeyCode.Escape );
+		Settle();
+		Assert.True( Scene.CheckNowScene( SceneManager.SceneType.TITLE ) );
+		Assert.True( title.gameObject.activeInHierarchy );
+		Assert.Same( title, Find<Scene_Title>() );
+		NoErrors();
+	}
+
+	[Fact]
+	public void TitleHandlersSetTheModeTheyImply()
+	{
+		Find<Scene_Title>().ClickChallenge();
+		Assert.True( Scene.CheckNextScene( SceneManager.SceneType.CHALLENGE_SELECT ) );
+		Assert.True( GameSaveData.CheckSelectGameMode( GameSaveData.MainGameMode.CHALLENGE ) );
+		// A second tap during the fade is dropped.
+		Find<Scene_Title>().ClickGacha();
+		Assert.True( Scene.CheckNextScene( SceneManager.SceneType.CHALLENGE_SELECT ) );
+	}
+
+	[Fact]
+	public void BackKeyOnTheTitleShowsTheAppQuitDialog()
+	{
+		GameObject anchor = (GameObject)Wiring.Get( AdManager.Instance.appQuitDialog, "dialogAnchor" );
+		anchor.SetActive( false );
+		Host.PressKey( KeyCode.Escape );
+		Host.Step();
+		Assert.True( anchor.activeSelf );
+		Assert.True( Scene.CheckNowScene( SceneManager.SceneType.TITLE ) );
+	}
+
+	[Fact]
+	public void BackKeyClosesTheDialogOnTopAndAButtonRunsItsCallback()
+	{
+		Find<Scene_Title>().ClickMulti();
+		Settle();
+		Scene_MultiModeSelect multi = Find<Scene_MultiModeSelect>();
+
+		// Not signed up: a dialog asks first. The back key closes it as its last button.
+		multi.ClickOnLine();
+		Assert.True( DM.Instance.IsOpen() );
+		Host.PressKey( KeyCode.Escape );
+		Host.Step();
+		Assert.False( DM.Instance.IsOpen() );
+		Assert.True( Scene.CheckNowScene( SceneManager.SceneType.MULTI_MODE_SELECT ) );
+		Assert.False( Scene.GetFadeFlg() );
+
+		// Its first button runs the callback: on to the online battle.
+		multi.ClickOnLine();
+		DM.Instance.ClickButton( 0 );
+		Assert.False( DM.Instance.IsOpen() );
+		Assert.True( Scene.CheckNextScene( SceneManager.SceneType.ONLINE_BATTLE ) );
+	}
+}
