@@ -62,7 +62,7 @@ public class ChallengeStageData : SingletonCustom<ChallengeStageData>
 		Object _obj =
 			Instantiate(
 				GetStagePrefab(_areaNo, _stageNo),
-				_pos, _rot, _parent);
+				_pos, _rot, _parent).gameObject;
 
 		if (typeof(T) == typeof(GameObject))
 		{

@@ -13,7 +13,8 @@ public class GachaBall : MonoBehaviourExtension {
     public enum ColorType
     {
         Normal,
-        Boss
+        Boss,
+        SILVER
     }
     // この範囲を超えると影ポリが表示される
     private readonly Vector3 SHADOW_AREA = new Vector3( 2.55f, 0f, 3.555f );

@@ -68,7 +68,7 @@ public class GachaCapsule : MonoBehaviour {
                 GetComponent<Rigidbody>().constraints = RigidbodyConstraints.None;
                 Rigid.AddForce(Vector3.forward * 2f, ForceMode.VelocityChange);
                 effect = Instantiate(capsuleList.hitEffectPrefab);
-                capsuleList.transform.parent = transform;
+                effect.transform.parent = transform;
                 Vector3 pos = collision.contacts[0].point;
                 pos.y += 0.25f;
                 // Places the effect a little above the contact point and 0.6 toward -Z.

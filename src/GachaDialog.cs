@@ -96,7 +96,7 @@ public class GachaDialog : MonoBehaviour {
     
     public void PopPen(GameObject obj, int _index, GameSaveData.RACKET_COLOR_TYPE _color)
     {
-        if (_color == GameSaveData.RACKET_COLOR_TYPE.NORMAL)
+        if (_color == GameSaveData.RACKET_COLOR_TYPE.COLOR_0)
         {
             colorMark.SetActive(false);
         } else
