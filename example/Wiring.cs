@@ -109,8 +109,8 @@ public static class Wiring
 			IList list = value as IList;
 			int n;
 			if( list == null ) list = (IList)Activator.CreateInstance( t );
-			if( list.Count == 0 ) for( int i = 0, len = Lengths.TryGetValue( key, out n ) ? n : DefaultLength; i < len; ++i ) list.Add( null );
 			Type e = t.GetGenericArguments()[0];
+			if( list.Count == 0 ) for( int i = 0, len = Lengths.TryGetValue( key, out n ) ? n : DefaultLength; i < len; ++i ) list.Add( e.IsValueType ? Activator.CreateInstance( e ) : null );
 			for( int i = 0; i < list.Count; ++i ) list[i] = Complete( e, list[i], key, name + i, owner, depth );
 			return list;
 		}

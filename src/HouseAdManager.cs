@@ -230,7 +230,7 @@ public class HouseAdManager : SingletonCustom<HouseAdManager>
 		{
 			adObj.adTex.texture = GetNativeHouseAdData(showRecommendNativeNo).nativeAdTex;
 		}
-		adObj.SetHouseAdClickListener(GetNativeHouseAdData(showRecommendNativeNo));
+		adObj.SetHouseAdClickListener(GetNativeHouseAdData(showRecommendNativeNo).GetUrl());
 		if (adObj.adTitle != null)
 		{
 			adObj.adTitle.text = GetNativeHouseAdData(showRecommendNativeNo).appName;
@@ -612,7 +612,7 @@ public class HouseAdManager : SingletonCustom<HouseAdManager>
 		{
 			adObj.adTex.texture = GetNativeHouseAdData(showRecommendNativeNo).nativeAdTex;
 		}
-		adObj.SetHouseAdClickListener(GetNativeHouseAdData(showRecommendNativeNo));
+		adObj.SetHouseAdClickListener(GetNativeHouseAdData(showRecommendNativeNo).GetUrl());
 		if (adObj.adTitle != null)
 		{
 			adObj.adTitle.text = GetNativeHouseAdData(showRecommendNativeNo).appName;

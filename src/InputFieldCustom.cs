@@ -9,24 +9,24 @@ public class InputFieldCustom : MonoBehaviour
 	//	入力を始めた時に呼ぶ
 	public System.Action OnInputStart;
 
-	private UnityEngine.UI.InputField field;
+	private UnityEngine.UI.InputField inputField;
 
-	private UnityEngine.UI.InputField Field
+	private UnityEngine.UI.InputField InputField
 	{
 		get
 		{
-			if (field == null)
+			if (inputField == null)
 			{
-				field = GetComponent<UnityEngine.UI.InputField>();
+				inputField = GetComponent<UnityEngine.UI.InputField>();
 			}
-			return field;
+			return inputField;
 		}
 	}
 
 	public string Text
 	{
-		get { return Field.text; }
-		set { Field.text = value; }
+		get { return InputField.text; }
+		set { InputField.text = value; }
 	}
 
 	/// <summary>

@@ -83,10 +83,11 @@ public class LoadingManager : MonoBehaviourExtension
 			yield return null;
 		}
 
-		//	シーン切り替え(今のシーンを消してから次を読む)
+		//	シーン切り替え(今のシーンを消してから次を読む: 消えるのはフレームの終わりなので1フレーム待つ)
 		if( _isChangeScene )
 		{
 			SingletonCustom<SceneManager>.Instance.DestroyScene();
+			yield return null;
 			SingletonCustom<SceneManager>.Instance.LoadScene();
 		}
 

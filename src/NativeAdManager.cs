@@ -164,6 +164,13 @@ public class NativeAdManager : MonoBehaviour {
 		// finished state.
 		this.gameObject.SetActive(_flg);
 	}
+
+	/// <summary>
+	/// 表示中か
+	/// </summary>
+	public bool IsShow(){
+		return this.gameObject.activeSelf;
+	}
 	
 	/// <summary>
 	/// スタートボタンが押された.

@@ -12,7 +12,7 @@ public class Scene_MainGame : StateBaseClass
 		// against.
 		OpenLayer();
 		
-		AdManager.Instance.ShowBanner(AdManager.BANNER_POS.BOTTOM);
+		AdManager.Instance.ShowBanner(AdManager.BANNER_POS.BOTTOM, true);
 		
 		SingletonCustom<AudioManager>.Instance.BgmStop(AudioManager.BGM_INDEX.MAX_NUM);
 		SingletonCustom<AudioManager>.Instance.BgmPlay(SingletonCustom<StageListManager>.Instance.GetStageData(GameSaveData.GetSelectStageNo()).GetBgm());

@@ -156,7 +156,7 @@ public class Scene_RandomMatch : Photon.PunBehaviour
 
         if(AdManager.Instance != null)
         {
-            AdManager.Instance.ShowFullScreen(AdManager.FullScreenAdType.COMMON);
+            AdManager.Instance.ShowFullScreen(0);
         }
 
         InitMatching();
