@@ -119,7 +119,8 @@ public static class Wiring
 			if( value is Object o && o ) return value;
 			return depth < MaxDepth ? Make( t, name, owner, depth ) : null;
 		}
-		if( ( t.IsValueType && !t.IsPrimitive && !t.IsEnum && IsGameType( t ) ) || ( t.IsClass && IsGameType( t ) && t.IsSerializable ) )
+		// A serializable class the inspector shows (the game's, or an engine one such as AnimationCurve)
+		if( ( t.IsValueType && !t.IsPrimitive && !t.IsEnum && IsGameType( t ) ) || ( t.IsClass && t.IsSerializable && t != typeof( string ) && !t.FullName.StartsWith( "System." ) && ( IsGameType( t ) || t.Assembly == typeof( Object ).Assembly ) ) )
 		{
 			object v = value ?? ( t.GetConstructor( Type.EmptyTypes ) != null || t.IsValueType ? Activator.CreateInstance( t ) : null );
 			if( v == null ) return null;

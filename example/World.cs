@@ -19,7 +19,7 @@ public static class World
 
 	public static Type Find( string typeName )
 	{
-		return Type.GetType( typeName + ", Assembly-CSharp" ) ?? Type.GetType( typeName + ", Stubs" );
+		return Type.GetType( typeName + ", Assembly-CSharp" ) ?? Type.GetType( typeName + ", Stubs" ) ?? Type.GetType( "UnityEngine." + typeName + ", Stubs" );
 	}
 
 	// A prefab registered at the path, carrying the named scripts (wired), or null if one is missing.
@@ -51,7 +51,7 @@ public static class World
 		GameObject main = Host.NewPrefab( "Main" );
 		foreach( string t in new[] { "SceneManager", "AudioManager", "AdManager", "DM", "Scene_Help", "PointGetProduction", "CharacterManager",
 			"StageListManager", "BallListManager", "TouchManager", "GlobalCameraManager", "ScreenShotManager", "PointGetManager", "NiftyNetwork",
-			"ChallengeStageData", "HouseAdManager", "NativeAdManager" } )
+			"ChallengeStageData", "HouseAdManager", "DebugManager" } )
 		{
 			AddPart( main, "+" + t );
 		}
@@ -64,6 +64,11 @@ public static class World
 		WireAudio( Component( main, "AudioManager" ) );
 		WireStages( Component( main, "StageListManager" ) );
 		WireChallengeStages( Component( main, "ChallengeStageData" ) );
+		// The native-ad screens' pictures and buttons are uGUI buttons.
+		foreach( NativeAdManager n in main.GetComponentsInChildren<NativeAdManager>( true ) )
+		{
+			foreach( Component part in new Component[] { n.adTex, n.adButton } ) if( part != null ) part.gameObject.AddComponent<UnityEngine.UI.Button>();
+		}
 		Root = (GameObject)Object.Instantiate( main );
 		Root.name = "Main";
 		Prefabs();
@@ -182,6 +187,20 @@ public static class World
 			}
 		}
 
+		// The lanes' pins stand in the usual triangle, above the lane.
+		foreach( string scene in new[] { "Scene_MainGame", "Scene_Challenge", "Scene_Gacha", "Scene_MiniGame", "Scene_RealTimeGame" } )
+		{
+			GameObject p = (GameObject)Resources.Load( scene );
+			Component stage = p == null ? null : Wiring.FindInTree( p.transform, Find( "MainStageManager" ) );
+			if( stage == null ) continue;
+			Transform[] pins = (Transform[])Wiring.Get( stage, "pinAnchorList" );
+			for( int i = 0, row = 0, col = 0; i < pins.Length; ++i )
+			{
+				pins[i].localPosition = new Vector3( ( col - row * 0.5f ) * 0.3f, 1f, -5f + row * 0.26f );
+				if( ++col > row ) { row++; col = 0; }
+			}
+		}
+
 		// UI parts
 		Prefab( "UI/BallThrowUI", "BallThrowUI" );
 		Prefab( "UI/ScoreBoard/ScoreBoard", "ScoreBoard" );
@@ -209,10 +228,18 @@ public static class World
 		foreach( string e in new[] { "StrikeEffect", "PerfectEffect", "SpareEffect", "SplitEffect", "MissEffect" } ) Prefab( e, "ThrowResultEffect" );
 
 		// Ball and pins, offline and networked
-		Prefab( "Object/BowlingBall", "BallScript" );
-		Prefab( "Object/BowlingPin", "BowlingPinScript" );
-		Prefab( "BowlingBall_RT", "BallScript", "PhotonView", "PhotonTransformView" );
-		Prefab( "BowlingPin_RT", "BowlingPinScript", "PhotonView" );
+		foreach( string path in new[] { "Object/BowlingBall", "BowlingBall_RT" } )
+		{
+			GameObject ball = Prefab( path, "Rigidbody", "SphereCollider", "BallScript" );
+			ball.tag = "Ball";
+			if( path.EndsWith( "_RT" ) ) { ball.AddComponent<PhotonView>(); ball.AddComponent<PhotonTransformView>(); }
+		}
+		foreach( string path in new[] { "Object/BowlingPin", "BowlingPin_RT" } )
+		{
+			GameObject pin = Prefab( path, "MeshRenderer", "Rigidbody", "BoxCollider", "BowlingPinScript" );
+			pin.tag = "BowlingPin";
+			if( path.EndsWith( "_RT" ) ) pin.AddComponent<PhotonView>();
+		}
 	}
 
 	private static string[] Join( string[] a, string[] b )

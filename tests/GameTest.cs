@@ -23,7 +23,7 @@ public abstract class GameTest
 	protected static void Settle()
 	{
 		Host.Step();
-		Assert.True( Host.StepUntil( () => !Scene.GetFadeFlg(), 1200 ), "scene change did not finish" );
+		Assert.True( Host.StepUntil( () => !Scene.GetFadeFlg(), 1200 ), "scene change did not finish" + System.Environment.NewLine + string.Join( System.Environment.NewLine, Host.Errors ) );
 	}
 
 	protected static T Find<T>() where T : UnityEngine.Object
@@ -34,6 +34,13 @@ public abstract class GameTest
 	}
 
 	// Goes to a scene through the game's own NextScene and waits for it.
+	// The scene is the one asked for, with no error on the way.
+	protected static void AssertScene( SceneManager.SceneType scene )
+	{
+		NoErrors();
+		Assert.True( Scene.CheckNowScene( scene ), "in " + Scene.GetNowScene() );
+	}
+
 	protected static void GoTo( SceneManager.SceneType scene )
 	{
 		Scene.NextScene( scene );

@@ -9,11 +9,11 @@ namespace UnityEngine
 	internal static class Messages
 	{
 		private const BindingFlags FLAGS = BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly;
-		private static Dictionary<string, MethodInfo> s_Cache = new Dictionary<string, MethodInfo>();
+		private static Dictionary<(Type, string, int), MethodInfo> s_Cache = new Dictionary<(Type, string, int), MethodInfo>();
 
 		internal static MethodInfo Find( Type type, string name, int argCount )
 		{
-			string key = type.AssemblyQualifiedName + ":" + name + ":" + argCount;
+			var key = ( type, name, argCount );
 			MethodInfo found;
 			if( s_Cache.TryGetValue( key, out found ) ) return found;
 			for( Type t = type; t != null && t != typeof( MonoBehaviour ); t = t.BaseType )

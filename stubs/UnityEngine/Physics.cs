@@ -52,7 +52,13 @@ namespace UnityEngine
 	{
 		public bool enabled = true;
 		public bool isTrigger;
-		public PhysicMaterial material;
+		private PhysicMaterial m_Material;
+		// Unity hands out this collider's own material the first time it is read.
+		public PhysicMaterial material
+		{
+			get { return m_Material ?? ( m_Material = new PhysicMaterial() ); }
+			set { m_Material = value; }
+		}
 		internal virtual bool Hit( Ray ray, float maxDistance, out float distance ) { distance = 0f; return false; }
 		public bool Raycast( Ray ray, out RaycastHit hitInfo, float maxDistance )
 		{

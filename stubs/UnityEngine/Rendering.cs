@@ -64,6 +64,7 @@ namespace UnityEngine
 	public class TrailRenderer : Renderer { public float time = 5f, startWidth = 1f, endWidth = 1f; }
 	public class MeshFilter : Component { public Mesh mesh; }
 
+	[RequireComponent( typeof( MeshRenderer ) )]
 	public class TextMesh : Component
 	{
 		public string text = "";

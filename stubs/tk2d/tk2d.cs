@@ -26,6 +26,8 @@ public class tk2dSpriteCollectionData : Object
 	}
 }
 
+// Drawn by a MeshRenderer, which a sprite brings with it.
+[RequireComponent( typeof( MeshRenderer ) )]
 public class tk2dBaseSprite : MonoBehaviour
 {
 	[SerializeField] private Color m_Color = Color.white;
