@@ -32,6 +32,7 @@ namespace UnityEngine
 		// Registry
 		//------------------------------------------------------------------
 		internal static void Register( GameObject go ) { s_Objects.Add( go ); }
+		internal static int AllCount { get { return s_Objects.Count; } }
 
 		internal static List<GameObject> SceneObjects()
 		{
@@ -40,12 +41,23 @@ namespace UnityEngine
 			return list;
 		}
 
+		// Active scene objects, parents before children, walked from the roots.
+		internal static List<GameObject> ActiveObjects()
+		{
+			List<GameObject> list = new List<GameObject>();
+			foreach( GameObject go in s_Objects.ToArray() )
+			{
+				if( go.m_Destroyed || go.m_IsAsset || go.transform.m_Parent != null || !go.m_ActiveSelf ) continue;
+				Walk( go, list );
+			}
+			return list;
+		}
+
 		internal static List<Object> FindAll( Type type )
 		{
 			List<Object> list = new List<Object>();
-			foreach( GameObject go in s_Objects )
+			foreach( GameObject go in ActiveObjects() )
 			{
-				if( go.m_Destroyed || !go.activeInHierarchy ) continue;
 				if( type.IsInstanceOfType( go ) ) { list.Add( go ); continue; }
 				foreach( Component c in go.m_Components )
 				{
@@ -330,9 +342,8 @@ namespace UnityEngine
 		private static List<MonoBehaviour> ActiveScripts()
 		{
 			List<MonoBehaviour> list = new List<MonoBehaviour>();
-			foreach( GameObject go in s_Objects.ToArray() )
+			foreach( GameObject go in ActiveObjects() )
 			{
-				if( go.m_Destroyed || !go.activeInHierarchy ) continue;
 				foreach( Component c in go.m_Components )
 				{
 					if( c is MonoBehaviour mb && mb.m_Enabled && mb.m_Awoken && !mb.m_Destroyed ) list.Add( mb );
@@ -346,9 +357,12 @@ namespace UnityEngine
 			return !mb.m_Destroyed && mb.m_Enabled && mb.m_GameObject.activeInHierarchy;
 		}
 
+		// The scripts of this frame, gathered as it begins (objects made during it start next frame).
+		private static List<MonoBehaviour> s_FrameScripts = new List<MonoBehaviour>();
+
 		private static void RunStarts()
 		{
-			foreach( MonoBehaviour mb in ActiveScripts() )
+			foreach( MonoBehaviour mb in s_FrameScripts )
 			{
 				if( mb.m_Started || !Live( mb ) ) continue;
 				mb.m_Started = true;
@@ -358,7 +372,7 @@ namespace UnityEngine
 
 		private static void Broadcast( string message )
 		{
-			foreach( MonoBehaviour mb in ActiveScripts() )
+			foreach( MonoBehaviour mb in s_FrameScripts )
 			{
 				if( !Live( mb ) ) continue;
 				if( !mb.m_Started )
@@ -377,6 +391,7 @@ namespace UnityEngine
 			try
 			{
 				Time.Advance( dt );
+				s_FrameScripts = ActiveScripts();
 				RunStarts();
 				Broadcast( "FixedUpdate" );
 				Broadcast( "Update" );

@@ -74,5 +74,6 @@ namespace UnityEngine.StandIn
 		public static RuntimePlatform Platform { set { Application.s_Platform = value; } }
 		public static NetworkReachability Reachability { set { Application.s_Reachability = value; } }
 		public static int ObjectCount { get { return Engine.SceneObjects().Count; } }
+		public static int AllCount { get { return Engine.AllCount; } }
 	}
 }
