@@ -94,6 +94,7 @@ public static class World
 		l["BallListManager.meshList"] = 1;
 		l["TimeOverProduction.text"] = 2;
 		l["TurnProduction.text"] = 2;
+		l["Scene_StageSelect.btnList"] = STAGE_NUM + 1;
 		l["DM.button"] = 2;
 		l["DM.buttonText"] = 2;
 		l["AppQuitDialog.btnTex"] = 2;

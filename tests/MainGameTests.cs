@@ -81,4 +81,231 @@ public class MainGameTests : GameTest
 		Assert.Equal( 10 + 10 + 10 + 10 + 10 + 10 + 10 + 10 + 10, Bowling.Score.GetTotalScore( 1 ) );
 		NoErrors();
 	}
+
+	// A fresh game scene in the mode, with the members, as the selection scenes leave it.
+	private static void EnterGame( GameSaveData.MainGameMode mode, int members, int frameSetting )
+	{
+		GameSaveData.SetSelectGameMode( mode );
+		GameSaveData.SetMemberNum( members );
+		GameSaveData.SetPlayerNum( mode == GameSaveData.MainGameMode.SINGLE ? 1 : members );
+		GameSaveData.SetPlayFrameNum( frameSetting );
+		GoTo( SceneManager.SceneType.MAIN_GAME );
+		NoErrors();
+	}
+
+	[Fact]
+	public void MultiGameTurnsPassInOrderAndEveryMemberIsAPlayer()
+	{
+		EnterGame( GameSaveData.MainGameMode.MULTI, 3, 0 );
+		Assert.Equal( 3, Bowling.Players.MemberNum );
+		// Member 0 strikes (one ball), member 1 rolls two balls, member 2 spares; then member 0 again.
+		int[] expectMember = { 0, 1, 1, 2, 2, 0 };
+		int[] knock = { 10, 3, 4, 6, 4, 5 };
+		for( int i = 0; i < expectMember.Length; ++i )
+		{
+			Assert.True( Bowling.WaitForThrowWait() );
+			Assert.Equal( expectMember[i], Bowling.Players.NowMemberNo );
+			Assert.True( Bowling.Players.IsPlayer( Bowling.Players.NowMemberNo ) );
+			Bowling.Throw();
+			Bowling.KnockCount( knock[i] );
+		}
+		Assert.True( Bowling.WaitForThrowWait() );
+		Assert.Equal( 0, Bowling.Players.NowMemberNo );
+		Assert.Equal( 7, Bowling.Score.GetScoreData( 1 ).frameList[0].GetTotalScore() );
+		Assert.True( Bowling.Score.GetScoreData( 2 ).frameList[0].IsSpare( 1 ) );
+		NoErrors();
+	}
+
+	// Rolls a whole game for one member through the score manager of a running game.
+	private static ScoreManager.ScoreData Roll( int frames, params int[] throws )
+	{
+		ScoreManager score = Bowling.Score;
+		score.Init( 1, frames, false );
+		int frame = 0, ball = 0;
+		bool[] stand = Rack();
+		foreach( int down in throws )
+		{
+			int left = down;
+			for( int p = 0; p < 10 && left > 0; ++p ) if( stand[p] ) { stand[p] = false; left--; }
+			score.SetScore( 0, frame, ball, (bool[])stand.Clone(), false );
+			bool cleared = System.Array.TrueForAll( stand, s => !s );
+			bool last = frame == frames - 1;
+			if( last ? ( cleared || ( ball == 1 && score.IsCanThreeThrow( 0 ) ) ) : false ) stand = Rack();
+			if( !last && ( cleared || ball == 1 ) ) { frame++; ball = 0; stand = Rack(); }
+			else ball++;
+		}
+		return score.GetScoreData( 0 );
+	}
+
+	private static bool[] Rack()
+	{
+		bool[] stand = new bool[10];
+		for( int i = 0; i < 10; ++i ) stand[i] = true;
+		return stand;
+	}
+
+	[Fact]
+	public void ScoringRules()
+	{
+		EnterGame( GameSaveData.MainGameMode.SINGLE, 1, 2 );
+		ScoreManager score = Bowling.Score;
+
+		// Twelve strikes make a perfect game.
+		ScoreManager.ScoreData perfect = Roll( 10, 10, 10, 10, 10, 10, 10, 10, 10, 10, 10, 10, 10 );
+		Assert.Equal( 300, score.GetTotalScore( 0 ) );
+		Assert.Equal( 12, perfect.GetContinuousStrikeNum() );
+		Assert.True( score.IsPlayFinish( 0 ) );
+
+		// Spares count the next ball; open frames their pins.
+		Roll( 10, 5, 5, 5, 5, 5, 5, 5, 5, 5, 5, 5, 5, 5, 5, 5, 5, 5, 5, 5, 5, 5 );
+		Assert.Equal( 150, score.GetTotalScore( 0 ) );
+		Roll( 10, 9, 0, 9, 0, 9, 0, 9, 0, 9, 0, 9, 0, 9, 0, 9, 0, 9, 0, 9, 0 );
+		Assert.Equal( 90, score.GetTotalScore( 0 ) );
+		Assert.True( score.IsPlayFinish( 0 ) );
+
+		// The last frame's third ball comes only after a strike or a spare.
+		Roll( 3, 3, 4, 3, 4, 3, 4 );
+		Assert.False( score.IsCanThreeThrow( 0 ) );
+		Assert.True( score.IsPlayFinish( 0 ) );
+		Roll( 3, 3, 4, 3, 4, 10, 10, 10 );
+		Assert.Equal( 44, score.GetTotalScore( 0 ) );
+		Roll( 3, 3, 4, 3, 4, 6, 4 );
+		Assert.True( score.IsCanThreeThrow( 0 ) );
+		Assert.False( score.IsPlayFinish( 0 ) );
+
+		// A strike waits for its two balls before its frame counts.
+		Roll( 3, 10, 3 );
+		Assert.Equal( -1, score.GetTotalScore( 0 ) );
+
+		// Three fouls disqualify, and the member's game is over.
+		score.Init( 1, 3, false );
+		score.AddFoulCnt( 0 );
+		score.AddFoulCnt( 0 );
+		Assert.False( score.IsDisqualification( 0 ) );
+		Assert.False( score.IsPlayFinish( 0 ) );
+		score.AddFoulCnt( 0 );
+		Assert.True( score.IsDisqualification( 0 ) );
+		Assert.True( score.IsPlayFinish( 0 ) );
+	}
+
+	[Fact]
+	public void PauseRetryRebuildsTheGame()
+	{
+		EnterGame( GameSaveData.MainGameMode.SINGLE, 2, 0 );
+		Assert.True( Bowling.WaitForThrowWait() );
+		Bowling.Throw();
+		Bowling.KnockCount( 4 );
+		Assert.True( Bowling.WaitForThrowWait() );
+		MainGameManager before = SingletonCustom<MainGameManager>.Instance;
+
+		Find<Scene_MainGame>().ClickPauseButton();
+		Assert.True( SingletonCustom<GameUiManager>.Instance.IsShowPause );
+		PauseManager pause = Find<PauseManager>();
+		pause.ClickRetryButton();
+		DM.Instance.ClickButton( 0 );
+		Settle();
+		AssertScene( SceneManager.SceneType.MAIN_GAME );
+		Assert.True( before == null );
+		Assert.True( Bowling.WaitForThrowWait() );
+		Assert.Equal( 0, Bowling.Players.NowThrowNo );
+		Assert.Equal( 0, Bowling.Score.GetScoreData( 0 ).frameList[0].ThrowNum );
+		Assert.False( SingletonCustom<GameUiManager>.Instance.IsShowPause );
+	}
+
+	[Fact]
+	public void SoundSettingsFromThePauseAreKept()
+	{
+		EnterGame( GameSaveData.MainGameMode.SINGLE, 2, 0 );
+		AudioManager audio = SingletonCustom<AudioManager>.Instance;
+		Assert.True( audio.IsSound() );
+		Find<Scene_MainGame>().ClickPauseButton();
+		Find<PauseManager>().ClickSoundButton();
+		Assert.False( audio.IsSound() );
+		Assert.False( audio.IsSeFlg() );
+		Assert.Equal( 0, PlayerPrefs.GetInt( "PREF_BGM_FLG", 1 ) );
+		Find<PauseManager>().ClickSoundButton();
+		Assert.True( audio.IsSound() && audio.IsSeFlg() && audio.IsVoiceFlg() );
+	}
+
+	// Title → single → game select → ball select.
+	private static void ToBallSelect( int members )
+	{
+		Find<Scene_Title>().ClickSingle();
+		Settle();
+		Find<Scene_GameSelect>().ClickModeNo( members - 1 );
+		Find<Scene_GameSelect>().ClickStartButton();
+		Settle();
+		AssertScene( SceneManager.SceneType.BALL_SELECT );
+	}
+
+	[Fact]
+	public void BallSelectTakesAnUnlockedBallAndRefusesALockedOne()
+	{
+		ToBallSelect( 1 );
+		Scene_BallSelect select = Find<Scene_BallSelect>();
+		Assert.False( GameSaveData.IsUnlockBall( 10 ) );
+		select.ClickBall( 0, 10 );
+		Assert.Equal( 0, GameSaveData.GetSelectBallNo() );
+		select.ClickBall( 0, 2 );
+		Assert.Equal( 2, GameSaveData.GetSelectBallNo() );
+
+		GameSaveData.SetUnlockBall( 10, true );
+		select.ClickBall( 0, 10 );
+		select.ClickDecision();
+		Settle();
+		AssertScene( SceneManager.SceneType.STAGE_SELECT );
+		Assert.Equal( 10, GameSaveData.GetSelectBallNo( 0 ) );
+
+		// The game rolls the chosen ball.
+		Find<Scene_StageSelect>().ClickDecision();
+		LoadingScreenStart();
+		Settle();
+		AssertScene( SceneManager.SceneType.MAIN_GAME );
+		Assert.True( Bowling.WaitForThrowWait() );
+		Assert.Equal( 10, Bowling.Ball.GetNowTurnBall().BallNo );
+	}
+
+	[Fact]
+	public void ALockedLaneOffersItsUnlockBattleAgainstTheCpu()
+	{
+		ToBallSelect( 1 );
+		Find<Scene_BallSelect>().ClickDecision();
+		Settle();
+		Scene_StageSelect stage = Find<Scene_StageSelect>();
+		Assert.False( GameSaveData.IsStageUnlock( 3 ) );
+
+		stage.ClickStageSelect( 3 );
+		stage.ClickDecision();
+		Assert.True( DM.Instance.IsOpen() );
+		DM.Instance.ClickButton( 0 );
+		LoadingScreenStart();
+		Settle();
+		AssertScene( SceneManager.SceneType.MAIN_GAME );
+		Assert.Equal( 3, GameSaveData.GetSelectStageNo() );
+		Assert.Equal( 10, SingletonCustom<MainGameManager>.Instance.FrameNum );
+		Assert.Equal( 2, Bowling.Players.MemberNum );
+		Assert.False( Bowling.Players.IsPlayer( 1 ) );
+		Assert.Equal( (int)GameDataParams.stageOpneBattleAiStrength[3], GameSaveData.GetAiStrength() );
+		Assert.Equal( SingletonCustom<StageListManager>.Instance.GetStageData( 3 ).GetLaneOpenBallCpuBallNo(), GameSaveData.GetSelectBallNo( 1 ) );
+	}
+
+	[Fact]
+	public void AnOpenLaneStartsItsGameAndTheResultSharesOut()
+	{
+		ToBallSelect( 2 );
+		Find<Scene_BallSelect>().ClickDecision();
+		Settle();
+		Find<Scene_StageSelect>().ClickStageSelect( 0 );
+		Find<Scene_StageSelect>().ClickDecision();
+		Assert.False( DM.Instance.IsOpen() );
+		LoadingScreenStart();
+		Settle();
+		AssertScene( SceneManager.SceneType.MAIN_GAME );
+		Assert.Equal( 0, GameSaveData.GetSelectStageNo() );
+
+		SingletonCustom<GameUiManager>.Instance.ClickTwitter();
+		Assert.Contains( Host.OpenedUrls, u => u.StartsWith( "https://twitter.com/intent/tweet?text=" ) && u.Contains( System.Uri.EscapeDataString( Define.SHARE_TEXT ) ) );
+		SingletonCustom<GameUiManager>.Instance.ClickLINE();
+		Assert.Contains( Host.OpenedUrls, u => u.StartsWith( "https://line.me/R/msg/text/?" ) );
+	}
 }
