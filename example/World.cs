@@ -9,7 +9,7 @@ using UnityEngine;
 using UnityEngine.StandIn;
 using Object = UnityEngine.Object;
 
-public static class World
+public static partial class World
 {
 	public const int STAGE_NUM = 11;
 	public const int CHALLENGE_AREA_NUM = 5;
@@ -63,7 +63,8 @@ public static class World
 		Wiring.Set( Component( main, "SceneManager" ), "mLoadingManager", loading );
 		WireAudio( Component( main, "AudioManager" ) );
 		WireStages( Component( main, "StageListManager" ) );
-		WireChallengeStages( Component( main, "ChallengeStageData" ) );
+		ModesRoot( main );
+		OnlineRoot( main );
 		// The native-ad screens' pictures and buttons are uGUI buttons.
 		foreach( NativeAdManager n in main.GetComponentsInChildren<NativeAdManager>( true ) )
 		{
@@ -72,6 +73,9 @@ public static class World
 		Root = (GameObject)Object.Instantiate( main );
 		Root.name = "Main";
 		Prefabs();
+		ModesPrefabs();
+		OnlinePrefabs();
+		RealTimePrefabs();
 	}
 
 	public static Component Component( GameObject go, string typeName )
@@ -148,13 +152,13 @@ public static class World
 		Wiring.Set( list, "stageList", stages );
 	}
 
-	// Challenge stages: names per area; the stage prefabs come from the challenge build.
-	public static Action<Component> ChallengeStages;
-
-	private static void WireChallengeStages( Component data )
-	{
-		if( data != null && ChallengeStages != null ) ChallengeStages( data );
-	}
+	// Each mode's part of the scene lives in its own file (World<Mode>.cs): what it adds to the
+	// root objects before they start, and the prefabs it registers.
+	static partial void ModesRoot( GameObject main );
+	static partial void ModesPrefabs();
+	static partial void OnlineRoot( GameObject main );
+	static partial void OnlinePrefabs();
+	static partial void RealTimePrefabs();
 
 	//------------------------------------------------------------------
 	// Prefabs the game loads by name.
