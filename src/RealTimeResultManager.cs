@@ -336,6 +336,27 @@ public class RealTimeResultManager : Photon.PunBehaviour {
 		// This counts down on its own and is never reset, so buttons work only after the first 0.5
 		// seconds.
 		btnClickInterval -= Time.deltaTime;
+
+		// リマッチの受付時間: 切れたら全員がリマッチなら再戦、そうでなければ終了
+		if (timeStartFlg && !timeUpFlg && !titleFlg) {
+			time -= Time.deltaTime;
+			remainingTime.SetNumber (Mathf.CeilToInt (Mathf.Max (time, 0f)).ToString (), -1f, -1f, NumberSpriteManager.FONT_TYPE.MAX);
+			if (time <= 0f) {
+				timeUpFlg = true;
+				int up = 0;
+				for (int i = 0; i < Scene_RoomMatch.playerDataList.Count; ++i) {
+					if (Scene_RoomMatch.playerDataList [i].rematch) {
+						up++;
+					}
+				}
+				if (up == PhotonNetwork.playerList.Length) {
+					StartCoroutine (Rematch ());
+				} else {
+					rematchFlg = false;
+					StartCoroutine (End ());
+				}
+			}
+		}
 	}
 
 	IEnumerator Rematch() {

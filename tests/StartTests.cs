@@ -21,6 +21,13 @@ public class StartTests : GameTest
 		Assert.True( Scene.CheckNowScene( SceneManager.SceneType.TITLE ) );
 		Assert.True( title.gameObject.activeInHierarchy );
 		Assert.Same( title, Find<Scene_Title>() );
+
+		// A game scene is destroyed when it is left.
+		GoTo( SceneManager.SceneType.MAIN_GAME );
+		Scene_MainGame game = Find<Scene_MainGame>();
+		GoTo( SceneManager.SceneType.TITLE );
+		Assert.True( game == null );
+		Assert.Same( title, Find<Scene_Title>() );
 		NoErrors();
 	}
 
