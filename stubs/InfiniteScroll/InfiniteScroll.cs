@@ -49,7 +49,7 @@ public class InfiniteScroll : UIBehaviour
 				RectTransform item = Instantiate( itemPrototype, transform );
 				item.name = itemPrototype.name + i;
 				item.gameObject.SetActive( true );
-				item.anchoredPosition = direction == Direction.Vertical ? new Vector2( 0f, -ItemScale * i ) : new Vector2( ItemScale * i, 0f );
+				item.localPosition = direction == Direction.Vertical ? new Vector3( 0f, -ItemScale * i, 0f ) : new Vector3( ItemScale * i, 0f, 0f );
 				m_Items.Add( item );
 			}
 			itemPrototype.gameObject.SetActive( false );

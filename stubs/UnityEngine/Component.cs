@@ -49,7 +49,6 @@ namespace UnityEngine
 				Messages.Send( this, value ? "OnEnable" : "OnDisable" );
 			}
 		}
-		public bool isActiveAndEnabled { get { return m_Enabled && m_GameObject != null && m_GameObject.activeInHierarchy; } }
 	}
 
 	public class MonoBehaviour : Behaviour
@@ -84,8 +83,5 @@ namespace UnityEngine
 		public void Invoke( string methodName, float time ) { Engine.AddInvoke( this, methodName, time ); }
 		public void CancelInvoke() { Engine.CancelInvokes( this, null ); }
 		public void CancelInvoke( string methodName ) { Engine.CancelInvokes( this, methodName ); }
-		public bool IsInvoking( string methodName ) { return Engine.IsInvoking( this, methodName ); }
-
-		public static void print( object message ) { Debug.Log( message ); }
 	}
 }

@@ -69,7 +69,6 @@ namespace UnityEngine
 				return t.m_GameObject.m_IsAsset;
 			}
 		}
-		public bool CompareTag( string t ) { return tag == t; }
 
 		public void SetActive( bool value )
 		{

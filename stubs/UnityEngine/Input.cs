@@ -5,9 +5,9 @@ using System.Collections.Generic;
 namespace UnityEngine
 {
 	public enum KeyCode { None = 0, Escape = 27, Space = 32, A = 97, S = 115 }
-	public enum TouchPhase { Began, Moved, Stationary, Ended, Canceled }
+	internal enum TouchPhase { Began, Moved, Stationary, Ended, Canceled }
 
-	public struct Touch
+	internal struct Touch
 	{
 		public int fingerId;
 		public Vector2 position;
@@ -61,8 +61,6 @@ namespace UnityEngine
 
 		public static bool GetKeyDown( KeyCode key ) { return s_Down.Contains( key ); }
 
-		public static int touchCount { get { return s_Touch.HasValue ? 1 : 0; } }
-		public static Touch GetTouch( int index ) { return s_Touch.Value; }
 		public static Vector3 mousePosition { get { return s_MousePosition; } }
 		public static bool GetMouseButtonDown( int button ) { return button == 0 && s_Touch.HasValue && s_Touch.Value.phase == TouchPhase.Began; }
 		public static bool GetMouseButtonUp( int button ) { return button == 0 && s_Touch.HasValue && ( s_Touch.Value.phase == TouchPhase.Ended || s_Touch.Value.phase == TouchPhase.Canceled ); }

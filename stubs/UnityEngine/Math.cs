@@ -52,7 +52,7 @@ namespace UnityEngine
 		public static Vector3 Slerp( Vector3 a, Vector3 b, float t ) { return Lerp( a, b, t ); }
 		public static float Distance( Vector3 a, Vector3 b ) { return ( a - b ).magnitude; }
 		public static float Dot( Vector3 a, Vector3 b ) { return a.x * b.x + a.y * b.y + a.z * b.z; }
-		public static Vector3 Cross( Vector3 a, Vector3 b ) { return new Vector3( a.y * b.z - a.z * b.y, a.z * b.x - a.x * b.z, a.x * b.y - a.y * b.x ); }
+		internal static Vector3 Cross( Vector3 a, Vector3 b ) { return new Vector3( a.y * b.z - a.z * b.y, a.z * b.x - a.x * b.z, a.x * b.y - a.y * b.x ); }
 		public static Vector3 Scale( Vector3 a, Vector3 b ) { return new Vector3( a.x * b.x, a.y * b.y, a.z * b.z ); }
 		public static float Angle( Vector3 from, Vector3 to )
 		{
@@ -71,12 +71,6 @@ namespace UnityEngine
 		public override bool Equals( object o ) { return o is Vector3 v && x == v.x && y == v.y && z == v.z; }
 		public override int GetHashCode() { return x.GetHashCode() ^ ( y.GetHashCode() << 2 ) ^ ( z.GetHashCode() >> 2 ); }
 		public override string ToString() { return string.Format( "({0:F1}, {1:F1}, {2:F1})", x, y, z ); }
-	}
-
-	public struct Vector4
-	{
-		public float x, y, z, w;
-		public Vector4( float x, float y, float z, float w ) { this.x = x; this.y = y; this.z = z; this.w = w; }
 	}
 
 	public struct Quaternion
@@ -132,14 +126,8 @@ namespace UnityEngine
 			return a;
 		}
 
-		public static Quaternion Inverse( Quaternion q ) { return new Quaternion( -q.x, -q.y, -q.z, q.w ); }
+		internal static Quaternion Inverse( Quaternion q ) { return new Quaternion( -q.x, -q.y, -q.z, q.w ); }
 		public static float Dot( Quaternion a, Quaternion b ) { return a.x * b.x + a.y * b.y + a.z * b.z + a.w * b.w; }
-		public static Quaternion AngleAxis( float angle, Vector3 axis )
-		{
-			axis = axis.normalized;
-			float h = angle * Mathf.Deg2Rad * 0.5f, s = (float)Math.Sin( h );
-			return new Quaternion( axis.x * s, axis.y * s, axis.z * s, (float)Math.Cos( h ) );
-		}
 		public static Quaternion LookRotation( Vector3 forward ) { return LookRotation( forward, Vector3.up ); }
 		public static Quaternion LookRotation( Vector3 forward, Vector3 up )
 		{
@@ -207,7 +195,6 @@ namespace UnityEngine
 		public static Color magenta { get { return new Color( 1, 0, 1, 1 ); } }
 		public static Color yellow { get { return new Color( 1, 0.92156863f, 0.015686275f, 1 ); } }
 		public static Color gray { get { return new Color( 0.5f, 0.5f, 0.5f, 1 ); } }
-		public static Color grey { get { return gray; } }
 		public static Color clear { get { return new Color( 0, 0, 0, 0 ); } }
 		public static Color Lerp( Color a, Color b, float t )
 		{
@@ -222,18 +209,7 @@ namespace UnityEngine
 		public static bool operator !=( Color x, Color y ) { return !( x == y ); }
 		public override bool Equals( object o ) { return o is Color c && this == c; }
 		public override int GetHashCode() { return r.GetHashCode() ^ g.GetHashCode() << 2 ^ b.GetHashCode() >> 2 ^ a.GetHashCode() >> 1; }
-		public static implicit operator Color( Color32 c ) { return new Color( c.r / 255f, c.g / 255f, c.b / 255f, c.a / 255f ); }
 		public override string ToString() { return string.Format( "RGBA({0:F3}, {1:F3}, {2:F3}, {3:F3})", r, g, b, a ); }
-	}
-
-	public struct Color32
-	{
-		public byte r, g, b, a;
-		public Color32( byte r, byte g, byte b, byte a ) { this.r = r; this.g = g; this.b = b; this.a = a; }
-		public static implicit operator Color32( Color c )
-		{
-			return new Color32( (byte)Mathf.Clamp( c.r * 255f, 0, 255 ), (byte)Mathf.Clamp( c.g * 255f, 0, 255 ), (byte)Mathf.Clamp( c.b * 255f, 0, 255 ), (byte)Mathf.Clamp( c.a * 255f, 0, 255 ) );
-		}
 	}
 
 	public struct Rect
@@ -261,9 +237,8 @@ namespace UnityEngine
 	{
 		public const float PI = (float)Math.PI;
 		public const float Deg2Rad = PI / 180f;
-		public const float Rad2Deg = 180f / PI;
+		internal const float Rad2Deg = 180f / PI;
 		public const float Infinity = float.PositiveInfinity;
-		public const float Epsilon = float.Epsilon;
 		public static float Clamp( float v, float min, float max ) { return v < min ? min : v > max ? max : v; }
 		public static int Clamp( int v, int min, int max ) { return v < min ? min : v > max ? max : v; }
 		public static float Clamp01( float v ) { return Clamp( v, 0f, 1f ); }
@@ -274,21 +249,16 @@ namespace UnityEngine
 		public static float Max( float a, float b ) { return a > b ? a : b; }
 		public static int Max( int a, int b ) { return a > b ? a : b; }
 		public static float Sign( float f ) { return f >= 0f ? 1f : -1f; }
-		public static float Sqrt( float f ) { return (float)Math.Sqrt( f ); }
 		public static float Sin( float f ) { return (float)Math.Sin( f ); }
 		public static float Cos( float f ) { return (float)Math.Cos( f ); }
 		public static float Atan2( float y, float x ) { return (float)Math.Atan2( y, x ); }
 		public static float Pow( float f, float p ) { return (float)Math.Pow( f, p ); }
 		public static int CeilToInt( float f ) { return (int)Math.Ceiling( f ); }
-		public static int FloorToInt( float f ) { return (int)Math.Floor( f ); }
-		public static int RoundToInt( float f ) { return (int)Math.Round( f, MidpointRounding.ToEven ); }
 		public static float Floor( float f ) { return (float)Math.Floor( f ); }
-		public static float Ceil( float f ) { return (float)Math.Ceiling( f ); }
-		public static float Round( float f ) { return (float)Math.Round( f, MidpointRounding.ToEven ); }
 		public static float Lerp( float a, float b, float t ) { return a + ( b - a ) * Clamp01( t ); }
 		public static float InverseLerp( float a, float b, float v ) { return a != b ? Clamp01( ( v - a ) / ( b - a ) ) : 0f; }
-		public static float Repeat( float t, float length ) { return Clamp( t - Floor( t / length ) * length, 0f, length ); }
-		public static float DeltaAngle( float current, float target )
+		internal static float Repeat( float t, float length ) { return Clamp( t - Floor( t / length ) * length, 0f, length ); }
+		internal static float DeltaAngle( float current, float target )
 		{
 			float d = Repeat( target - current, 360f );
 			if( d > 180f ) d -= 360f;

@@ -6,8 +6,6 @@ using System.Collections.Generic;
 
 namespace UnityEngine
 {
-	public enum HideFlags { None = 0, DontSave = 52 }
-
 	public class Object
 	{
 		internal bool m_Destroyed;
@@ -21,8 +19,6 @@ namespace UnityEngine
 			get { return m_Name ?? ""; }
 			set { m_Name = value; }
 		}
-		public HideFlags hideFlags { get; set; }
-		public int GetInstanceID() { return m_Id; }
 
 		internal static bool IsNull( Object o ) { return ReferenceEquals( o, null ) || o.m_Destroyed; }
 

@@ -147,12 +147,6 @@ namespace UnityEngine
 			int layer;
 			return s_Layers.TryGetValue( layerName, out layer ) ? layer : -1;
 		}
-		public static int GetMask( params string[] names )
-		{
-			int mask = 0;
-			foreach( string n in names ) { int l = NameToLayer( n ); if( l >= 0 ) mask |= 1 << l; }
-			return mask;
-		}
 	}
 
 	public static class Physics

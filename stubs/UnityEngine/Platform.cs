@@ -12,14 +12,13 @@ namespace UnityEngine
 		void OnAfterDeserialize();
 	}
 
-	public class AndroidJavaObject : IDisposable
+	public class AndroidJavaObject
 	{
 		public AndroidJavaObject( string className, params object[] args ) { }
 		public T Call<T>( string methodName, params object[] args ) { return default( T ); }
 		public void Call( string methodName, params object[] args ) { }
 		public T Get<T>( string fieldName ) { return default( T ); }
 		public T GetStatic<T>( string fieldName ) { return default( T ); }
-		public void Dispose() { }
 	}
 
 	public class AndroidJavaClass : AndroidJavaObject

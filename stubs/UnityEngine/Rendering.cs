@@ -28,11 +28,10 @@ namespace UnityEngine
 		public Texture mainTexture { get { return Get<Texture>( "_MainTex" ); } set { m_Props["_MainTex"] = value; } }
 		public Vector2 mainTextureOffset { get { return GetTextureOffset( "_MainTex" ); } set { SetTextureOffset( "_MainTex", value ); } }
 		public void SetColor( string prop, Color c ) { m_Props[prop] = c; }
-		public Color GetColor( string prop ) { object v; return m_Props.TryGetValue( prop, out v ) ? (Color)v : Color.white; }
+		private Color GetColor( string prop ) { object v; return m_Props.TryGetValue( prop, out v ) ? (Color)v : Color.white; }
 		public void SetFloat( string prop, float f ) { m_Props[prop] = f; }
-		public float GetFloat( string prop ) { object v; return m_Props.TryGetValue( prop, out v ) ? (float)v : 0f; }
 		public void SetTextureOffset( string prop, Vector2 o ) { m_Props[prop + "_ST"] = o; }
-		public Vector2 GetTextureOffset( string prop ) { object v; return m_Props.TryGetValue( prop + "_ST", out v ) ? (Vector2)v : Vector2.zero; }
+		private Vector2 GetTextureOffset( string prop ) { object v; return m_Props.TryGetValue( prop + "_ST", out v ) ? (Vector2)v : Vector2.zero; }
 		private T Get<T>( string prop ) where T : class { object v; return m_Props.TryGetValue( prop, out v ) ? v as T : null; }
 	}
 
@@ -51,7 +50,6 @@ namespace UnityEngine
 			}
 			set { m_Material = value; }
 		}
-		public Material sharedMaterial { get { return material; } set { m_Material = value; } }
 		public Material[] materials
 		{
 			get { return m_Materials ?? ( m_Materials = new Material[] { material } ); }
@@ -75,10 +73,7 @@ namespace UnityEngine
 	public class Camera : Behaviour
 	{
 		public Color backgroundColor = Color.black;
-		public bool orthographic = true;
 		public float orthographicSize = 5f;
-		public float fieldOfView = 60f;
-		public static Camera main { get { return Object.FindObjectOfType<Camera>(); } }
 		// Orthographic projection of the camera's view onto the screen.
 		public Vector3 WorldToScreenPoint( Vector3 p )
 		{
@@ -133,8 +128,8 @@ namespace UnityEngine
 		}
 		internal MinMaxGradient m_StartColor;
 		private bool m_Playing;
-		public float m_Duration = 1f;
-		public float m_StartSize = 1f;
+		internal float m_Duration = 1f;
+		internal float m_StartSize = 1f;
 		public MainModule main { get { return new MainModule { m_System = this }; } }
 		[Obsolete] public float duration { get { return m_Duration; } }
 		[Obsolete] public float startSize { get { return m_StartSize; } set { m_StartSize = value; } }

@@ -13,11 +13,10 @@ namespace UnityEngine
 		public static float deltaTime { get; private set; }
 		public static float unscaledDeltaTime { get; private set; }
 		public static float time { get; private set; }
-		public static float unscaledTime { get; private set; }
+		internal static float unscaledTime { get; private set; }
 		public static float timeSinceLevelLoad { get { return time; } }
 		public static float realtimeSinceStartup { get { return unscaledTime; } }
 		public static int frameCount { get; private set; }
-		public static float fixedDeltaTime { get { return 0.02f; } }
 		public static float timeScale
 		{
 			get { return s_TimeScale; }
@@ -114,17 +113,16 @@ namespace UnityEngine
 
 		[Obsolete( "Debug.logger is obsolete. Please use Debug.unityLogger instead" )]
 		public static ILogger logger { get { return s_Logger; } }
-		public static ILogger unityLogger { get { return s_Logger; } }
 
 		public static void Log( object message ) { if( Echo && s_Logger.logEnabled ) Console.WriteLine( message ); }
 		public static void LogFormat( string format, params object[] args ) { Log( string.Format( format, args ) ); }
-		public static void LogWarning( object message ) { if( Echo ) Console.WriteLine( "warning: " + message ); }
+		internal static void LogWarning( object message ) { if( Echo ) Console.WriteLine( "warning: " + message ); }
 		public static void LogError( object message )
 		{
 			Errors.Add( message == null ? "null" : message.ToString() );
 			if( Echo ) Console.WriteLine( "error: " + message );
 		}
-		public static void LogException( Exception e ) { LogError( e.ToString() ); }
+		internal static void LogException( Exception e ) { LogError( e.ToString() ); }
 	}
 
 	//----------------------------------------------------------------------
@@ -149,7 +147,7 @@ namespace UnityEngine
 		}
 		public static bool HasKey( string key ) { return s_Values.ContainsKey( key ); }
 		public static void Save() { }
-		public static void DeleteAll() { s_Values.Clear(); }
+		internal static void DeleteAll() { s_Values.Clear(); }
 	}
 
 	//----------------------------------------------------------------------
@@ -215,7 +213,6 @@ namespace UnityEngine
 		public static bool isEditor { get { return false; } }
 		public static NetworkReachability internetReachability { get { return s_Reachability; } }
 		public static int targetFrameRate { get; set; } = -1;
-		public static string persistentDataPath { get { return System.IO.Path.GetTempPath(); } }
 		public static void OpenURL( string url ) { OpenedUrls.Add( url ); }
 		public static void Quit() { QuitCalled = true; }
 		[Obsolete( "Use SceneManager.LoadScene" )]

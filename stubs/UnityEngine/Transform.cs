@@ -65,8 +65,6 @@ namespace UnityEngine
 				return t;
 			}
 		}
-		public int childCount { get { return m_Children.Count; } }
-		public Transform GetChild( int index ) { return m_Children[index]; }
 		public Transform Find( string n )
 		{
 			Transform t = this;
@@ -126,7 +124,7 @@ namespace UnityEngine
 		public Vector3 up { get { return rotation * Vector3.up; } }
 		public Vector3 right { get { return rotation * Vector3.right; } }
 
-		public Vector3 TransformPoint( Vector3 p )
+		internal Vector3 TransformPoint( Vector3 p )
 		{
 			return position + rotation * Vector3.Scale( lossyScale, p );
 		}
@@ -163,11 +161,6 @@ namespace UnityEngine
 	{
 		internal RectTransform() { }
 		public Vector2 sizeDelta { get; set; } = new Vector2( 100, 100 );
-		public Vector2 anchoredPosition
-		{
-			get { return new Vector2( localPosition.x, localPosition.y ); }
-			set { localPosition = new Vector3( value.x, value.y, localPosition.z ); }
-		}
 		public Rect rect { get { return new Rect( -sizeDelta.x * 0.5f, -sizeDelta.y * 0.5f, sizeDelta.x, sizeDelta.y ); } }
 	}
 }

@@ -1,29 +1,18 @@
 // Stand-in for 2D Toolkit (tk2d, global namespace): sprites, sliced sprites and text meshes hold
-// what is set on them (colour, scale, sprite name and id, dimensions, text) and draw nothing.
+// what is set on them (colour, scale, sprite name, dimensions, text) and draw nothing.
 // tk2dLocalizer is the maker's own localisation helper; only its debug flag is read.
 using UnityEngine;
 
-// One sprite of a collection: its name and its size in world units (no art here: 1 x 1).
+// A sprite collection asset (no art here: only a field type).
+public class tk2dSpriteCollectionData : Object
+{
+}
+
+// The sprite shown: its name, and its size in world units (no art here: 1 x 1).
 public class tk2dSpriteDefinition
 {
 	public string name = "";
 	public Vector3 boundsSize = Vector3.one;
-}
-
-// A sprite collection asset: its sprites by id.
-public class tk2dSpriteCollectionData : Object
-{
-	public tk2dSpriteDefinition[] spriteDefinitions = new tk2dSpriteDefinition[0];
-
-	// The id of the sprite with that name, or -1.
-	public int GetSpriteIdByName( string name )
-	{
-		for( int i = 0; i < spriteDefinitions.Length; ++i )
-		{
-			if( spriteDefinitions[i] != null && spriteDefinitions[i].name == name ) return i;
-		}
-		return -1;
-	}
 }
 
 // Drawn by a MeshRenderer, which a sprite brings with it.
@@ -32,9 +21,7 @@ public class tk2dBaseSprite : MonoBehaviour
 {
 	[SerializeField] private Color m_Color = Color.white;
 	[SerializeField] private Vector3 m_Scale = Vector3.one;
-	[SerializeField] private tk2dSpriteCollectionData m_Collection;
-	[SerializeField] private int m_SpriteId;
-	// The sprite shown when no collection is set (art is not here): only its name is known.
+	// The sprite shown (art is not here): only its name is known.
 	[SerializeField] private string m_SpriteName = "";
 
 	public Color color
@@ -47,50 +34,15 @@ public class tk2dBaseSprite : MonoBehaviour
 		get { return m_Scale; }
 		set { m_Scale = value; }
 	}
-	public tk2dSpriteCollectionData Collection
-	{
-		get { return m_Collection; }
-		set { m_Collection = value; }
-	}
-	public int spriteId
-	{
-		get { return m_SpriteId; }
-		set
-		{
-			m_SpriteId = value;
-			m_SpriteName = "";
-		}
-	}
 
-	// The sprite shown: the collection's definition for spriteId, else one holding the set name.
 	public tk2dSpriteDefinition CurrentSprite
 	{
-		get
-		{
-			if( m_Collection != null && m_SpriteId >= 0 && m_SpriteId < m_Collection.spriteDefinitions.Length && m_Collection.spriteDefinitions[m_SpriteId] != null )
-			{
-				return m_Collection.spriteDefinitions[m_SpriteId];
-			}
-			return new tk2dSpriteDefinition { name = m_SpriteName ?? "" };
-		}
+		get { return new tk2dSpriteDefinition { name = m_SpriteName ?? "" }; }
 	}
 
-	// Shows the sprite of that name. With a collection, an unknown name is an error and nothing
-	// changes; without one, any name is taken.
+	// Shows the sprite of that name.
 	public bool SetSprite( string spriteName )
 	{
-		if( m_Collection != null )
-		{
-			int id = m_Collection.GetSpriteIdByName( spriteName );
-			if( id < 0 )
-			{
-				Debug.LogError( "SetSprite - Sprite not found in collection: " + spriteName );
-				return false;
-			}
-			spriteId = id;
-			return true;
-		}
-		m_SpriteId = 0;
 		m_SpriteName = spriteName ?? "";
 		return true;
 	}
@@ -103,7 +55,6 @@ public class tk2dBaseSprite : MonoBehaviour
 	{
 		return new Bounds( Vector3.zero, Vector3.Scale( CurrentSprite.boundsSize, Abs( m_Scale ) ) );
 	}
-	public Bounds GetUntrimmedBounds() { return GetBounds(); }
 
 	private static Vector3 Abs( Vector3 v )
 	{
