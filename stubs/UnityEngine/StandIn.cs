@@ -64,6 +64,12 @@ namespace UnityEngine.StandIn
 		public static void TouchMove( float x, float y ) { Input.SetTouch( TouchPhase.Moved, new Vector2( x, y ) ); }
 		public static void TouchUp( float x, float y ) { Input.SetTouch( TouchPhase.Ended, new Vector2( x, y ) ); }
 
+		// The app going to the background and back: OnApplicationPause to every active script.
+		public static void PauseApplication( bool paused )
+		{
+			foreach( Object o in Engine.FindAll( typeof( MonoBehaviour ) ) ) Messages.Send( (Component)o, "OnApplicationPause", paused );
+		}
+
 		// Messages by name, as the engine would send them (collisions, for one).
 		public static bool SendMessage( GameObject target, string method, params object[] args ) { return Messages.SendToAll( target, method, args ); }
 
