@@ -82,6 +82,44 @@ public class MainGameTests : GameTest
 		NoErrors();
 	}
 
+	[Fact]
+	public void ASoloGameKeepsItsRecordPaysPointsAndAsksOnceForAReview()
+	{
+		EnterGame( GameSaveData.MainGameMode.SINGLE, 1, 0 );
+		for( int ball = 0; ball < 6; ++ball )
+		{
+			Assert.True( Bowling.WaitForThrowWait() );
+			Bowling.Throw();
+			Bowling.KnockCount( ball % 2 == 0 ? 5 : 3 );
+		}
+		Assert.True( Host.StepUntil( () => SingletonCustom<GameUiManager>.Instance.IsShowResult, 3000 ), "no result" );
+		Assert.Equal( 24, GameSaveData.GetRecordScore( 3 ) );
+		Assert.Equal( 12, GameSaveData.GetHavePoint() );
+
+		// The result asks for a review; yes opens the store, and it is not asked again.
+		Assert.True( Host.StepUntil( () => DM.Instance.IsOpen(), 300 ) );
+		DM.Instance.ClickButton( 0 );
+		Assert.Contains( Define.URL_ANDROID_STORE, Host.OpenedUrls );
+		ReviewDialog.Show();
+		Assert.False( DM.Instance.IsOpen() );
+		NoErrors();
+	}
+
+	[Fact]
+	public void HelpOpensFromThePauseAndTheBackKeyClosesItFirst()
+	{
+		EnterGame( GameSaveData.MainGameMode.SINGLE, 2, 0 );
+		Find<Scene_MainGame>().ClickPauseButton();
+		Find<PauseManager>().ClickHelpButton();
+		Scene_Help help = SingletonCustom<Scene_Help>.Instance;
+		Assert.True( help.IsShowHelp() );
+		Host.PressKey( KeyCode.Escape );
+		Host.Step();
+		Assert.False( help.IsShowHelp() );
+		Assert.True( SingletonCustom<GameUiManager>.Instance.IsShowPause );
+		NoErrors();
+	}
+
 	// A fresh game scene in the mode, with the members, as the selection scenes leave it.
 	private static void EnterGame( GameSaveData.MainGameMode mode, int members, int frameSetting )
 	{
