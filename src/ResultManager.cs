@@ -749,11 +749,7 @@ public class ResultManager : MonoBehaviour
     /// </summary>
     private void ReturnScene()
     {
-        // 通信対戦は戻るボタンと同じく対戦画面へ(結果はそこで送る)
-        if (GameSaveData.CheckSelectGameMode(GameSaveData.MainGameMode.NETWORK))
-        {
-            SingletonCustom<SceneManager>.Instance.NextScene(SceneManager.SceneType.ONLINE_BATTLE, LoadingManager.FADE_TYPE.OUT, false);
-        }
+
     }
 
     public void ClickLineButton()
