@@ -58,7 +58,6 @@ public static partial class World
 		// LoadingManager starts inactive: SceneManager.Start turns it on.
 		Component loading = AddPart( main, "+LoadingManager" );
 		loading.gameObject.SetActive( false );
-		Wiring.Get( loading, "loadingObject" ).GetType();
 		( (Component)Wiring.Get( loading, "loadingObject" ) ).gameObject.SetActive( false );
 		Wiring.Set( Component( main, "SceneManager" ), "mLoadingManager", loading );
 		WireAudio( Component( main, "AudioManager" ) );
