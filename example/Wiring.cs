@@ -87,7 +87,7 @@ public static class Wiring
 		foreach( FieldInfo f in SerializedFields( type ) )
 		{
 			object value = f.GetValue( target );
-			string key = f.DeclaringType.Name + "." + f.Name;
+			string key = type.Name + "." + f.Name;
 			object made = Complete( f.FieldType, value, key, f.Name, owner, depth );
 			if( !ReferenceEquals( made, value ) || f.FieldType.IsValueType ) f.SetValue( target, made );
 		}

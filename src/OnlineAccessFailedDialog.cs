@@ -4,7 +4,7 @@ using UnityEngine;
 /// 通信失敗のダイアログ。NONEは閉じるだけ、TITLE(ログイン失敗)とDISCONNECT(対戦相手が
 /// 決まった後の中断)は閉じるとタイトルへ戻る
 /// </summary>
-public class OnlineAccessFailedDialog : MonoBehaviour
+public class OnlineAccessFailedDialog : OnlineDialogBase
 {
 	/// <summary>
 	/// 値がダイアログの配列の番号
@@ -20,26 +20,12 @@ public class OnlineAccessFailedDialog : MonoBehaviour
 	[SerializeField]
 	private Scene_Online sceneOnline;
 
-	[SerializeField]
-	private GameObject[] dialog;
-	[SerializeField]
-	private GameObject Frame;
-
 	public void Show( FAILED_TYPE type )
 	{
 		// 表示中なら前のダイアログを消して出し直す
 		HideInvoke();
 		failedType = type;
-
-		Frame.SetActive( true );
-		Invoke( "ShowInvoke", 0.3f );
-	}
-
-	public void ShowInvoke( )
-	{
-		dialog[(int)failedType].transform.localScale = new Vector3( 0.0f, 0.0f, dialog[(int)failedType].transform.localScale.z );
-		iTween.ScaleTo( dialog[(int)failedType], iTween.Hash( "x", 1, "y", 1, "time", 0.2f, "islocal", true, "easetype", iTween.EaseType.easeOutQuad ) );
-		dialog[(int)failedType].SetActive( true );
+		ShowDialog( (int)type );
 	}
 
 	public void ClickHide()
@@ -53,19 +39,10 @@ public class OnlineAccessFailedDialog : MonoBehaviour
 		}
 	}
 
-	public void Hide( )
-	{
-		iTween.ScaleTo( dialog[(int)failedType], iTween.Hash( "x", 0, "y", 0, "time", 0.2f, "islocal", true, "easetype", iTween.EaseType.easeOutQuad ) );
-		Frame.SetActive( false );
-		Invoke( "HideInvoke", 0.3f );
-	}
-
-	public void HideInvoke( )
+	// 出し直し・閉じ終わりで、まだ出ていないダイアログの予約も取り消す
+	public override void HideInvoke( )
 	{
 		CancelInvoke();
-		for ( var i = 0; i < dialog.Length; i++ )
-		{
-			dialog[i].SetActive( false );
-		}
+		base.HideInvoke();
 	}
 }

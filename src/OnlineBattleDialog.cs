@@ -5,7 +5,7 @@ using UnityEngine;
 /// 勝ち・負け・引き分けと戦績を出す。BATTLE_LEFTは前回見た戦績(DEFINE_BEFORE_*)からの
 /// 増えた分で、増えていなければ出さない
 /// </summary>
-public class OnlineBattleDialog : MonoBehaviour
+public class OnlineBattleDialog : OnlineDialogBase
 {
 	/// <summary>
 	/// 値がダイアログの配列の番号
@@ -22,10 +22,6 @@ public class OnlineBattleDialog : MonoBehaviour
 	[SerializeField]
 	private Scene_Online sceneOnline;
 
-	[SerializeField]
-	private GameObject[] dialog;
-	[SerializeField]
-	private GameObject Frame;
 	[SerializeField, Header("戦績")]
 	private TextMesh battleText;
 
@@ -64,15 +60,7 @@ public class OnlineBattleDialog : MonoBehaviour
 
 		HideInvoke();
 		dialogType = type;
-		Frame.SetActive( true );
-		Invoke( "ShowInvoke", 0.3f );
-	}
-
-	public void ShowInvoke( )
-	{
-		dialog[(int)dialogType].transform.localScale = new Vector3( 0.0f, 0.0f, dialog[(int)dialogType].transform.localScale.z );
-		iTween.ScaleTo( dialog[(int)dialogType], iTween.Hash( "x", 1, "y", 1, "time", 0.2f, "islocal", true, "easetype", iTween.EaseType.easeOutQuad ) );
-		dialog[(int)dialogType].SetActive( true );
+		ShowDialog( (int)type );
 	}
 
 	public void ClickHide()
@@ -82,19 +70,10 @@ public class OnlineBattleDialog : MonoBehaviour
 		Hide( );
 	}
 
-	public void Hide( )
-	{
-		iTween.ScaleTo( dialog[(int)dialogType], iTween.Hash( "x", 0, "y", 0, "time", 0.2f, "islocal", true, "easetype", iTween.EaseType.easeOutQuad ) );
-		Frame.SetActive( false );
-		Invoke( "HideInvoke", 0.3f );
-	}
-
-	public void HideInvoke( )
+	// 出し直し・閉じ終わりで、まだ出ていないダイアログの予約も取り消す
+	public override void HideInvoke( )
 	{
 		CancelInvoke();
-		for ( var i = 0; i < dialog.Length; i++ )
-		{
-			dialog[i].SetActive( false );
-		}
+		base.HideInvoke();
 	}
 }
