@@ -4,24 +4,10 @@ using UnityEngine;
 /// 押せるスプライトのボタン(押されるとボタンのUIからOnClickが届く)
 /// </summary>
 [RequireComponent(typeof(tk2dSprite))]
-public class tk2dButtonController : MonoBehaviour
+public class tk2dButtonController : tk2dControllerBase<tk2dSprite>
 {
-	private tk2dSprite sprite;
-
 	//	押された時の処理
 	private System.Action clickEvent;
-
-	private tk2dSprite Sprite
-	{
-		get
-		{
-			if (sprite == null)
-			{
-				sprite = GetComponent<tk2dSprite>();
-			}
-			return sprite;
-		}
-	}
 
 	/// <summary>
 	/// 押された時の処理を登録する
@@ -39,29 +25,6 @@ public class tk2dButtonController : MonoBehaviour
 		if (clickEvent != null)
 		{
 			clickEvent();
-		}
-	}
-
-	public string TextureName
-	{
-		get { return Sprite.CurrentSprite.name; }
-		set { Sprite.SetSprite(value); }
-	}
-
-	public Color Color
-	{
-		get { return Sprite.color; }
-		set { Sprite.color = value; }
-	}
-
-	public float ColorA
-	{
-		get { return Sprite.color.a; }
-		set
-		{
-			Color c = Sprite.color;
-			c.a = value;
-			Sprite.color = c;
 		}
 	}
 }

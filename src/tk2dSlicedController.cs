@@ -4,47 +4,8 @@ using UnityEngine;
 /// tk2dSlicedSpriteの操作(画像は名前で指定)
 /// </summary>
 [RequireComponent(typeof(tk2dSlicedSprite))]
-public class tk2dSlicedController : MonoBehaviour
+public class tk2dSlicedController : tk2dControllerBase<tk2dSlicedSprite>
 {
-	private tk2dSlicedSprite sprite;
-
-	private tk2dSlicedSprite Sprite
-	{
-		get
-		{
-			if (sprite == null)
-			{
-				sprite = GetComponent<tk2dSlicedSprite>();
-			}
-			return sprite;
-		}
-	}
-
-	public string TextureName
-	{
-		get { return Sprite.CurrentSprite.name; }
-		set { Sprite.SetSprite(value); }
-	}
-
-	public Color Color
-	{
-		get { return Sprite.color; }
-		set { Sprite.color = value; }
-	}
-
-	/// <summary>
-	/// 透明度だけ変える
-	/// </summary>
-	public float ColorA
-	{
-		set
-		{
-			Color c = Sprite.color;
-			c.a = value;
-			Sprite.color = c;
-		}
-	}
-
 	/// <summary>
 	/// 幅
 	/// </summary>

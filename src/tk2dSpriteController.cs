@@ -4,56 +4,14 @@ using UnityEngine;
 /// tk2dSpriteの操作(画像は名前で指定)
 /// </summary>
 [RequireComponent(typeof(tk2dSprite))]
-public class tk2dSpriteController : MonoBehaviour
+public class tk2dSpriteController : tk2dControllerBase<tk2dSprite>
 {
-	private tk2dSprite sprite;
-
-	private tk2dSprite Sprite
-	{
-		get
-		{
-			if (sprite == null)
-			{
-				sprite = GetComponent<tk2dSprite>();
-			}
-			return sprite;
-		}
-	}
-
-	/// <summary>
-	/// 表示する画像の名前
-	/// </summary>
-	public string TextureName
-	{
-		get { return Sprite.CurrentSprite.name; }
-		set { Sprite.SetSprite(value); }
-	}
-
-	public Color Color
-	{
-		get { return Sprite.color; }
-		set { Sprite.color = value; }
-	}
-
 	/// <summary>
 	/// スプライトの色(tk2dSpriteの色そのもの)
 	/// </summary>
 	public Color SpriteColor
 	{
 		get { return Sprite.color; }
-	}
-
-	/// <summary>
-	/// 透明度だけ変える
-	/// </summary>
-	public float ColorA
-	{
-		set
-		{
-			Color c = Sprite.color;
-			c.a = value;
-			Sprite.color = c;
-		}
 	}
 
 	/// <summary>
