@@ -19,7 +19,6 @@ namespace UnityEngine
 		internal static List<Action> FrameHooks = new List<Action>();
 		// Called by Reset so that the other stand-ins drop their state; kept across resets.
 		internal static List<Action> ResetHooks = new List<Action>();
-		internal static bool InFrame;
 
 		private class InvokeEntry
 		{
@@ -32,14 +31,6 @@ namespace UnityEngine
 		// Registry
 		//------------------------------------------------------------------
 		internal static void Register( GameObject go ) { s_Objects.Add( go ); }
-		internal static int AllCount { get { return s_Objects.Count; } }
-
-		internal static List<GameObject> SceneObjects()
-		{
-			List<GameObject> list = new List<GameObject>();
-			foreach( GameObject go in s_Objects ) if( !go.m_Destroyed && !go.IsAsset ) list.Add( go );
-			return list;
-		}
 
 		// Active scene objects, parents before children, walked from the roots.
 		internal static List<GameObject> ActiveObjects()
@@ -322,10 +313,6 @@ namespace UnityEngine
 		{
 			s_Invokes.RemoveAll( e => e.owner == (object)owner && ( method == null || e.method == method ) );
 		}
-		internal static bool IsInvoking( MonoBehaviour owner, string method )
-		{
-			return s_Invokes.Exists( e => e.owner == (object)owner && ( method == null || e.method == method ) );
-		}
 		private static void RunInvokes()
 		{
 			foreach( InvokeEntry e in s_Invokes.ToArray() )
@@ -387,7 +374,6 @@ namespace UnityEngine
 
 		internal static void Step( float dt )
 		{
-			InFrame = true;
 			try
 			{
 				Time.Advance( dt );
@@ -409,7 +395,6 @@ namespace UnityEngine
 			finally
 			{
 				Input.EndFrame();
-				InFrame = false;
 			}
 		}
 

@@ -147,14 +147,5 @@ namespace UnityEngine
 			}
 			return default( T );
 		}
-
-		//------------------------------------------------------------------
-		// Messages by name (iTween, Photon and the host reach the game's methods this way)
-		//------------------------------------------------------------------
-		internal bool SendMessageToAll( string methodName, params object[] args )
-		{
-			return Messages.SendToAll( this, methodName, args );
-		}
 	}
-
 }

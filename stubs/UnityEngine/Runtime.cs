@@ -107,20 +107,19 @@ namespace UnityEngine
 			public bool logEnabled { get; set; } = true;
 		}
 		private static readonly Logger s_Logger = new Logger();
-		// Errors and exceptions are kept so the host and the tests can see what Unity would print.
+		// Nothing is printed; errors and exceptions are kept so the host and the tests can see what
+		// Unity would print.
 		internal static readonly List<string> Errors = new List<string>();
-		internal static bool Echo;
 
 		[Obsolete( "Debug.logger is obsolete. Please use Debug.unityLogger instead" )]
 		public static ILogger logger { get { return s_Logger; } }
 
-		public static void Log( object message ) { if( Echo && s_Logger.logEnabled ) Console.WriteLine( message ); }
-		public static void LogFormat( string format, params object[] args ) { Log( string.Format( format, args ) ); }
-		internal static void LogWarning( object message ) { if( Echo ) Console.WriteLine( "warning: " + message ); }
+		public static void Log( object message ) { }
+		public static void LogFormat( string format, params object[] args ) { }
+		internal static void LogWarning( object message ) { }
 		public static void LogError( object message )
 		{
 			Errors.Add( message == null ? "null" : message.ToString() );
-			if( Echo ) Console.WriteLine( "error: " + message );
 		}
 		internal static void LogException( Exception e ) { LogError( e.ToString() ); }
 	}

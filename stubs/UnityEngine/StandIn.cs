@@ -76,10 +76,5 @@ namespace UnityEngine.StandIn
 		public static IList<string> Errors { get { return Debug.Errors; } }
 		public static IList<string> OpenedUrls { get { return Application.OpenedUrls; } }
 		public static bool QuitCalled { get { return Application.QuitCalled; } }
-		public static bool EchoLog { get { return Debug.Echo; } set { Debug.Echo = value; } }
-		public static RuntimePlatform Platform { set { Application.s_Platform = value; } }
-		public static NetworkReachability Reachability { set { Application.s_Reachability = value; } }
-		public static int ObjectCount { get { return Engine.SceneObjects().Count; } }
-		public static int AllCount { get { return Engine.AllCount; } }
 	}
 }
