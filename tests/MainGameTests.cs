@@ -9,18 +9,13 @@ public class MainGameTests : GameTest
 	private static void StartSingleGame( int frameSetting )
 	{
 		GameSaveData.SetPlayFrameNum( frameSetting );
-		Find<Scene_Title>().ClickSingle();
-		Settle();
-		Scene_GameSelect select = Find<Scene_GameSelect>();
-		select.ClickModeNo( 1 );
-		select.ClickStartButton();
-		Settle();
-		AssertScene( SceneManager.SceneType.BALL_SELECT );
+		ToBallSelect( 2 );
 		Find<Scene_BallSelect>().ClickDecision();
 		Settle();
 		AssertScene( SceneManager.SceneType.STAGE_SELECT );
 		Find<Scene_StageSelect>().ClickStageSelect( 0 );
 		Find<Scene_StageSelect>().ClickDecision();
+		Assert.False( DM.Instance.IsOpen() );
 		LoadingScreenStart();
 		Settle();
 		AssertScene( SceneManager.SceneType.MAIN_GAME );
@@ -39,6 +34,7 @@ public class MainGameTests : GameTest
 	public void SingleGameAgainstTheCpuRunsEveryFrameToItsResult()
 	{
 		StartSingleGame( 0 );
+		Assert.Equal( 0, GameSaveData.GetSelectStageNo() );
 		Assert.Equal( 3, SingletonCustom<MainGameManager>.Instance.FrameNum );
 		Assert.Equal( 2, Bowling.Players.MemberNum );
 
@@ -79,6 +75,12 @@ public class MainGameTests : GameTest
 		Assert.True( shown, "no result" );
 		Assert.Equal( 27, Bowling.Score.GetTotalScore( 0 ) );
 		Assert.Equal( 10 + 10 + 10 + 10 + 10 + 10 + 10 + 10 + 10, Bowling.Score.GetTotalScore( 1 ) );
+
+		// The result shares out.
+		SingletonCustom<GameUiManager>.Instance.ClickTwitter();
+		Assert.Contains( Host.OpenedUrls, u => u.StartsWith( "https://twitter.com/intent/tweet?text=" ) && u.Contains( System.Uri.EscapeDataString( Define.SHARE_TEXT ) ) );
+		SingletonCustom<GameUiManager>.Instance.ClickLINE();
+		Assert.Contains( Host.OpenedUrls, u => u.StartsWith( "https://line.me/R/msg/text/?" ) );
 		NoErrors();
 	}
 
@@ -327,23 +329,4 @@ public class MainGameTests : GameTest
 		Assert.Equal( SingletonCustom<StageListManager>.Instance.GetStageData( 3 ).GetLaneOpenBallCpuBallNo(), GameSaveData.GetSelectBallNo( 1 ) );
 	}
 
-	[Fact]
-	public void AnOpenLaneStartsItsGameAndTheResultSharesOut()
-	{
-		ToBallSelect( 2 );
-		Find<Scene_BallSelect>().ClickDecision();
-		Settle();
-		Find<Scene_StageSelect>().ClickStageSelect( 0 );
-		Find<Scene_StageSelect>().ClickDecision();
-		Assert.False( DM.Instance.IsOpen() );
-		LoadingScreenStart();
-		Settle();
-		AssertScene( SceneManager.SceneType.MAIN_GAME );
-		Assert.Equal( 0, GameSaveData.GetSelectStageNo() );
-
-		SingletonCustom<GameUiManager>.Instance.ClickTwitter();
-		Assert.Contains( Host.OpenedUrls, u => u.StartsWith( "https://twitter.com/intent/tweet?text=" ) && u.Contains( System.Uri.EscapeDataString( Define.SHARE_TEXT ) ) );
-		SingletonCustom<GameUiManager>.Instance.ClickLINE();
-		Assert.Contains( Host.OpenedUrls, u => u.StartsWith( "https://line.me/R/msg/text/?" ) );
-	}
 }
