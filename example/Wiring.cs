@@ -18,6 +18,8 @@ public static class Wiring
 
 	// "Type.field" -> how many entries the scene gives that array or list.
 	public static readonly Dictionary<string, int> Lengths = new Dictionary<string, int>();
+	// "Type.field": objects the scene holds hidden until the game shows them.
+	public static readonly HashSet<string> Hidden = new HashSet<string>();
 
 	// Parts that are always new objects, even where one of their type exists already.
 	private static readonly HashSet<string> PartTypes = new HashSet<string> { "NumberSpriteManager", "ScrollBarManager", "SoundManager" };
@@ -117,7 +119,9 @@ public static class Wiring
 		if( typeof( Object ).IsAssignableFrom( t ) )
 		{
 			if( value is Object o && o ) return value;
-			return depth < MaxDepth ? Make( t, name, owner, depth ) : null;
+			Object made = depth < MaxDepth ? Make( t, name, owner, depth ) : null;
+			if( made != null && Hidden.Contains( key ) ) ( made as GameObject ?? ( (Component)made ).gameObject ).SetActive( false );
+			return made;
 		}
 		// A serializable class the inspector shows (the game's, or an engine one such as AnimationCurve)
 		if( ( t.IsValueType && !t.IsPrimitive && !t.IsEnum && IsGameType( t ) ) || ( t.IsClass && t.IsSerializable && t != typeof( string ) && !t.FullName.StartsWith( "System." ) && ( IsGameType( t ) || t.Assembly == typeof( Object ).Assembly ) ) )

@@ -13,6 +13,9 @@ public static partial class World
 {
 	public const int STAGE_NUM = 11;
 	public const int CHALLENGE_AREA_NUM = 5;
+	public const int MINI_GAME_PIN_NUM = 100;
+	// The project's layer that a throw's aim is read on.
+	public const int THROW_VEC_CHECK_LAYER = 8;
 
 	// The running scene's root (what the main scene holds).
 	public static GameObject Root { get; private set; }
@@ -47,6 +50,7 @@ public static partial class World
 	public static void Build()
 	{
 		Lengths();
+		Host.NameLayer( "ThrowVecCheck", THROW_VEC_CHECK_LAYER );
 		RegisterSounds();
 		GameObject main = Host.NewPrefab( "Main" );
 		foreach( string t in new[] { "SceneManager", "AudioManager", "AdManager", "DM", "Scene_Help", "PointGetProduction", "CharacterManager",
@@ -98,10 +102,18 @@ public static partial class World
 		l["TimeOverProduction.text"] = 2;
 		l["TurnProduction.text"] = 2;
 		l["Scene_StageSelect.btnList"] = STAGE_NUM + 1;
+		l["Scene_GameSelect.enemyStrengttButtonList"] = Scene_GameSelect.EnemyStrengthTextList.Length;
+		l["Scene_BallSelect.ballButton"] = GameDataParams.GetBallNum();
 		l["DM.button"] = 2;
 		l["DM.buttonText"] = 2;
 		l["AppQuitDialog.btnTex"] = 2;
 		l["AppQuitDialog.btnText"] = 2;
+
+		// What the game only ever shows: the app-quit dialog (on the back key), a score frame's
+		// marks (when its throws earn them).
+		HashSet<string> h = Wiring.Hidden;
+		h.Clear();
+		foreach( string f in new[] { "AppQuitDialog.dialogAnchor", "ScoreFrame.strikeObj", "ScoreFrame.spareObj", "ScoreFrame.splitObj", "ScoreFrame.disConnectTex" } ) h.Add( f );
 	}
 
 	//------------------------------------------------------------------
@@ -166,8 +178,10 @@ public static partial class World
 	{
 		// Scenes: the scene's script and the managers it brings.
 		Prefab( "Scene_Title", "Scene_Title" );
-		Prefab( "Scene_GameSelect", "Scene_GameSelect" );
-		Prefab( "Scene_StageSelect", "Scene_StageSelect" );
+		// The strength dialog's page shows only when it is opened.
+		( (GameObject[])Wiring.Get( Prefab( "Scene_GameSelect", "Scene_GameSelect" ).GetComponent<Scene_GameSelect>(), "pageAnchor" ) )[1].SetActive( false );
+		// The lanes' two pages sit at 0 and -1000, as Scene_StageSelect._Init places them.
+		( (ScrollManager)Wiring.Get( Prefab( "Scene_StageSelect", "Scene_StageSelect" ).GetComponent<Scene_StageSelect>(), "scrollManager" ) ).autoScrollAnchor = new[] { Vector3.zero, new Vector3( -1000f, 0f, 0f ) };
 		Prefab( "Scene_BallSelect", "Scene_BallSelect", "+BallSelectManager" );
 		Prefab( "Scene_MultiModeSelect", "Scene_MultiModeSelect" );
 		Prefab( "Scene_SchoolSeries", "Scene_SchoolSeries" );
@@ -176,7 +190,11 @@ public static partial class World
 		Prefab( "Scene_MainGame", Join( new[] { "Scene_MainGame", "+MainGameManager", "+ScoreManager" }, game ) );
 		Prefab( "Scene_Challenge", Join( new[] { "Scene_Challenge", "+ChallengeGameManager", "+ChallengeStageManager", "+ChallengePlayerManager" }, game ) );
 		Prefab( "Scene_Gacha", Join( new[] { "Scene_Gacha", "+GachaGameManager" }, game ) );
-		Prefab( "Scene_MiniGame", Join( new[] { "Scene_MiniGame", "+MiniGameManager" }, game ) );
+		// The mini game's lane holds its hundred pins, and is wide enough for them.
+		Wiring.Lengths["MainStageManager.pinAnchorList"] = MINI_GAME_PIN_NUM;
+		GameObject miniGame = Prefab( "Scene_MiniGame", Join( new[] { "Scene_MiniGame", "+MiniGameManager" }, game ) );
+		Wiring.Lengths["MainStageManager.pinAnchorList"] = 10;
+		( (MainStageManager.LaneCollider)Wiring.Get( miniGame.GetComponentInChildren<MainStageManager>( true ), "laneCollider" ) ).center.size = new Vector3( 5f, 1f, 1f );
 		Prefab( "Scene_OnlineBattle", "Scene_Online" );
 		Prefab( "Scene_RoomMatch", "Scene_RoomMatch", "PhotonView" );
 		Prefab( "Scene_RealTimeGame", Join( new[] { "Scene_RealTimeGame", "+RealTimeGameManager", "+TimeManager", "+IconMessageManager", "+ScoreManager" }, game ) );
@@ -191,7 +209,9 @@ public static partial class World
 			}
 		}
 
-		// The lanes' pins stand in the usual triangle, above the lane.
+		// The lanes' pins stand in the usual triangle, above the lane. The stage camera looks down the
+		// lane from behind and above the ball, under its root; a throw's aim is read on the lane's
+		// ThrowVecCheck plane.
 		foreach( string scene in new[] { "Scene_MainGame", "Scene_Challenge", "Scene_Gacha", "Scene_MiniGame", "Scene_RealTimeGame" } )
 		{
 			GameObject p = (GameObject)Resources.Load( scene );
@@ -203,10 +223,28 @@ public static partial class World
 				pins[i].localPosition = new Vector3( ( col - row * 0.5f ) * 0.3f, 1f, -5f + row * 0.26f );
 				if( ++col > row ) { row++; col = 0; }
 			}
+			Transform camera = ( (Camera)Wiring.Get( stage, "stageCamera" ) ).transform;
+			camera.SetParent( (Transform)Wiring.Get( stage, "stageCameraRoot" ), false );
+			camera.localPosition = new Vector3( 0f, 2f, -3f );
+			camera.localEulerAngles = new Vector3( 30f, 0f, 0f );
+			GameObject aim = Host.NewChild( ( (MainStageManager.LaneCollider)Wiring.Get( stage, "laneCollider" ) ).center.gameObject, "ThrowVecCheck" );
+			aim.layer = THROW_VEC_CHECK_LAYER;
+			aim.AddComponent<BoxCollider>().size = new Vector3( 20f, 0f, 100f );
 		}
 
 		// UI parts
-		Prefab( "UI/BallThrowUI", "BallThrowUI" );
+		// The throw UI: the throw-type panels in a row along the bottom of the UI camera's view, the
+		// ball-move touch area above them, each with its collider.
+		BallThrowUI throwUi = Prefab( "UI/BallThrowUI", "BallThrowUI" ).GetComponent<BallThrowUI>();
+		BallThrowUI.ThrowUiObj[] panels = (BallThrowUI.ThrowUiObj[])Wiring.Get( throwUi, "throwUiObj" );
+		for( int i = 0; i < panels.Length; ++i )
+		{
+			panels[i].typeObj.transform.localPosition = new Vector3( ( i - panels.Length / 2 ) * 1.1f, -3.5f, 3f );
+			panels[i].typeObj.AddComponent<BoxCollider>();
+		}
+		GameObject area = (GameObject)Wiring.Get( throwUi, "ballMoveTouchArea" );
+		area.transform.localPosition = new Vector3( 0f, -2f, 0f );
+		area.AddComponent<BoxCollider>().size = new Vector3( 5.6f, 1.6f, 1f );
 		Prefab( "UI/ScoreBoard/ScoreBoard", "ScoreBoard" );
 		Prefab( "UI/ScoreBoard/ScoreBoardFull", "ScoreBoard" );
 		Prefab( "UI/ScoreBoard/ScoreFrame", "ScoreFrame" );

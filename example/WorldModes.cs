@@ -55,6 +55,8 @@ public static partial class World
 		}
 
 		Scene_Gacha gacha = ( (GameObject)Resources.Load( "Scene_Gacha" ) ).GetComponent<Scene_Gacha>();
+		// The draw that gives NORMAL balls as well as rare ones.
+		gacha.rareBall = GachaBall.ColorType.SILVER;
 		for( int i = 0; i < ( (GameObject[])Wiring.Get( gacha.capsuleList, "capsulePos" ) ).Length; ++i )
 		{
 			GameObject capsule = Host.NewPrefab( "Capsule" + i );

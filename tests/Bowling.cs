@@ -10,10 +10,29 @@ public static class Bowling
 	public static ScoreManager Score { get { return SingletonCustom<ScoreManager>.Instance; } }
 	public static MainStageManager Stage { get { return SingletonCustom<MainStageManager>.Instance; } }
 
-	// A human's throw as the throw UI makes it on release.
-	public static void Throw()
+	// A human's throw by touch: a finger put down on the straight panel once the panels have
+	// opened (for the player's turn), pulled back 100 pixels (and aside to the left by `aside`
+	// pixels, aiming right), and released.
+	public static void Throw( float aside = 0f )
 	{
-		Ball.NowTurnBallThrow( Vector3.forward, 1f, GameDataParams.ThrowType.STRAIGHT );
+		Assert.True( Pull( aside, 100f ), "the touch threw nothing" );
+	}
+
+	// The same touch pulled back `pull` pixels; true when the ball rolls.
+	public static bool Pull( float aside, float pull )
+	{
+		BallThrowUI ui = SingletonCustom<BallThrowUI>.Instance;
+		GameObject panel = ( (BallThrowUI.ThrowUiObj[])Wiring.Get( ui, "throwUiObj" ) )[(int)GameDataParams.ThrowType.STRAIGHT].typeObj;
+		GameObject shown = (GameObject)Wiring.Get( ui, "throwBase" );
+		Assert.True( Host.StepUntil( () => shown.activeSelf && (bool)Wiring.Get( ui, "isCanTouch" ), 600 ), "the throw panels did not open" );
+		Vector3 p = SingletonCustom<GlobalCameraManager>.Instance.GetMainCamera<Camera>().WorldToScreenPoint( panel.transform.position );
+		Host.TouchDown( p.x, p.y );
+		Host.Step();
+		Host.TouchMove( p.x - aside, p.y - pull );
+		Host.Step();
+		Host.TouchUp( p.x - aside, p.y - pull );
+		Host.Step();
+		return Ball.CheckBallState( MainBallManager.BallState.ROLL );
 	}
 
 	// Knocks down the given pins (indices of the standard 1..10 order) and lets the ball run off.

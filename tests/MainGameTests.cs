@@ -5,11 +5,24 @@ using Xunit;
 // The main game: single play against the CPU, offline multi play.
 public class MainGameTests : GameTest
 {
-	// Title → game select → ball select → stage select → the lane's loading screen → the game.
-	private static void StartSingleGame( int frameSetting )
+	// Title → game select (the CPU's strength chosen in its dialog) → ball select → stage select →
+	// the lane's loading screen → the game.
+	private static void StartSingleGame( int frameSetting, int strength )
 	{
 		GameSaveData.SetPlayFrameNum( frameSetting );
-		ToBallSelect( 2 );
+		Find<Scene_Title>().ClickSingle();
+		Settle();
+		Scene_GameSelect select = Find<Scene_GameSelect>();
+		TextMesh strengthText = (TextMesh)Wiring.Get( select, "enemyStrengthText" );
+		Assert.Contains( Scene_GameSelect.EnemyStrengthTextList[GameSaveData.GetAiStrength()], strengthText.text );
+		select.ClickModeNo( 1 );
+		select.ClickEnemyStrength();
+		select.ClickEnemyStrength( strength );
+		select.ClickEnemyStrengthClose( 1 );
+		Assert.Contains( Scene_GameSelect.EnemyStrengthTextList[strength], strengthText.text );
+		select.ClickStartButton();
+		Settle();
+		AssertScene( SceneManager.SceneType.BALL_SELECT );
 		Find<Scene_BallSelect>().ClickDecision();
 		Settle();
 		AssertScene( SceneManager.SceneType.STAGE_SELECT );
@@ -33,7 +46,8 @@ public class MainGameTests : GameTest
 	[Fact]
 	public void SingleGameAgainstTheCpuRunsEveryFrameToItsResult()
 	{
-		StartSingleGame( 0 );
+		StartSingleGame( 0, (int)GameDataParams.AiStrength.VERY_STRONG );
+		Assert.Equal( (int)GameDataParams.AiStrength.VERY_STRONG, GameSaveData.GetAiStrength() );
 		Assert.Equal( 0, GameSaveData.GetSelectStageNo() );
 		Assert.Equal( 3, SingletonCustom<MainGameManager>.Instance.FrameNum );
 		Assert.Equal( 2, Bowling.Players.MemberNum );
@@ -75,6 +89,10 @@ public class MainGameTests : GameTest
 		Assert.True( shown, "no result" );
 		Assert.Equal( 27, Bowling.Score.GetTotalScore( 0 ) );
 		Assert.Equal( 10 + 10 + 10 + 10 + 10 + 10 + 10 + 10 + 10, Bowling.Score.GetTotalScore( 1 ) );
+		// The boards mark the CPU's strikes, and no spare was thrown.
+		ScoreFrame[] frames = Object.FindObjectsOfType<ScoreFrame>();
+		Assert.Contains( frames, f => System.Array.Exists( (GameObject[])Wiring.Get( f, "strikeObj" ), m => m.activeSelf ) );
+		Assert.DoesNotContain( frames, f => System.Array.Exists( (GameObject[])Wiring.Get( f, "spareObj" ), m => m.activeSelf ) );
 
 		// The result shares out.
 		SingletonCustom<GameUiManager>.Instance.ClickTwitter();
@@ -119,6 +137,26 @@ public class MainGameTests : GameTest
 		Host.Step();
 		Assert.False( help.IsShowHelp() );
 		Assert.True( SingletonCustom<GameUiManager>.Instance.IsShowPause );
+		NoErrors();
+	}
+
+	[Fact]
+	public void APullFromAThrowPanelRollsTheBallWhereItAimsAndAShortPullCancels()
+	{
+		EnterGame( GameSaveData.MainGameMode.SINGLE, 1, 0 );
+		Assert.True( Bowling.WaitForThrowWait() );
+		Assert.False( Bowling.Pull( 0f, 30f ) );
+		Assert.True( Bowling.Ball.CheckBallState( MainBallManager.BallState.THROW_WAIT ) );
+
+		// Pulled back to the left, the ball rolls up the lane to the right; then the other way.
+		Bowling.Throw( 60f );
+		Vector3 right = Bowling.Ball.GetNowTurnBall().Rigid.velocity;
+		Bowling.KnockCount( 3 );
+		Assert.True( Bowling.WaitForThrowWait() );
+		Bowling.Throw( -60f );
+		Vector3 left = Bowling.Ball.GetNowTurnBall().Rigid.velocity;
+		Assert.True( right.z > 0f && right.x > 0f, right.ToString() );
+		Assert.True( left.z > 0f && left.x < 0f, left.ToString() );
 		NoErrors();
 	}
 
@@ -278,26 +316,47 @@ public class MainGameTests : GameTest
 		AssertScene( SceneManager.SceneType.BALL_SELECT );
 	}
 
+	// Taps the ball select's button of the ball.
+	private static void ClickBallButton( int ballNo )
+	{
+		BallSelectButton button = System.Array.Find( (BallSelectButton[])Wiring.Get( Find<Scene_BallSelect>(), "ballButton" ), b => (int)Wiring.Get( b, "ballNo" ) == ballNo );
+		Host.SendMessage( button.Button().gameObject, "OnClick" );
+	}
+
 	[Fact]
 	public void BallSelectTakesAnUnlockedBallAndRefusesALockedOne()
 	{
 		ToBallSelect( 1 );
-		Scene_BallSelect select = Find<Scene_BallSelect>();
 		Assert.False( GameSaveData.IsUnlockBall( 10 ) );
-		select.ClickBall( 0, 10 );
+		ClickBallButton( 10 );
 		Assert.Equal( 0, GameSaveData.GetSelectBallNo() );
-		select.ClickBall( 0, 2 );
-		Assert.Equal( 2, GameSaveData.GetSelectBallNo() );
+		ClickBallButton( 3 );
+		Assert.Equal( 3, GameSaveData.GetSelectBallNo() );
 
+		// A ball the gacha gave.
 		GameSaveData.SetUnlockBall( 10, true );
-		select.ClickBall( 0, 10 );
-		select.ClickDecision();
+		ClickBallButton( 10 );
+		Find<Scene_BallSelect>().ClickDecision();
 		Settle();
 		AssertScene( SceneManager.SceneType.STAGE_SELECT );
 		Assert.Equal( 10, GameSaveData.GetSelectBallNo( 0 ) );
 
+		// The lanes' page arrows turn to the second page and back.
+		Scene_StageSelect stage = Find<Scene_StageSelect>();
+		ScrollManager scroll = (ScrollManager)Wiring.Get( stage, "scrollManager" );
+		GameObject[] arrows = (GameObject[])Wiring.Get( stage, "pageArrow" );
+		Host.StepSeconds( 0.1f );
+		Assert.True( !arrows[0].activeSelf && arrows[1].activeSelf );
+		stage.ClickPageArrow( 1 );
+		Assert.True( Host.StepUntil( () => arrows[0].activeSelf, 300 ) );
+		Assert.Equal( 1, scroll.GetNowAnchorNo() );
+		Assert.False( arrows[1].activeSelf );
+		stage.ClickPageArrow( 0 );
+		Assert.True( Host.StepUntil( () => arrows[1].activeSelf, 300 ) );
+		Assert.Equal( 0, scroll.GetNowAnchorNo() );
+
 		// The game rolls the chosen ball.
-		Find<Scene_StageSelect>().ClickDecision();
+		stage.ClickDecision();
 		LoadingScreenStart();
 		Settle();
 		AssertScene( SceneManager.SceneType.MAIN_GAME );

@@ -162,10 +162,19 @@ public class ModeTests : GameTest
 		AssertScene( SceneManager.SceneType.GACHA );
 		Assert.Equal( 100, GameSaveData.GetHavePoint() );
 		Assert.True( GameSaveData.IsUnlockBall( Find<Scene_Gacha>().GetDataNo ) );
+
+		// Draws give NORMAL balls as well as rare ones.
+		bool normal = false;
+		for( int i = 0; i < 10 && !normal; ++i )
+		{
+			Find<Scene_Gacha>().SelectGetData();
+			normal = GameDataParams.GetBallData( Find<Scene_Gacha>().GetDataNo ).rarity == GameDataParams.Rarity.NORMAL;
+		}
+		Assert.True( normal );
 	}
 
 	[Fact]
-	public void AMiniGamePaysTenPointsAFallenPin()
+	public void AMiniGamePaysTenPointsAFallenPinAndTheCharacterRatesTheCount()
 	{
 		Find<Scene_Title>().ClickMiniGame();
 		Settle();
@@ -173,9 +182,10 @@ public class ModeTests : GameTest
 		Find<Scene_MiniGame>().CliclStart();
 		Assert.True( Host.StepUntil( () => SingletonCustom<MiniGameManager>.Instance.CheckGameState( MiniGameManager.GameStateType.THROW_WAIT ), 60 ) );
 		Bowling.Throw();
-		Bowling.KnockCount( 7 );
+		Bowling.KnockCount( 45 );
 		Assert.True( Host.StepUntil( () => GameSaveData.GetHavePoint() > 0, 600 ) );
-		Assert.Equal( 70, GameSaveData.GetHavePoint() );
+		Assert.Equal( 450, GameSaveData.GetHavePoint() );
+		Assert.Equal( "まぁまぁだな", ( (TextMesh)Wiring.Get( SingletonCustom<CharacterManager>.Instance, "wordText" ) ).text );
 		NoErrors();
 	}
 

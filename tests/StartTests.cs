@@ -46,7 +46,7 @@ public class StartTests : GameTest
 	public void BackKeyOnTheTitleShowsTheAppQuitDialog()
 	{
 		GameObject anchor = (GameObject)Wiring.Get( AdManager.Instance.appQuitDialog, "dialogAnchor" );
-		anchor.SetActive( false );
+		Assert.False( anchor.activeSelf );
 		Host.PressKey( KeyCode.Escape );
 		Host.Step();
 		Assert.True( anchor.activeSelf );

@@ -16,6 +16,7 @@ namespace UnityEngine.StandIn
 		{
 			Engine.Reset();
 			Random.rng = new System.Random( randomSeed );
+			LayerMask.s_Layers.Clear();
 			Application.OpenedUrls.Clear();
 			Application.QuitCalled = false;
 			Application.LoadedLevel = null;
@@ -58,6 +59,9 @@ namespace UnityEngine.StandIn
 			go.transform.SetParent( parent.transform, false );
 			return go;
 		}
+
+		// A layer of the project's settings, named as the game's code asks for it.
+		public static void NameLayer( string name, int layer ) { LayerMask.s_Layers[name] = layer; }
 
 		public static void PressKey( KeyCode key ) { Input.PressKey( key ); }
 		public static void TouchDown( float x, float y ) { Input.SetTouch( TouchPhase.Began, new Vector2( x, y ) ); }
