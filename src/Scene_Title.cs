@@ -33,9 +33,10 @@ public class Scene_Title : MonoBehaviour
 		SingletonCustom<SceneManager>.Instance.AddNowLayerCloseCallBack(LayerEnd);
 	}
 
+	//	シーン切り替え中はタップを受けない
 	bool IsActive()
 	{
-		return SingletonCustom<SceneManager>.Instance.GetNowLayerCloseCallBack() == LayerEnd;
+		return !SingletonCustom<SceneManager>.Instance.GetFadeFlg() && SingletonCustom<SceneManager>.Instance.GetNowLayerCloseCallBack() == LayerEnd;
 	}
 
 	/// <summary>

@@ -37,6 +37,8 @@ public class StateBaseClass : MonoBehaviourExtension
 	public static void SetPauseFlg( PAUSE_LEVEL _level )
 	{
 		mPauseLevel = _level;
+		//	全て止める時は時間も止める
+		Time.timeScale = _level == PAUSE_LEVEL.ALL ? 0.0f : 1.0f;
 	}
 
 	//========================================================================//

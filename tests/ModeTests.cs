@@ -103,9 +103,14 @@ public class ModeTests : GameTest
 		Settle();
 		AssertScene( SceneManager.SceneType.TITLE );
 
-		// A time-limited stage fails when its time is up, with no throw; retry starts it again at once.
+		// A time-limited stage fails when its time is up, with no throw, and not while it is paused;
+		// retry starts it again at once.
 		ToChallengeSelect();
 		PlayStage( World.STAGE_TIME );
+		Find<Scene_Challenge>().ClickPauseBtn();
+		Host.StepSeconds( World.CHALLENGE_TIME_LIMIT + 1f );
+		Assert.False( Scene_Challenge.isStageFailed );
+		Find<ChallengePause>().ClickReturnBtn();
 		Host.StepSeconds( World.CHALLENGE_TIME_LIMIT - 1f );
 		Assert.False( Scene_Challenge.isStageFailed );
 		Assert.True( ResultShown() );

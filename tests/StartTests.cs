@@ -40,6 +40,7 @@ public class StartTests : GameTest
 		// A second tap during the fade is dropped.
 		Find<Scene_Title>().ClickGacha();
 		Assert.True( Scene.CheckNextScene( SceneManager.SceneType.CHALLENGE_SELECT ) );
+		Assert.True( GameSaveData.CheckSelectGameMode( GameSaveData.MainGameMode.CHALLENGE ) );
 	}
 
 	[Fact]
