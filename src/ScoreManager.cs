@@ -649,9 +649,11 @@ public class ScoreManager : SingletonCustom<ScoreManager>
 	}
 
 	/// <summary>
-	/// 隣り合うピンか: side by side in a row, or front/back neighbours in the next row
+	/// 隣り合うピンか: side by side in a row while the pin immediately ahead of and between them
+	/// stands, front/back neighbours in the next row, or one straight behind the other two rows
+	/// back (nothing stands between those)
 	/// </summary>
-	private static bool IsNextPin( int _a, int _b )
+	private static bool IsNextPin( int _a, int _b, bool[] _pinStand )
 	{
 		int rowA = PIN_ROW[_a];
 		int rowB = PIN_ROW[_b];
@@ -659,18 +661,27 @@ public class ScoreManager : SingletonCustom<ScoreManager>
 		int colB = PIN_COLUMN[_b];
 		if( rowA == rowB )
 		{
-			return Mathf.Abs( colA - colB ) == 1;
+			return Mathf.Abs( colA - colB ) == 1 && _pinStand[PinIndex( rowA - 1, Mathf.Min( colA, colB ) )];
 		}
-		// pin (row, col) stands in front of (row + 1, col) and (row + 1, col + 1)
+		if( rowA > rowB )
+		{
+			return IsNextPin( _b, _a, _pinStand );
+		}
+		// pin (row, col) stands in front of (row + 1, col) and (row + 1, col + 1), and straight
+		// ahead of (row + 2, col + 1)
 		if( rowB == rowA + 1 )
 		{
 			return colB == colA || colB == colA + 1;
 		}
-		if( rowA == rowB + 1 )
-		{
-			return colA == colB || colA == colB + 1;
-		}
-		return false;
+		return rowB == rowA + 2 && colB == colA + 1;
+	}
+
+	/// <summary>
+	/// 列と列内の位置のピン番号
+	/// </summary>
+	private static int PinIndex( int _row, int _col )
+	{
+		return _row * ( _row + 1 ) / 2 + _col;
 	}
 
 	/// <summary>
@@ -695,7 +706,7 @@ public class ScoreManager : SingletonCustom<ScoreManager>
 				int pin = stack.Pop();
 				for( int j = 0 ; j < PIN_NUM ; j++ )
 				{
-					if( _pinStand[j] && !check[j] && IsNextPin( pin, j ) )
+					if( _pinStand[j] && !check[j] && IsNextPin( pin, j, _pinStand ) )
 					{
 						check[j] = true;
 						stack.Push( j );

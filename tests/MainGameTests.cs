@@ -215,6 +215,16 @@ public class MainGameTests : GameTest
 		return score.GetScoreData( 0 );
 	}
 
+	// Whether the first ball's leave (the standing pins, numbered 1 to 10) is a split.
+	private static bool Split( params int[] standing )
+	{
+		bool[] stand = new bool[10];
+		foreach( int p in standing ) stand[p - 1] = true;
+		Bowling.Score.Init( 1, 3, false );
+		Bowling.Score.SetScore( 0, 0, 0, stand, false );
+		return Bowling.Score.GetScoreData( 0 ).frameList[0].IsSplit( 0 );
+	}
+
 	private static bool[] Rack()
 	{
 		bool[] stand = new bool[10];
@@ -254,6 +264,16 @@ public class MainGameTests : GameTest
 		// A strike waits for its two balls before its frame counts.
 		Roll( 3, 10, 3 );
 		Assert.Equal( -1, score.GetTotalScore( 0 ) );
+
+		// A split: the head pin down and a pin down between, or immediately ahead of and between,
+		// two standing pins.
+		Assert.True( Split( 7, 10 ) );
+		Assert.True( Split( 4, 6 ) );
+		Assert.True( Split( 5, 6 ) );
+		Assert.True( Split( 3, 10 ) );
+		Assert.False( Split( 2, 8 ) );
+		Assert.False( Split( 1, 2, 4 ) );
+		Assert.False( Split( 2, 4, 5, 8 ) );
 
 		// Three fouls disqualify, and the member's game is over.
 		score.Init( 1, 3, false );
