@@ -104,6 +104,7 @@ public static partial class World
 		l["Scene_StageSelect.btnList"] = STAGE_NUM + 1;
 		l["Scene_GameSelect.enemyStrengttButtonList"] = Scene_GameSelect.EnemyStrengthTextList.Length;
 		l["Scene_BallSelect.ballButton"] = GameDataParams.GetBallNum();
+		l["Scene_ChallengeSelect.stageClearObj"] = ChallengeData.STAGE_ONESET_NUM;
 		l["DM.button"] = 2;
 		l["DM.buttonText"] = 2;
 		l["AppQuitDialog.btnTex"] = 2;

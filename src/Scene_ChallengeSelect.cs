@@ -14,6 +14,10 @@ public class Scene_ChallengeSelect : MonoBehaviour
 	[Header("エリアごとのロック表示")]
 	private GameObject[] areaLockObj;
 
+	[SerializeField]
+	[Header("ステージごとのクリア表示")]
+	private GameObject[] stageClearObj;
+
 	private int selectAreaNo;		//	選択中のエリア
 
 	//========================================================================//
@@ -78,6 +82,11 @@ public class Scene_ChallengeSelect : MonoBehaviour
 		for( int i = 0; i < areaLockObj.Length; ++i )
 		{
 			areaLockObj[i].SetActive( !IsAreaUnlock( i ) );
+		}
+		//	選択中のエリアのステージごとのクリア
+		for( int i = 0; i < stageClearObj.Length; ++i )
+		{
+			stageClearObj[i].SetActive( GameSaveData.IsChallengeClear( selectAreaNo, i ) );
 		}
 	}
 

@@ -22,6 +22,12 @@ public class ModeTests : GameTest
 		Assert.True( Bowling.WaitForThrowWait() );
 	}
 
+	// Whether challenge select shows the selected area's stage cleared.
+	private static bool ClearShown( int stage )
+	{
+		return ( (GameObject[])Wiring.Get( Find<Scene_ChallengeSelect>(), "stageClearObj" ) )[stage].activeSelf;
+	}
+
 	private static void ToChallengeSelect()
 	{
 		Find<Scene_Title>().ClickChallenge();
@@ -35,8 +41,10 @@ public class ModeTests : GameTest
 		// Three other stages of area 0 are cleared already: the four below make the seven needed.
 		foreach( int s in new[] { 7, 8, 9 } ) GameSaveData.SetChallengeClearData( 0, s );
 		ToChallengeSelect();
+		Assert.True( ClearShown( 7 ) );
 		foreach( int s in new[] { World.STAGE_DROP, World.STAGE_FALL, World.STAGE_CONTACT, World.STAGE_SPLIT } )
 		{
+			Assert.False( ClearShown( s ) );
 			// Area 1 stays locked until the last of them: the select screen refuses it.
 			Scene_ChallengeSelect select = Find<Scene_ChallengeSelect>();
 			select.ClickAreaSelect( 1 );
@@ -72,6 +80,7 @@ public class ModeTests : GameTest
 			result.ClickChallengeBtn();
 			Settle();
 			AssertScene( SceneManager.SceneType.CHALLENGE_SELECT );
+			Assert.True( ClearShown( s ) );
 		}
 
 		// Area 1 is open now.
