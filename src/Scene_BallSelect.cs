@@ -12,6 +12,8 @@ public class Scene_BallSelect : MonoBehaviour
 
 	//	今選んでいるプレイヤー
 	private int selectPlayerNo;
+	//	ボタンの設定済み
+	private bool isInit;
 
 	private void OnEnable()
 	{
@@ -22,11 +24,20 @@ public class Scene_BallSelect : MonoBehaviour
 		ballSelectManager.SettingLayout(GameSaveData.GetPlayerNum() == 1 || GameSaveData.CheckSelectGameMode(GameSaveData.MainGameMode.SINGLE));
 		ballSelectManager.Init();
 
+		//	ボタンの設定は一度だけ、以後は開放状態だけ更新
 		int[] order = SingletonCustom<BallListManager>.Instance.GetSelectOrder();
 		for (int i = 0; i < ballButton.Length && i < order.Length; i++)
 		{
-			ballButton[i].SetData(i, order[i], SingletonCustom<BallListManager>.Instance.GetMesh(order[i]), SingletonCustom<BallListManager>.Instance.GetMaterial(order[i]), ClickBall, GameSaveData.IsUnlockBall(order[i]));
+			if (isInit)
+			{
+				ballButton[i].SetUnlockData(GameSaveData.IsUnlockBall(order[i]));
+			}
+			else
+			{
+				ballButton[i].SetData(i, order[i], SingletonCustom<BallListManager>.Instance.GetMesh(order[i]), SingletonCustom<BallListManager>.Instance.GetMaterial(order[i]), ClickBall, GameSaveData.IsUnlockBall(order[i]));
+			}
 		}
+		isInit = true;
 		ballSelectManager.CreateBall(GameSaveData.GetSelectBallNo(SelectSlot()));
 	}
 

@@ -336,11 +336,15 @@ public class MainGameTests : GameTest
 		AssertScene( SceneManager.SceneType.BALL_SELECT );
 	}
 
-	// Taps the ball select's button of the ball.
+	// The ball select's button of the ball.
+	private static BallSelectButton BallButton( int ballNo )
+	{
+		return System.Array.Find( (BallSelectButton[])Wiring.Get( Find<Scene_BallSelect>(), "ballButton" ), b => (int)Wiring.Get( b, "ballNo" ) == ballNo );
+	}
+
 	private static void ClickBallButton( int ballNo )
 	{
-		BallSelectButton button = System.Array.Find( (BallSelectButton[])Wiring.Get( Find<Scene_BallSelect>(), "ballButton" ), b => (int)Wiring.Get( b, "ballNo" ) == ballNo );
-		Host.SendMessage( button.Button().gameObject, "OnClick" );
+		Host.SendMessage( BallButton( ballNo ).Button().gameObject, "OnClick" );
 	}
 
 	[Fact]
@@ -353,8 +357,16 @@ public class MainGameTests : GameTest
 		ClickBallButton( 3 );
 		Assert.Equal( 3, GameSaveData.GetSelectBallNo() );
 
-		// A ball the gacha gave.
+		// A ball the gacha gave: shown unlocked when the screen is visited again, its button set
+		// up once.
 		GameSaveData.SetUnlockBall( 10, true );
+		Find<Scene_BallSelect>().ClickDecision();
+		Settle();
+		Host.PressKey( KeyCode.Escape );
+		Settle();
+		AssertScene( SceneManager.SceneType.BALL_SELECT );
+		Assert.True( BallButton( 10 ).IsUnlock() );
+		Assert.Single( ( (System.Delegate)Wiring.Get( BallButton( 10 ).Button(), "clickEvent" ) ).GetInvocationList() );
 		ClickBallButton( 10 );
 		Find<Scene_BallSelect>().ClickDecision();
 		Settle();
