@@ -204,6 +204,8 @@ public class Scene_Online : MonoBehaviour
 			accessDialog.Hide();
 			if( _data.result == NiftyNetwork.RESULT.FAILED )
 			{
+				//	メインを隠す予約を取り消して戻る
+				onlineMain.CancelInvoke( "HideInvoke" );
 				accessFailedDialog.Show( OnlineAccessFailedDialog.FAILED_TYPE.NONE );
 				ToMain();
 				return;
@@ -212,6 +214,12 @@ public class Scene_Online : MonoBehaviour
 			ranking.max = SingletonCustom<NiftyNetwork>.Instance.dailyUser.Length;
 			ranking.SetData( SingletonCustom<NiftyNetwork>.Instance.dailyUser );
 			rankingFrame.SetActive( true );
+			//	二度目からは出来ている行を新しいリストで埋め直す(初回は InfiniteScroll.Start が埋める)
+			int row = 0;
+			foreach( RectTransform item in ranking.GetComponent<InfiniteScroll>().m_itemList )
+			{
+				ranking.OnUpdateItem( row++, item.gameObject );
+			}
 		} );
 	}
 
@@ -417,6 +425,10 @@ public class Scene_Online : MonoBehaviour
 				accessFailedDialog.Show( OnlineAccessFailedDialog.FAILED_TYPE.NONE );
 				return;
 			}
+			//	ルームマッチで使う名前・称号・ボール(ログインと同じ)
+			PlayerPrefs.SetString( OnlineMain.PREF_MY_NAME, myData.name );
+			PlayerPrefs.SetString( OnlineMain.PREF_MY_ACHIEVE, OnlineUserData.AchiveList[myData.achieve1, 0] + OnlineUserData.AchiveLinkList[myData.achieveLink] + OnlineUserData.AchiveList[myData.achieve2, 0] );
+			PlayerPrefs.SetInt( OnlineMain.PREF_MY_PEN, myData.kindPen );
 			ToMain();
 		} );
 	}

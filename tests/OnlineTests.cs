@@ -81,6 +81,21 @@ public class OnlineTests : GameTest
 		Host.PressKey( KeyCode.Escape );
 		Settle();
 		AssertScene( SceneManager.SceneType.TITLE );
+
+		// The room match, where the multi mode select now leads, shows the signed-up name.
+		Find<Scene_Title>().ClickMulti();
+		Settle();
+		Find<Scene_MultiModeSelect>().ClickOnLine();
+		Settle();
+		AssertScene( SceneManager.SceneType.ROOM_MATCH );
+		Scene_RoomMatch room = Find<Scene_RoomMatch>();
+		room.ClickSelectCreateBtn();
+		room.ClickPlayerNum( 2 );
+		room.ClickModeSet();
+		Host.Step( 3 );
+		Assert.Equal( "Me", Scene_RoomMatch.playerDataList[0].name );
+		GoTo( SceneManager.SceneType.TITLE );
+
 		Host.NcmbOnline = false;
 		GoTo( SceneManager.SceneType.ONLINE_BATTLE );
 		online = Find<Scene_Online>();
@@ -234,12 +249,23 @@ public class OnlineTests : GameTest
 		Assert.True( main.IsActive() );
 		Assert.Equal( OnlineMain.STATE_TYPE.NONE, main.StateType );
 
+		// Opened again, the list is the new one.
+		Host.NcmbSignUp( "C", "pw", new Dictionary<string, object> { { "battleWin", 11 } } );
+		Host.SendMessage( main.gameObject, "ClickRanking" );
+		Host.StepSeconds( 1f );
+		rows = frame.GetComponentsInChildren<OnlineRankBase>();
+		Assert.Equal( 4, rows.Length );
+		Assert.Equal( "C", ( (UnityEngine.UI.Text)Wiring.Get( rows[0], "nameText" ) ).text );
+		online.ClickRankingReturn();
+		Host.StepSeconds( 1f );
+
 		// Off line: the failure dialog, and the main screen again.
 		Host.NcmbOnline = false;
 		Host.SendMessage( main.gameObject, "ClickRanking" );
 		Host.StepSeconds( 1f );
 		Assert.True( Shown( online.accessFailedDialog ) );
 		Assert.False( frame.activeSelf );
+		Assert.True( ( (GameObject)Wiring.Get( main, "Frame" ) ).activeSelf );
 		Assert.Equal( Scene_Online.STATE_TYPE.MAIN, online.StateType );
 		NoErrors();
 	}

@@ -28,7 +28,9 @@ public class InfiniteScroll : UIBehaviour
 	public Direction direction = Direction.Vertical;
 	public OnItemChangedEvent onUpdateItem = new OnItemChangedEvent();
 
-	private List<RectTransform> m_Items = new List<RectTransform>();
+	// The rows, first shown first.
+	[NonSerialized]
+	public LinkedList<RectTransform> m_itemList = new LinkedList<RectTransform>();
 
 	// The size of one row along the scroll axis.
 	public float ItemScale
@@ -50,7 +52,7 @@ public class InfiniteScroll : UIBehaviour
 				item.name = itemPrototype.name + i;
 				item.gameObject.SetActive( true );
 				item.localPosition = direction == Direction.Vertical ? new Vector3( 0f, -ItemScale * i, 0f ) : new Vector3( ItemScale * i, 0f, 0f );
-				m_Items.Add( item );
+				m_itemList.AddLast( item );
 			}
 			itemPrototype.gameObject.SetActive( false );
 		}
@@ -60,9 +62,10 @@ public class InfiniteScroll : UIBehaviour
 			setup.OnPostSetupItems();
 		}
 
-		for( int i = 0; i < m_Items.Count; ++i )
+		int no = 0;
+		foreach( RectTransform item in m_itemList )
 		{
-			onUpdateItem.Invoke( i, m_Items[i].gameObject );
+			onUpdateItem.Invoke( no++, item.gameObject );
 		}
 	}
 }
