@@ -1,8 +1,8 @@
 // The game's main scene as the host builds it: the persistent root objects with their components
 // and the references the scene would set, and the prefabs that the game loads from Resources
-// (scenes, UI parts, effects, ball and pins, sounds), each a blank object carrying its script.
-// Art and engine scenes are not here. Types are named as text so that the host still builds while
-// some of the game's files are out of the build.
+// (scenes, UI parts, effects, ball and pins, sounds), each a blank object carrying its script, with
+// the places and colliders that touch needs (the throw panels, the lane's ThrowVecCheck plane under
+// the stage camera). Art and engine scenes are not here.
 using System;
 using System.Collections.Generic;
 using UnityEngine;

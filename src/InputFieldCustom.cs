@@ -28,15 +28,4 @@ public class InputFieldCustom : MonoBehaviour
 		get { return InputField.text; }
 		set { InputField.text = value; }
 	}
-
-	/// <summary>
-	/// 入力欄が押された(入力開始)
-	/// </summary>
-	public void OnSelect()
-	{
-		if (OnInputStart != null)
-		{
-			OnInputStart();
-		}
-	}
 }

@@ -72,8 +72,8 @@ public class NiftyNetwork : SingletonCustom<NiftyNetwork>
 	private const string PREF_LOGIN_NAME = "PREF_NCMB_USER_NAME";
 	private const string PREF_LOGIN_PASSWORD = "PREF_NCMB_PASSWORD";
 
-	//	プロフィール登録済み(Scene_MultiModeSelectが見る)
-	private const string DEFINE_SIGN_UP = "DEFINE_SIGN_UP";
+	//	プロフィール登録済み(Scene_MultiModeSelect、Scene_Onlineが見る)
+	public const string DEFINE_SIGN_UP = "DEFINE_SIGN_UP";
 
 	[Header("通信中にネイティブ広告を出すか")]
 	public bool popNaiveAd;
@@ -355,7 +355,6 @@ public class NiftyNetwork : SingletonCustom<NiftyNetwork>
 
 	private void Failed( Action<ReturnData> _callBack, NCMBException _error )
 	{
-		Debug.Log( "通信失敗 " + _error.ErrorCode + " " + _error.ErrorMessage );
 		Finish( _callBack, RESULT.FAILED );
 	}
 

@@ -12,11 +12,9 @@ public class OnlineHelpDialog : OnlineDialogBase
 	{
 		HELP_MAIN,
 	};
-	public DIALOG_TYPE dialogType;
 
 	public void Show( DIALOG_TYPE type )
 	{
-		dialogType = type;
 		ShowDialog( (int)type );
 	}
 

@@ -75,8 +75,6 @@ public class Scene_Online : MonoBehaviour
 	private const int AGE_MAX = 99;
 	//	対戦相手が出てから対戦演出までの時間(地図が相手の住所に止まるまで)
 	private const float FASE1_WAIT_TIME = 1.0f;
-	//	プロフィール登録済み
-	private const string DEFINE_SIGN_UP = "DEFINE_SIGN_UP";
 
 	//	対戦演出を始めたか
 	private bool isPlayFase1;
@@ -148,7 +146,7 @@ public class Scene_Online : MonoBehaviour
 	/// </summary>
 	public void ToStart()
 	{
-		if( PlayerPrefs.GetInt( DEFINE_SIGN_UP, 0 ) == 0 )
+		if( PlayerPrefs.GetInt( NiftyNetwork.DEFINE_SIGN_UP, 0 ) == 0 )
 		{
 			ToProfile( 0f );
 		}
@@ -444,7 +442,7 @@ public class Scene_Online : MonoBehaviour
 		}
 		SingletonCustom<AudioManager>.Instance.SePlay( AudioManager.SE_INDEX.BUTTON_COMMON );
 
-		if( PlayerPrefs.GetInt( DEFINE_SIGN_UP, 0 ) == 0 )
+		if( PlayerPrefs.GetInt( NiftyNetwork.DEFINE_SIGN_UP, 0 ) == 0 )
 		{
 			ToTitle();
 			return;

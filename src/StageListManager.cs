@@ -22,15 +22,11 @@ public class StageListManager : SingletonCustom<StageListManager>
 	}
 
 	/// <summary>
-	/// ステージを作る(GameObjectならそのまま、他はその部品を返す)
+	/// ステージを作り、その部品を返す
 	/// </summary>
 	public T InstantiateObj<T>(int _no, Vector3 _pos, Quaternion _rot, Transform _parent = null)
 	{
 		GameObject obj = (GameObject)Instantiate(stageList[_no].gameObject, _pos, _rot, _parent);
-		if (typeof(T) == typeof(GameObject))
-		{
-			return (T)System.Convert.ChangeType(obj, typeof(T));
-		}
 		return obj.GetComponent<T>();
 	}
 }

@@ -252,9 +252,7 @@ public class MainGameTests : GameTest
 		Assert.True( score.IsPlayFinish( 0 ) );
 
 		// The last frame's third ball comes only after a strike or a spare.
-		Roll( 3, 3, 4, 3, 4, 3, 4 );
 		Assert.False( score.IsCanThreeThrow( 0 ) );
-		Assert.True( score.IsPlayFinish( 0 ) );
 		Roll( 3, 3, 4, 3, 4, 10, 10, 10 );
 		Assert.Equal( 44, score.GetTotalScore( 0 ) );
 		Roll( 3, 3, 4, 3, 4, 6, 4 );

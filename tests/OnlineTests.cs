@@ -10,7 +10,7 @@ public class OnlineTests : GameTest
 {
 	private static NiftyNetwork Net { get { return SingletonCustom<NiftyNetwork>.Instance; } }
 
-	private static OnlineMain Main( Scene_Online online ) { return (OnlineMain)Wiring.Get( online, "onlineMain" ); }
+	private static OnlineMain MainScreen( Scene_Online online ) { return (OnlineMain)Wiring.Get( online, "onlineMain" ); }
 
 	private static bool Shown( object dialog ) { return ( (GameObject)Wiring.Get( dialog, "Frame" ) ).activeSelf; }
 
@@ -34,7 +34,7 @@ public class OnlineTests : GameTest
 		( (InputFieldCustom)Wiring.Get( online, "nameInput" ) ).Text = "Me";
 		online.ClickProfileDecide();
 		Host.StepSeconds( 1f );
-		Assert.Equal( OnlineMain.STATE_TYPE.NONE, Main( online ).StateType );
+		Assert.Equal( OnlineMain.STATE_TYPE.NONE, MainScreen( online ).StateType );
 		return online;
 	}
 
@@ -125,7 +125,7 @@ public class OnlineTests : GameTest
 	{
 		GameSaveData.SetPlayFrameNum( 0 );
 		Scene_Online online = SignUp();
-		OnlineMain main = Main( online );
+		OnlineMain main = MainScreen( online );
 
 		// No other user: the search fails and the main screen waits again.
 		main.ClickFind();
@@ -183,7 +183,7 @@ public class OnlineTests : GameTest
 		Assert.Equal( 3L, Host.NcmbRows( "user" ).Find( r => (string)r["objectId"] == rivalId )["battleWin"] );
 		online = Find<Scene_Online>();
 		Assert.Equal( 1, online.myData.lose );
-		Assert.Equal( OnlineMain.STATE_TYPE.NONE, Main( online ).StateType );
+		Assert.Equal( OnlineMain.STATE_TYPE.NONE, MainScreen( online ).StateType );
 		Assert.True( Shown( online.battleDialog ) );
 		Assert.Equal( OnlineBattleDialog.DIALOG_TYPE.BATTLE_LOSE, online.battleDialog.dialogType );
 		Assert.Equal( 0, PlayerPrefs.GetInt( OnlineMain.DEFINE_BATTLE ) );
@@ -196,7 +196,7 @@ public class OnlineTests : GameTest
 		// The day is the backend's, not the device's.
 		Host.NcmbClock = new DateTime( 2030, 6, 15, 12, 0, 0, DateTimeKind.Utc );
 		Scene_Online online = SignUp();
-		OnlineMain main = Main( online );
+		OnlineMain main = MainScreen( online );
 		Host.NcmbSignUp( "Rival", "pw" );
 		string key = "DEFINE_BATTLE_NUM_" + new DateTime( 2030, 6, 15, 12, 0, 0, DateTimeKind.Utc ).ToLocalTime().ToString( "yyyy/MM/dd" );
 		PlayerPrefs.SetInt( key, 5 );
@@ -225,7 +225,7 @@ public class OnlineTests : GameTest
 	public void TheRankingListsUsersByWinsAndMarksThePlayersOwnRow()
 	{
 		Scene_Online online = SignUp();
-		OnlineMain main = Main( online );
+		OnlineMain main = MainScreen( online );
 		Host.NcmbUpdate( "user", Net.GetUserId(), new Dictionary<string, object> { { "battleWin", 7 } } );
 		Host.NcmbSignUp( "A", "pw", new Dictionary<string, object> { { "battleWin", 5 } } );
 		Host.NcmbSignUp( "B", "pw", new Dictionary<string, object> { { "battleWin", 9 } } );

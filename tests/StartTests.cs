@@ -10,6 +10,8 @@ public class StartTests : GameTest
 	{
 		Scene_Title title = Find<Scene_Title>();
 		title.ClickSingle();
+		// A second tap during the fade is dropped, and the mode stays.
+		title.ClickGacha();
 		Settle();
 		Assert.True( Scene.CheckNowScene( SceneManager.SceneType.GAME_SELECT ) );
 		Assert.True( GameSaveData.CheckSelectGameMode( GameSaveData.MainGameMode.SINGLE ) );
@@ -29,18 +31,6 @@ public class StartTests : GameTest
 		Assert.True( game == null );
 		Assert.Same( title, Find<Scene_Title>() );
 		NoErrors();
-	}
-
-	[Fact]
-	public void TitleHandlersSetTheModeTheyImply()
-	{
-		Find<Scene_Title>().ClickChallenge();
-		Assert.True( Scene.CheckNextScene( SceneManager.SceneType.CHALLENGE_SELECT ) );
-		Assert.True( GameSaveData.CheckSelectGameMode( GameSaveData.MainGameMode.CHALLENGE ) );
-		// A second tap during the fade is dropped.
-		Find<Scene_Title>().ClickGacha();
-		Assert.True( Scene.CheckNextScene( SceneManager.SceneType.CHALLENGE_SELECT ) );
-		Assert.True( GameSaveData.CheckSelectGameMode( GameSaveData.MainGameMode.CHALLENGE ) );
 	}
 
 	[Fact]
