@@ -1,5 +1,5 @@
-// The host's side of the NCMB stand-in: take the backend off line, fix its clock, add users and
-// rows directly (no frame, no callback), and read what a class holds. The game never calls it.
+// The host's side of the NCMB stand-in: take the backend off line, fix its clock, add users and set
+// their fields directly (no frame, no callback), and read what a class holds. The game never calls it.
 using System;
 using System.Collections.Generic;
 using NCMB;
@@ -36,24 +36,15 @@ namespace UnityEngine.StandIn
 			return NCMBBackend.Insert( NCMBBackend.USER_CLASS, values, password ).objectId;
 		}
 
-		// A new row of the class; returns its objectId
-		public static string NcmbSave( string className, IDictionary<string, object> fields )
-		{
-			if( className == NCMBBackend.USER_CLASS ) throw new ArgumentException( "Users are added with NcmbSignUp." );
-			return NCMBBackend.Insert( className, fields ?? new Dictionary<string, object>(), null ).objectId;
-		}
-
 		// Sets fields of a stored row (a user's too)
 		public static void NcmbUpdate( string className, string objectId, IDictionary<string, object> fields )
 		{
 			NCMBBackend.Update( className, objectId, fields, null, null );
 		}
 
-		public static bool NcmbDelete( string className, string objectId ) { return NCMBBackend.Delete( className, objectId ); }
-
 		// The class's rows in the order they were added, copied: objectId, createDate, updateDate and
-		// the fields as the backend keeps them (long, double, string, bool, DateTime, List<object>,
-		// Dictionary<string, object>); a user's password is left out
+		// the fields as the backend keeps them (long, double, string, bool, DateTime); a user's
+		// password is left out
 		public static List<Dictionary<string, object>> NcmbRows( string className )
 		{
 			List<Dictionary<string, object>> list = new List<Dictionary<string, object>>();

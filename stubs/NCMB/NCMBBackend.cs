@@ -2,7 +2,6 @@
 // with their fields, users with their passwords, queries, and the request queue that answers each
 // call on the next frame, as the SDK's callbacks come later. Reset with the engine (Host.Reset).
 using System;
-using System.Collections;
 using System.Collections.Generic;
 using System.Globalization;
 using UnityEngine;
@@ -34,10 +33,10 @@ namespace NCMB.Internal
 		}
 	}
 
+	// key $ne value: a matching row's key holds something else (or nothing)
 	internal sealed class NCMBCondition
 	{
 		public string key;
-		public string op;		// $eq, $ne, $gt, $gte, $lt, $lte
 		public object value;
 	}
 
@@ -242,14 +241,6 @@ namespace NCMB.Internal
 			return row;
 		}
 
-		internal static bool Delete( string className, string objectId )
-		{
-			NCMBRow row = Find( className, objectId );
-			if( row == null ) return false;
-			Rows( className ).Remove( row );
-			return true;
-		}
-
 		internal static NCMBRow LogIn( string userName, string password )
 		{
 			NCMBRow row = userName == null ? null : FindUserByName( userName );
@@ -326,26 +317,11 @@ namespace NCMB.Internal
 		{
 			object v;
 			bool has = row.TryGet( c.key, out v ) && v != null;
-			switch( c.op )
-			{
-			case "$eq": return c.value == null ? !has : has && ValueEquals( v, c.value );
-			case "$ne": return c.value == null ? has : !has || !ValueEquals( v, c.value );
-			}
-			if( !has || c.value == null || TypeRank( v ) != TypeRank( c.value ) ) return false;
-			int cmp = OrderCompare( v, c.value );
-			switch( c.op )
-			{
-			case "$gt": return cmp > 0;
-			case "$gte": return cmp >= 0;
-			case "$lt": return cmp < 0;
-			case "$lte": return cmp <= 0;
-			}
-			return false;
+			return c.value == null ? has : !has || !ValueEquals( v, c.value );
 		}
 
 		//------------------------------------------------------------------
-		// Values: what the backend keeps is JSON-like: long, double, string, bool, DateTime (UTC),
-		// List<object>, Dictionary<string, object>, null
+		// Values: what the backend keeps is JSON-like: long, double, string, bool, DateTime (UTC), null
 		//------------------------------------------------------------------
 		internal static bool IsNumber( object v )
 		{
@@ -379,52 +355,13 @@ namespace NCMB.Internal
 			}
 			if( value is float ) return double.Parse( ((float)value).ToString( "R", CultureInfo.InvariantCulture ), CultureInfo.InvariantCulture );
 			if( value is double || value is decimal ) return Convert.ToDouble( value, CultureInfo.InvariantCulture );
-			NCMBObject obj = value as NCMBObject;
-			if( obj != null )
-			{
-				if( obj.ObjectId == null ) throw new NCMBException( new ArgumentException( "A pointer needs an object that has been saved." ) );
-				return new Dictionary<string, object> { { "__type", "Pointer" }, { "className", obj.ClassName }, { "objectId", obj.ObjectId } };
-			}
-			IDictionary dict = value as IDictionary;
-			if( dict != null )
-			{
-				Dictionary<string, object> d = new Dictionary<string, object>();
-				foreach( DictionaryEntry e in dict ) d[e.Key.ToString()] = Normalize( e.Value );
-				return d;
-			}
-			IEnumerable list = value as IEnumerable;
-			if( list != null )
-			{
-				List<object> l = new List<object>();
-				foreach( object o in list ) l.Add( Normalize( o ) );
-				return l;
-			}
 			throw new NCMBException( new ArgumentException( "Invalid type for value: " + value.GetType() ) );
 		}
 
-		// A deep copy of a stored value, so that the caller's changes stay out of the backend
-		internal static object Copy( object value )
-		{
-			Dictionary<string, object> dict = value as Dictionary<string, object>;
-			if( dict != null )
-			{
-				Dictionary<string, object> d = new Dictionary<string, object>();
-				foreach( KeyValuePair<string, object> kv in dict ) d[kv.Key] = Copy( kv.Value );
-				return d;
-			}
-			List<object> list = value as List<object>;
-			if( list != null )
-			{
-				List<object> l = new List<object>();
-				foreach( object o in list ) l.Add( Copy( o ) );
-				return l;
-			}
-			return value;
-		}
-
+		// A copy of a row's fields, so that the caller's changes stay out of the backend
 		internal static Dictionary<string, object> CopyFields( NCMBRow row )
 		{
-			return (Dictionary<string, object>)Copy( row.fields );
+			return new Dictionary<string, object>( row.fields );
 		}
 
 		// Sum of two numbers: long when both are whole, else double
@@ -434,17 +371,15 @@ namespace NCMB.Internal
 			return Convert.ToDouble( a, CultureInfo.InvariantCulture ) + Convert.ToDouble( b, CultureInfo.InvariantCulture );
 		}
 
-		// Sort order across types: null, numbers, strings, objects, lists, bools, dates
+		// Sort order across types: null, numbers, strings, bools, dates
 		private static int TypeRank( object v )
 		{
 			if( v == null ) return 0;
 			if( IsNumber( v ) ) return 1;
 			if( v is string ) return 2;
-			if( v is IDictionary ) return 3;
-			if( v is IList ) return 4;
-			if( v is bool ) return 5;
-			if( v is DateTime ) return 6;
-			return 7;
+			if( v is bool ) return 3;
+			if( v is DateTime ) return 4;
+			return 5;
 		}
 
 		internal static int OrderCompare( object a, object b )
@@ -457,8 +392,8 @@ namespace NCMB.Internal
 				if( IsIntegral( a ) && IsIntegral( b ) ) return Convert.ToInt64( a ).CompareTo( Convert.ToInt64( b ) );
 				return Convert.ToDouble( a, CultureInfo.InvariantCulture ).CompareTo( Convert.ToDouble( b, CultureInfo.InvariantCulture ) );
 			case 2: return string.CompareOrdinal( (string)a, (string)b );
-			case 5: return ((bool)a).CompareTo( (bool)b );
-			case 6: return ToUtc( (DateTime)a ).CompareTo( ToUtc( (DateTime)b ) );
+			case 3: return ((bool)a).CompareTo( (bool)b );
+			case 4: return ToUtc( (DateTime)a ).CompareTo( ToUtc( (DateTime)b ) );
 			}
 			return 0;
 		}
@@ -466,25 +401,7 @@ namespace NCMB.Internal
 		internal static bool ValueEquals( object a, object b )
 		{
 			if( a == null || b == null ) return a == null && b == null;
-			int ra = TypeRank( a );
-			if( ra != TypeRank( b ) ) return false;
-			if( ra == 3 )
-			{
-				IDictionary da = (IDictionary)a, db = (IDictionary)b;
-				if( da.Count != db.Count ) return false;
-				foreach( DictionaryEntry e in da )
-				{
-					if( !db.Contains( e.Key ) || !ValueEquals( e.Value, db[e.Key] ) ) return false;
-				}
-				return true;
-			}
-			if( ra == 4 )
-			{
-				IList la = (IList)a, lb = (IList)b;
-				if( la.Count != lb.Count ) return false;
-				for( int i = 0; i < la.Count; ++i ) if( !ValueEquals( la[i], lb[i] ) ) return false;
-				return true;
-			}
+			if( TypeRank( a ) != TypeRank( b ) ) return false;
 			return OrderCompare( a, b ) == 0;
 		}
 	}

@@ -7,7 +7,6 @@ namespace NCMB
 	[AttributeUsage( AttributeTargets.Class, Inherited = false )]
 	public sealed class NCMBClassNameAttribute : Attribute
 	{
-		public NCMBClassNameAttribute( string className ) { ClassName = className; }
-		public string ClassName { get; private set; }
+		public NCMBClassNameAttribute( string className ) { }
 	}
 }

@@ -21,7 +21,6 @@ namespace NCMB
 
 		private string m_ErrorMessage;
 
-		public NCMBException() : this( "" ) { }
 		public NCMBException( string message )
 		{
 			ErrorCode = "";
@@ -35,11 +34,7 @@ namespace NCMB
 		internal NCMBException( string code, string message ) : this( message ) { ErrorCode = code; }
 
 		public string ErrorCode { get; set; }
-		public string ErrorMessage
-		{
-			get { return m_ErrorMessage; }
-			set { m_ErrorMessage = value ?? ""; }
-		}
+		public string ErrorMessage { get { return m_ErrorMessage; } }
 		public override string Message { get { return m_ErrorMessage; } }
 		public override string ToString() { return "NCMBException " + ErrorCode + ": " + m_ErrorMessage; }
 	}

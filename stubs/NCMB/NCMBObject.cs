@@ -2,7 +2,7 @@
 // and fetched through the in-memory backend (NCMBBackend). Save sends only what changed since the
 // last save or fetch (Increment is added on the backend to what the row holds then). Values come
 // back from the backend as the SDK's JSON gives them: whole numbers as long, others as double,
-// lists as List<object>, dates as DateTime in UTC.
+// dates as DateTime in UTC.
 using System;
 using System.Collections.Generic;
 using NCMB.Internal;
@@ -26,9 +26,7 @@ namespace NCMB
 
 		public string ClassName { get; private set; }
 		public string ObjectId { get; set; }
-		public DateTime? CreateDate { get; internal set; }
 		public DateTime? UpdateDate { get; internal set; }
-		public ICollection<string> Keys { get { return new List<string>( m_Fields.Keys ); } }
 
 		// A missing key throws, as in the SDK: ask ContainsKey first
 		public object this[string key]
@@ -52,20 +50,11 @@ namespace NCMB
 			}
 		}
 
-		public void Add( string key, object value )
-		{
-			if( key != null && m_Fields.ContainsKey( key ) ) throw new NCMBException( new ArgumentException( "The key '" + key + "' is already on this object." ) );
-			this[key] = value;
-		}
-
 		public bool ContainsKey( string key ) { return key != null && m_Fields.ContainsKey( key ); }
 
-		public void Increment( string key ) { AddIncrement( key, 1L ); }
-		public void Increment( string key, long amount ) { AddIncrement( key, amount ); }
-		public void Increment( string key, double amount ) { AddIncrement( key, amount ); }
-
-		private void AddIncrement( string key, object amount )
+		public void Increment( string key )
 		{
+			object amount = 1L;
 			CheckKey( key );
 			object cur;
 			m_Fields.TryGetValue( key, out cur );
@@ -89,10 +78,9 @@ namespace NCMB
 		//==================================================================
 		// Save and fetch
 		//==================================================================
-		public void SaveAsync() { SaveAsync( null ); }
-		public virtual void SaveAsync( NCMBCallback callback ) { Save( ObjectId == null, callback ); }
+		// An object that is not stored yet (a user: signs up) is added
+		public void SaveAsync( NCMBCallback callback ) { Save( ObjectId == null, callback ); }
 
-		public void FetchAsync() { FetchAsync( null ); }
 		public void FetchAsync( NCMBCallback callback )
 		{
 			string id = ObjectId;
@@ -143,13 +131,12 @@ namespace NCMB
 					NCMBBackend.CheckOnline();
 					NCMBRow row = isNew ? NCMBBackend.Insert( ClassName, sets, password ) : NCMBBackend.Update( ClassName, id, sets, increments, password );
 					ObjectId = row.objectId;
-					CreateDate = row.createDate;
 					UpdateDate = row.updateDate;
 					// The backend's sum, unless the key was changed again meanwhile
 					foreach( string key in increments.Keys )
 					{
 						object v;
-						if( !m_Dirty.Contains( key ) && !m_Increments.ContainsKey( key ) && row.fields.TryGetValue( key, out v ) ) m_Fields[key] = NCMBBackend.Copy( v );
+						if( !m_Dirty.Contains( key ) && !m_Increments.ContainsKey( key ) && row.fields.TryGetValue( key, out v ) ) m_Fields[key] = v;
 					}
 					OnSaved( isNew );
 				}
@@ -183,7 +170,6 @@ namespace NCMB
 		internal void SetFromServer( NCMBRow row )
 		{
 			ObjectId = row.objectId;
-			CreateDate = row.createDate;
 			UpdateDate = row.updateDate;
 			m_Fields = NCMBBackend.CopyFields( row );
 			m_Dirty.Clear();

@@ -1,7 +1,7 @@
-// Stand-in for the NCMB Unity SDK's NCMBQuery<T>: conditions on one backend class (equal, not
-// equal, greater or less; numbers compare across int, long and double), order, Skip and Limit,
-// answered from the in-memory backend on the next frame. Without an order the newest rows come
-// first (createDate descending). Users are the class "user" (NCMBUser.GetQuery()).
+// Stand-in for the NCMB Unity SDK's NCMBQuery<T>: not-equal conditions on one backend class, a
+// descending order, Skip and Limit, answered from the in-memory backend on the next frame. Without
+// an order the newest rows come first (createDate descending). Users are the class "user"
+// (NCMBUser.GetQuery()).
 using System;
 using System.Collections.Generic;
 using NCMB.Internal;
@@ -21,14 +21,11 @@ namespace NCMB
 			ClassName = theClassName;
 		}
 
-		public static NCMBQuery<T> GetQuery( string className ) { return new NCMBQuery<T>( className ); }
-
 		public string ClassName { get; private set; }
 
 		// 1 to 1000, 100 when not set
 		public int Limit
 		{
-			get { return m_Limit; }
 			set
 			{
 				if( value < 1 || value > NCMBBackend.MAX_LIMIT ) throw new NCMBException( new ArgumentException( "Limit must be between 1 and 1000." ) );
@@ -38,7 +35,6 @@ namespace NCMB
 
 		public int Skip
 		{
-			get { return m_Skip; }
 			set
 			{
 				if( value < 0 ) throw new NCMBException( new ArgumentException( "Skip must not be negative." ) );
@@ -47,37 +43,25 @@ namespace NCMB
 		}
 
 		//==================================================================
-		// Conditions: equality replaces a key's other conditions; comparisons add to each other
+		// Conditions: a key's new condition replaces its old one
 		//==================================================================
-		public NCMBQuery<T> WhereEqualTo( string key, object value ) { return Where( key, "$eq", value ); }
-		public NCMBQuery<T> WhereNotEqualTo( string key, object value ) { return Where( key, "$ne", value ); }
-		public NCMBQuery<T> WhereGreaterThan( string key, object value ) { return Where( key, "$gt", value ); }
-		public NCMBQuery<T> WhereGreaterThanOrEqualTo( string key, object value ) { return Where( key, "$gte", value ); }
-		public NCMBQuery<T> WhereLessThan( string key, object value ) { return Where( key, "$lt", value ); }
-		public NCMBQuery<T> WhereLessThanOrEqualTo( string key, object value ) { return Where( key, "$lte", value ); }
-
-		private NCMBQuery<T> Where( string key, string op, object value )
+		public NCMBQuery<T> WhereNotEqualTo( string key, object value )
 		{
 			if( string.IsNullOrEmpty( key ) ) throw new NCMBException( new ArgumentException( "The key must not be empty." ) );
 			object stored = NCMBBackend.Normalize( value );
-			m_Where.RemoveAll( c => c.key == key && (op == "$eq" || c.op == "$eq" || c.op == op) );
-			m_Where.Add( new NCMBCondition { key = key, op = op, value = stored } );
+			m_Where.RemoveAll( c => c.key == key );
+			m_Where.Add( new NCMBCondition { key = key, value = stored } );
 			return this;
 		}
 
 		//==================================================================
-		// Order: OrderBy* starts over, Add*Order adds a later key
+		// Order: starts over with the key, highest first
 		//==================================================================
-		public NCMBQuery<T> OrderByAscending( string key ) { m_Order.Clear(); return AddOrder( key, false ); }
-		public NCMBQuery<T> OrderByDescending( string key ) { m_Order.Clear(); return AddOrder( key, true ); }
-		public NCMBQuery<T> AddAscendingOrder( string key ) { return AddOrder( key, false ); }
-		public NCMBQuery<T> AddDescendingOrder( string key ) { return AddOrder( key, true ); }
-
-		private NCMBQuery<T> AddOrder( string key, bool descending )
+		public NCMBQuery<T> OrderByDescending( string key )
 		{
 			if( string.IsNullOrEmpty( key ) ) throw new NCMBException( new ArgumentException( "The key must not be empty." ) );
-			m_Order.RemoveAll( o => o.key == key );
-			m_Order.Add( new NCMBOrder { key = key, descending = descending } );
+			m_Order.Clear();
+			m_Order.Add( new NCMBOrder { key = key, descending = true } );
 			return this;
 		}
 

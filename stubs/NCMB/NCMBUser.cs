@@ -9,7 +9,6 @@ namespace NCMB
 {
 	public class NCMBUser : NCMBObject
 	{
-		private string m_Password;
 		private string m_PendingPassword;
 
 		public NCMBUser() : base( NCMBBackend.USER_CLASS ) { }
@@ -29,26 +28,16 @@ namespace NCMB
 		// Sent with the next sign-up or save; the backend never gives it back
 		public string Password
 		{
-			get { return m_Password; }
-			set
-			{
-				m_Password = value;
-				m_PendingPassword = value;
-			}
+			set { m_PendingPassword = value; }
 		}
 
 		public static NCMBQuery<NCMBUser> GetQuery() { return new NCMBQuery<NCMBUser>( NCMBBackend.USER_CLASS ); }
 
 		//==================================================================
-		// Sign up, log in, log out
+		// Sign up, log in
 		//==================================================================
-		public void SignUpAsync() { SignUpAsync( null ); }
 		public void SignUpAsync( NCMBCallback callback ) { Save( true, callback ); }
 
-		// A user that is not stored yet signs up
-		public override void SaveAsync( NCMBCallback callback ) { Save( ObjectId == null, callback ); }
-
-		public static void LogInAsync( string name, string password ) { LogInAsync( name, password, null ); }
 		public static void LogInAsync( string name, string password, NCMBCallback callback )
 		{
 			NCMBBackend.Send( () =>
@@ -60,22 +49,6 @@ namespace NCMB
 					NCMBUser user = new NCMBUser();
 					user.SetFromServer( NCMBBackend.LogIn( name, password ) );
 					NCMBBackend.CurrentUser = user;
-				}
-				catch( NCMBException e ) { error = e; }
-				if( callback != null ) callback( error );
-			} );
-		}
-
-		public static void LogOutAsync() { LogOutAsync( null ); }
-		public static void LogOutAsync( NCMBCallback callback )
-		{
-			NCMBBackend.Send( () =>
-			{
-				NCMBException error = null;
-				try
-				{
-					NCMBBackend.CheckOnline();
-					NCMBBackend.CurrentUser = null;
 				}
 				catch( NCMBException e ) { error = e; }
 				if( callback != null ) callback( error );
