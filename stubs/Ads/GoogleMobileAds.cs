@@ -10,10 +10,9 @@ namespace GoogleMobileAds.Api
 
 	public class AdSize
 	{
-		internal readonly int m_Width, m_Height;
-		private AdSize( int width, int height ) { m_Width = width; m_Height = height; }
-		public static readonly AdSize Banner = new AdSize( 320, 50 );
-		public static readonly AdSize MediumRectangle = new AdSize( 300, 250 );
+		private AdSize() { }
+		public static readonly AdSize Banner = new AdSize();
+		public static readonly AdSize MediumRectangle = new AdSize();
 	}
 
 	public class AdRequest
@@ -30,21 +29,12 @@ namespace GoogleMobileAds.Api
 
 	public class BannerView
 	{
-		private readonly string m_AdUnitId;
-		private readonly AdSize m_Size;
-		private readonly AdPosition m_Position;
-		private bool m_Visible = true;
 		private bool m_Destroyed;
 
 		public event EventHandler<EventArgs> OnAdLoaded;
 		public event EventHandler<AdFailedToLoadEventArgs> OnAdFailedToLoad;
 
-		public BannerView( string adUnitId, AdSize adSize, AdPosition position )
-		{
-			m_AdUnitId = adUnitId;
-			m_Size = adSize;
-			m_Position = position;
-		}
+		public BannerView( string adUnitId, AdSize adSize, AdPosition position ) { }
 
 		// No ad is there to fill the banner: the request fails on the next frame.
 		public void LoadAd( AdRequest request )
@@ -57,22 +47,19 @@ namespace GoogleMobileAds.Api
 				if( failed != null ) failed( this, new AdFailedToLoadEventArgs() );
 			} );
 		}
-		public void Show() { m_Visible = true; }
-		public void Hide() { m_Visible = false; }
+		public void Show() { }
+		public void Hide() { }
 		public void Destroy() { m_Destroyed = true; }
 	}
 
 	public class InterstitialAd
 	{
-		private readonly string m_AdUnitId;
-		private bool m_Destroyed;
-
-		public InterstitialAd( string adUnitId ) { m_AdUnitId = adUnitId; }
+		public InterstitialAd( string adUnitId ) { }
 
 		// No ad comes back, so the interstitial stays unloaded.
 		public void LoadAd( AdRequest request ) { }
 		public bool IsLoaded() { return false; }
 		public void Show() { }
-		public void Destroy() { m_Destroyed = true; }
+		public void Destroy() { }
 	}
 }

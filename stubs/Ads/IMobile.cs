@@ -2,7 +2,6 @@
 // register and start but never get an ad, so nothing is shown. A native ad request answers on
 // the next frame with one empty slot (a null ad object).
 using System;
-using System.Collections.Generic;
 using UnityEngine;
 using UnityEngine.StandIn;
 
@@ -42,12 +41,10 @@ public static class IMobileSdkAdsUnityPlugin
 // One native ad as the SDK hands it out; the stand-in never has one to hand out.
 public class IMobileNativeAdObject
 {
-	private readonly List<GameObject> m_ClickTargets = new List<GameObject>();
-
 	public string AdTitle { get; } = "";
 	public string AdDescription { get; } = "";
 	public Texture2D AdImage { get; }
 
-	// A click on the object would open the ad.
-	public void setClickListener( GameObject target ) { m_ClickTargets.Add( target ); }
+	// A click on the object would open the ad; no ad, so nothing to open.
+	public void setClickListener( GameObject target ) { }
 }

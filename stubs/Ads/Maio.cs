@@ -9,7 +9,7 @@ using UnityEngine.StandIn;
 
 public static class Maio
 {
-	public enum FailReason { Unknown, AdStockOut, NetworkConnection }
+	public enum FailReason { Unknown, AdStockOut }
 
 	// Seconds of the stand-in video, and where a skip leaves it.
 	private const int VIDEO_SECONDS = 15;
