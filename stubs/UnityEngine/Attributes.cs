@@ -15,29 +15,24 @@ namespace UnityEngine
 
 	public sealed class HeaderAttribute : PropertyAttribute
 	{
-		public readonly string header;
-		public HeaderAttribute( string header ) { this.header = header; }
+		public HeaderAttribute( string header ) { }
 	}
 
 	public sealed class RangeAttribute : PropertyAttribute
 	{
-		public readonly float min, max;
-		public RangeAttribute( float min, float max ) { this.min = min; this.max = max; }
+		public RangeAttribute( float min, float max ) { }
 	}
 
 	public sealed class SpaceAttribute : PropertyAttribute
 	{
-		public readonly float height;
-		public SpaceAttribute() { height = 8; }
-		public SpaceAttribute( float height ) { this.height = height; }
+		public SpaceAttribute( float height ) { }
 	}
 
 	[AttributeUsage( AttributeTargets.Class, AllowMultiple = true, Inherited = true )]
 	public sealed class RequireComponent : Attribute
 	{
-		public Type m_Type0, m_Type1;
+		public Type m_Type0;
 		public RequireComponent( Type requiredComponent ) { m_Type0 = requiredComponent; }
-		public RequireComponent( Type requiredComponent, Type requiredComponent2 ) { m_Type0 = requiredComponent; m_Type1 = requiredComponent2; }
 	}
 
 	[AttributeUsage( AttributeTargets.Class )]

@@ -25,8 +25,6 @@ namespace UnityEngine
 			set { m_GameObject.tag = value; }
 		}
 		public T GetComponent<T>() { return m_GameObject.GetComponent<T>(); }
-		public Component GetComponent( Type type ) { return m_GameObject.GetComponent( type ); }
-		public T GetComponentInChildren<T>() { return m_GameObject.GetComponentInChildren<T>(); }
 		public T GetComponentInChildren<T>( bool includeInactive ) { return m_GameObject.GetComponentInChildren<T>( includeInactive ); }
 		public T[] GetComponentsInChildren<T>() { return m_GameObject.GetComponentsInChildren<T>(); }
 		public T[] GetComponentsInChildren<T>( bool includeInactive ) { return m_GameObject.GetComponentsInChildren<T>( includeInactive ); }

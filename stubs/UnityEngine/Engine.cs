@@ -72,10 +72,8 @@ namespace UnityEngine
 		{
 			foreach( RequireComponent rc in type.GetCustomAttributes( typeof( RequireComponent ), true ) )
 			{
-				foreach( Type t in new Type[] { rc.m_Type0, rc.m_Type1 } )
-				{
-					if( t != null && go.GetComponent( t ) == null ) go.AddComponent( t );
-				}
+				Type t = rc.m_Type0;
+				if( t != null && go.GetComponent( t ) == null ) go.AddComponent( t );
 			}
 		}
 
@@ -270,7 +268,6 @@ namespace UnityEngine
 			co.wait = y;
 			co.resumeFrame = Time.frameCount + 1;
 			if( y is WaitForSeconds ws ) co.resumeTime = Time.time + ws.m_Seconds;
-			else if( y is WaitForSecondsRealtime wr ) co.resumeTime = Time.realtimeSinceStartup + wr.m_Seconds;
 			else if( y is IEnumerator nested && !( y is CustomYieldInstruction ) ) co.wait = StartCoroutine( co.owner, nested, null );
 		}
 
@@ -282,7 +279,6 @@ namespace UnityEngine
 			if( Time.frameCount < co.resumeFrame ) return false;
 			if( y == null ) return true;
 			if( y is WaitForSeconds ) return Time.time >= co.resumeTime;
-			if( y is WaitForSecondsRealtime ) return Time.realtimeSinceStartup >= co.resumeTime;
 			if( y is CustomYieldInstruction cy ) return !cy.keepWaiting;
 			if( y is Coroutine nested ) return nested.done;
 			if( y is AsyncOperation op ) return op.isDone;

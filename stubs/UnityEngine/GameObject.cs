@@ -13,7 +13,6 @@ namespace UnityEngine
 		internal bool m_IsAsset;
 		private Transform m_Transform;
 
-		public GameObject() : this( "New Game Object" ) { }
 		public GameObject( string name )
 		{
 			this.name = name;
@@ -21,10 +20,6 @@ namespace UnityEngine
 			m_Transform.m_GameObject = this;
 			m_Components.Add( m_Transform );
 			Engine.Register( this );
-		}
-		public GameObject( string name, params Type[] components ) : this( name )
-		{
-			foreach( Type t in components ) AddComponent( t );
 		}
 
 		// Unity swaps the Transform for a RectTransform when a UI component needs one.

@@ -9,11 +9,6 @@ namespace UnityEngine
 		public float x, y;
 		public Vector2( float x, float y ) { this.x = x; this.y = y; }
 		public static Vector2 zero { get { return new Vector2( 0, 0 ); } }
-		public static Vector2 one { get { return new Vector2( 1, 1 ); } }
-		public float magnitude { get { return (float)Math.Sqrt( x * x + y * y ); } }
-		public static Vector2 operator +( Vector2 a, Vector2 b ) { return new Vector2( a.x + b.x, a.y + b.y ); }
-		public static Vector2 operator -( Vector2 a, Vector2 b ) { return new Vector2( a.x - b.x, a.y - b.y ); }
-		public static Vector2 operator *( Vector2 a, float d ) { return new Vector2( a.x * d, a.y * d ); }
 		public static implicit operator Vector3( Vector2 v ) { return new Vector3( v.x, v.y, 0 ); }
 		public static implicit operator Vector2( Vector3 v ) { return new Vector2( v.x, v.y ); }
 		public override string ToString() { return string.Format( "({0:F1}, {1:F1})", x, y ); }
@@ -23,7 +18,6 @@ namespace UnityEngine
 	{
 		public float x, y, z;
 		public Vector3( float x, float y, float z ) { this.x = x; this.y = y; this.z = z; }
-		public Vector3( float x, float y ) { this.x = x; this.y = y; this.z = 0; }
 		public static Vector3 zero { get { return new Vector3( 0, 0, 0 ); } }
 		public static Vector3 one { get { return new Vector3( 1, 1, 1 ); } }
 		public static Vector3 up { get { return new Vector3( 0, 1, 0 ); } }
@@ -42,7 +36,6 @@ namespace UnityEngine
 				return m > 1e-5f ? new Vector3( x / m, y / m, z / m ) : zero;
 			}
 		}
-		public void Normalize() { this = normalized; }
 		public float this[int i]
 		{
 			get { return i == 0 ? x : i == 1 ? y : z; }
@@ -147,7 +140,6 @@ namespace UnityEngine
 			float wa = (float)Math.Sin( ( 1 - t ) * th ) / st, wb = (float)Math.Sin( t * th ) / st;
 			return new Quaternion( a.x * wa + b.x * wb, a.y * wa + b.y * wb, a.z * wa + b.z * wb, a.w * wa + b.w * wb );
 		}
-		public static Quaternion Lerp( Quaternion a, Quaternion b, float t ) { return Slerp( a, b, t ); }
 		internal static Quaternion Normalize( Quaternion q )
 		{
 			float m = (float)Math.Sqrt( Dot( q, q ) );
@@ -170,15 +162,10 @@ namespace UnityEngine
 		public override string ToString() { return string.Format( "({0:F1}, {1:F1}, {2:F1}, {3:F1})", x, y, z, w ); }
 	}
 
+	// Nothing is drawn, so a matrix holds nothing.
 	public struct Matrix4x4
 	{
-		public Vector3 position;
-		public Quaternion rotation;
-		public Vector3 scale;
-		public static Matrix4x4 TRS( Vector3 pos, Quaternion q, Vector3 s )
-		{
-			return new Matrix4x4 { position = pos, rotation = q, scale = s };
-		}
+		public static Matrix4x4 TRS( Vector3 pos, Quaternion q, Vector3 s ) { return new Matrix4x4(); }
 	}
 
 	public struct Color
@@ -195,7 +182,6 @@ namespace UnityEngine
 		public static Color magenta { get { return new Color( 1, 0, 1, 1 ); } }
 		public static Color yellow { get { return new Color( 1, 0.92156863f, 0.015686275f, 1 ); } }
 		public static Color gray { get { return new Color( 0.5f, 0.5f, 0.5f, 1 ); } }
-		public static Color clear { get { return new Color( 0, 0, 0, 0 ); } }
 		public static Color Lerp( Color a, Color b, float t )
 		{
 			t = Mathf.Clamp01( t );
@@ -204,7 +190,6 @@ namespace UnityEngine
 		public static Color operator +( Color x, Color y ) { return new Color( x.r + y.r, x.g + y.g, x.b + y.b, x.a + y.a ); }
 		public static Color operator -( Color x, Color y ) { return new Color( x.r - y.r, x.g - y.g, x.b - y.b, x.a - y.a ); }
 		public static Color operator *( Color x, float d ) { return new Color( x.r * d, x.g * d, x.b * d, x.a * d ); }
-		public static Color operator *( Color x, Color y ) { return new Color( x.r * y.r, x.g * y.g, x.b * y.b, x.a * y.a ); }
 		public static bool operator ==( Color x, Color y ) { return x.r == y.r && x.g == y.g && x.b == y.b && x.a == y.a; }
 		public static bool operator !=( Color x, Color y ) { return !( x == y ); }
 		public override bool Equals( object o ) { return o is Color c && this == c; }
@@ -214,16 +199,14 @@ namespace UnityEngine
 
 	public struct Rect
 	{
-		public float x, y, width, height;
-		public Rect( float x, float y, float width, float height ) { this.x = x; this.y = y; this.width = width; this.height = height; }
+		public float width, height;
+		public Rect( float x, float y, float width, float height ) { this.width = width; this.height = height; }
 	}
 
 	public struct Bounds
 	{
-		public Vector3 center;
 		public Vector3 size;
-		public Bounds( Vector3 center, Vector3 size ) { this.center = center; this.size = size; }
-		public Vector3 extents { get { return size * 0.5f; } }
+		public Bounds( Vector3 center, Vector3 size ) { this.size = size; }
 	}
 
 	public struct Ray
@@ -276,6 +259,5 @@ namespace UnityEngine
 		internal static System.Random rng = new System.Random();
 		public static int Range( int min, int max ) { return max <= min ? min : rng.Next( min, max ); }
 		public static float Range( float min, float max ) { return min + (float)rng.NextDouble() * ( max - min ); }
-		public static float value { get { return (float)rng.NextDouble(); } }
 	}
 }

@@ -28,28 +28,6 @@ namespace UnityEngine
 			return found;
 		}
 
-		// Finds the overload whose parameters accept the arguments (PunRPC methods share names).
-		internal static MethodInfo FindFor( Type type, string name, object[] args )
-		{
-			for( Type t = type; t != null && t != typeof( MonoBehaviour ); t = t.BaseType )
-			{
-				foreach( MethodInfo m in t.GetMethods( FLAGS ) )
-				{
-					if( m.Name != name ) continue;
-					ParameterInfo[] ps = m.GetParameters();
-					if( ps.Length != args.Length ) continue;
-					bool ok = true;
-					for( int i = 0; i < ps.Length && ok; ++i )
-					{
-						Type pt = ps[i].ParameterType;
-						ok = args[i] == null ? !pt.IsValueType : pt.IsInstanceOfType( args[i] );
-					}
-					if( ok ) return m;
-				}
-			}
-			return null;
-		}
-
 		internal static bool Send( Component c, string name, params object[] args )
 		{
 			if( !( c is MonoBehaviour ) || c.m_Destroyed ) return false;

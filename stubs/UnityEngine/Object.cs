@@ -46,8 +46,6 @@ namespace UnityEngine
 		}
 		[Obsolete( "use Destroy" )]
 		public static void DestroyObject( Object obj ) { Destroy( obj ); }
-		[Obsolete( "use Destroy" )]
-		public static void DestroyObject( Object obj, float t ) { Destroy( obj, t ); }
 		public static void DestroyImmediate( Object obj ) { if( !IsNull( obj ) ) Engine.DestroyNow( obj ); }
 		public static void DontDestroyOnLoad( Object obj ) { }
 
@@ -68,7 +66,6 @@ namespace UnityEngine
 			all.CopyTo( array );
 			return array;
 		}
-		public static T[] FindObjectsOfType<T>() where T : Object { return Engine.FindAll( typeof( T ) ).ConvertAll( o => (T)o ).ToArray(); }
 
 		//------------------------------------------------------------------
 		// Instantiate

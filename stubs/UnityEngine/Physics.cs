@@ -13,8 +13,8 @@ namespace UnityEngine
 	{
 		None = 0,
 		FreezePositionX = 2, FreezePositionY = 4, FreezePositionZ = 8,
-		FreezeRotationX = 16, FreezeRotationY = 32, FreezeRotationZ = 64,
-		FreezePosition = 14, FreezeRotation = 112, FreezeAll = 126
+		FreezeRotationX = 16, FreezeRotationY = 32,
+		FreezeRotation = 112, FreezeAll = 126
 	}
 
 	public class Rigidbody : Component
@@ -27,20 +27,18 @@ namespace UnityEngine
 		public float maxAngularVelocity = 7f;
 		public Vector3 centerOfMass;
 		public RigidbodyConstraints constraints;
-		// Forces and torques asked for, for the host to read; no simulation applies them.
-		internal Vector3 m_Force, m_Torque;
-		internal bool m_Sleeping;
 		public Vector3 position
 		{
 			get { return transform.position; }
 			set { transform.position = value; }
 		}
-		public void AddForce( Vector3 force, ForceMode mode ) { m_Force += force; }
-		public void AddForce( float x, float y, float z ) { m_Force += new Vector3( x, y, z ); }
-		public void AddTorque( Vector3 torque, ForceMode mode ) { m_Torque += torque; }
-		public void AddRelativeTorque( float x, float y, float z, ForceMode mode ) { m_Torque += new Vector3( x, y, z ); }
+		// No simulation: forces, torques and sleep change nothing.
+		public void AddForce( Vector3 force, ForceMode mode ) { }
+		public void AddForce( float x, float y, float z ) { }
+		public void AddTorque( Vector3 torque, ForceMode mode ) { }
+		public void AddRelativeTorque( float x, float y, float z, ForceMode mode ) { }
 		public void MovePosition( Vector3 p ) { transform.position = p; }
-		public void Sleep() { m_Sleeping = true; }
+		public void Sleep() { }
 	}
 
 	public class PhysicMaterial : Object
@@ -64,7 +62,7 @@ namespace UnityEngine
 		{
 			float d = 0f;
 			bool hit = enabled && Hit( ray, maxDistance, out d );
-			hitInfo = hit ? new RaycastHit { point = ray.origin + ray.direction * d, distance = d, collider = this } : default( RaycastHit );
+			hitInfo = hit ? new RaycastHit { point = ray.origin + ray.direction * d } : default( RaycastHit );
 			return hit;
 		}
 	}
@@ -127,15 +125,11 @@ namespace UnityEngine
 		public Vector3 relativeVelocity;
 		public ContactPoint[] contacts = new ContactPoint[0];
 		public Transform transform { get { return gameObject != null ? gameObject.transform : null; } }
-		public Collider collider { get { return gameObject != null ? gameObject.GetComponent<Collider>() : null; } }
 	}
 
 	public struct RaycastHit
 	{
 		public Vector3 point;
-		public float distance;
-		public Collider collider;
-		public Transform transform { get { return collider != null ? collider.transform : null; } }
 	}
 
 	public struct LayerMask
@@ -165,7 +159,7 @@ namespace UnityEngine
 				if( c.Hit( ray, maxDistance, out d ) && d < best )
 				{
 					best = d;
-					hitInfo = new RaycastHit { point = ray.origin + ray.direction * d, distance = d, collider = c };
+					hitInfo = new RaycastHit { point = ray.origin + ray.direction * d };
 				}
 			}
 			return best < float.MaxValue;

@@ -5,10 +5,10 @@ using System.Collections.Generic;
 
 namespace UnityEngine
 {
-	public class Texture : Object { public int width, height; }
+	public class Texture : Object { }
 	public class Texture2D : Texture
 	{
-		public Texture2D( int width, int height ) { this.width = width; this.height = height; }
+		public Texture2D( int width, int height ) { }
 		// Nothing is rendered here, so reading the screen leaves the texture blank.
 		public void ReadPixels( Rect source, int destX, int destY ) { }
 		public void Apply() { }
@@ -16,14 +16,11 @@ namespace UnityEngine
 	public class RenderTexture : Texture { }
 	public class Sprite : Object { }
 	public class Mesh : Object { }
-	public class Shader : Object { }
-	public class AudioClip : Object { public float length; }
+	public class AudioClip : Object { }
 
 	public class Material : Object
 	{
 		private Dictionary<string, object> m_Props = new Dictionary<string, object>();
-		public Material() { }
-		public Material( Material source ) { m_Props = new Dictionary<string, object>( source.m_Props ); name = source.name; }
 		public Color color { get { return GetColor( "_Color" ); } set { SetColor( "_Color", value ); } }
 		public Texture mainTexture { get { return Get<Texture>( "_MainTex" ); } set { m_Props["_MainTex"] = value; } }
 		public Vector2 mainTextureOffset { get { return GetTextureOffset( "_MainTex" ); } set { SetTextureOffset( "_MainTex", value ); } }
@@ -143,11 +140,9 @@ namespace UnityEngine
 
 	public class Animator : Behaviour
 	{
-		// The last state played and triggers set, for the host to read.
-		internal string m_State;
-		internal readonly List<string> m_Triggers = new List<string>();
-		public void Play( string stateName ) { m_State = stateName; }
-		public void SetTrigger( string name ) { m_Triggers.Add( name ); }
+		// Nothing animates: playing a state or setting a trigger changes nothing.
+		public void Play( string stateName ) { }
+		public void SetTrigger( string name ) { }
 	}
 	public class Animation : Behaviour { }
 
@@ -155,8 +150,6 @@ namespace UnityEngine
 	public class AnimationCurve
 	{
 		public Keyframe[] keys = new Keyframe[0];
-		public AnimationCurve() { }
-		public AnimationCurve( params Keyframe[] keys ) { this.keys = keys; }
 		// Linear between keys (Unity eases with tangents; no key means 0).
 		public float Evaluate( float t )
 		{
@@ -177,7 +170,6 @@ namespace UnityEngine
 	public struct Keyframe
 	{
 		public float time, value;
-		public Keyframe( float time, float value ) { this.time = time; this.value = value; }
 	}
 
 	public class AudioSource : Behaviour

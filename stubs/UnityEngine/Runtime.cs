@@ -1,6 +1,6 @@
 // Stand-in for Unity's runtime services: Time from the host's frame steps, coroutine yields,
 // Debug (errors kept for the host), PlayerPrefs in memory, Resources from what the host
-// registered, Application, Screen and Input from the host's key presses and touches.
+// registered, Application, Screen and Input from the host's key presses.
 using System;
 using System.Collections;
 using System.Collections.Generic;
@@ -62,12 +62,6 @@ namespace UnityEngine
 		public WaitForSeconds( float seconds ) { m_Seconds = seconds; }
 	}
 
-	public sealed class WaitForSecondsRealtime : YieldInstruction
-	{
-		internal float m_Seconds;
-		public WaitForSecondsRealtime( float seconds ) { m_Seconds = seconds; }
-	}
-
 	public sealed class WaitForEndOfFrame : YieldInstruction { }
 
 	public abstract class CustomYieldInstruction : IEnumerator
@@ -83,13 +77,6 @@ namespace UnityEngine
 		private Func<bool> m_Predicate;
 		public WaitUntil( Func<bool> predicate ) { m_Predicate = predicate; }
 		public override bool keepWaiting { get { return !m_Predicate(); } }
-	}
-
-	public sealed class WaitWhile : CustomYieldInstruction
-	{
-		private Func<bool> m_Predicate;
-		public WaitWhile( Func<bool> predicate ) { m_Predicate = predicate; }
-		public override bool keepWaiting { get { return m_Predicate(); } }
 	}
 
 	//----------------------------------------------------------------------
@@ -155,7 +142,6 @@ namespace UnityEngine
 	public class AsyncOperation : YieldInstruction
 	{
 		public bool isDone { get { return true; } }
-		public float progress { get { return 1f; } }
 	}
 
 	public class ResourceRequest : AsyncOperation
@@ -196,32 +182,30 @@ namespace UnityEngine
 	//----------------------------------------------------------------------
 	// Application and Screen
 	//----------------------------------------------------------------------
-	public enum RuntimePlatform { OSXEditor = 0, WindowsEditor = 7, IPhonePlayer = 8, Android = 11, LinuxPlayer = 13 }
+	public enum RuntimePlatform { IPhonePlayer = 8, Android = 11 }
 	public enum NetworkReachability { NotReachable, ReachableViaCarrierDataNetwork, ReachableViaLocalAreaNetwork }
 
 	public static class Application
 	{
-		// The host chooses what the device reports; URLs opened are kept for it to read.
-		internal static RuntimePlatform s_Platform = RuntimePlatform.Android;
-		internal static NetworkReachability s_Reachability = NetworkReachability.ReachableViaLocalAreaNetwork;
+		// URLs opened are kept for the host to read.
 		internal static readonly List<string> OpenedUrls = new List<string>();
-		internal static bool QuitCalled;
-		internal static string LoadedLevel;
 
-		public static RuntimePlatform platform { get { return s_Platform; } }
+		// An Android device on a local network
+		public static RuntimePlatform platform { get { return RuntimePlatform.Android; } }
 		public static bool isEditor { get { return false; } }
-		public static NetworkReachability internetReachability { get { return s_Reachability; } }
+		public static NetworkReachability internetReachability { get { return NetworkReachability.ReachableViaLocalAreaNetwork; } }
 		public static int targetFrameRate { get; set; } = -1;
 		public static void OpenURL( string url ) { OpenedUrls.Add( url ); }
-		public static void Quit() { QuitCalled = true; }
+		// There is no player to quit and no scene to load.
+		public static void Quit() { }
 		[Obsolete( "Use SceneManager.LoadScene" )]
-		public static void LoadLevel( string name ) { LoadedLevel = name; }
+		public static void LoadLevel( string name ) { }
 	}
 
 	public static class Screen
 	{
-		internal static int s_Width = 640, s_Height = 1136;
-		public static int width { get { return s_Width; } }
-		public static int height { get { return s_Height; } }
+		// A portrait phone screen
+		public static int width { get { return 640; } }
+		public static int height { get { return 1136; } }
 	}
 }

@@ -17,10 +17,6 @@ namespace UnityEngine.StandIn
 			Engine.Reset();
 			Random.rng = new System.Random( randomSeed );
 			Application.OpenedUrls.Clear();
-			Application.QuitCalled = false;
-			Application.LoadedLevel = null;
-			Application.s_Platform = RuntimePlatform.Android;
-			Application.s_Reachability = NetworkReachability.ReachableViaLocalAreaNetwork;
 		}
 
 		public static void Step() { Engine.Step( FRAME_TIME ); }
@@ -60,21 +56,11 @@ namespace UnityEngine.StandIn
 		}
 
 		public static void PressKey( KeyCode key ) { Input.PressKey( key ); }
-		public static void TouchDown( float x, float y ) { Input.SetTouch( TouchPhase.Began, new Vector2( x, y ) ); }
-		public static void TouchMove( float x, float y ) { Input.SetTouch( TouchPhase.Moved, new Vector2( x, y ) ); }
-		public static void TouchUp( float x, float y ) { Input.SetTouch( TouchPhase.Ended, new Vector2( x, y ) ); }
-
-		// The app going to the background and back: OnApplicationPause to every active script.
-		public static void PauseApplication( bool paused )
-		{
-			foreach( Object o in Engine.FindAll( typeof( MonoBehaviour ) ) ) Messages.Send( (Component)o, "OnApplicationPause", paused );
-		}
 
 		// Messages by name, as the engine would send them (collisions, for one).
 		public static bool SendMessage( GameObject target, string method, params object[] args ) { return Messages.SendToAll( target, method, args ); }
 
 		public static IList<string> Errors { get { return Debug.Errors; } }
 		public static IList<string> OpenedUrls { get { return Application.OpenedUrls; } }
-		public static bool QuitCalled { get { return Application.QuitCalled; } }
 	}
 }

@@ -121,8 +121,6 @@ namespace UnityEngine
 			get { return rotation * Vector3.forward; }
 			set { rotation = Quaternion.LookRotation( value ); }
 		}
-		public Vector3 up { get { return rotation * Vector3.up; } }
-		public Vector3 right { get { return rotation * Vector3.right; } }
 
 		internal Vector3 TransformPoint( Vector3 p )
 		{
@@ -147,14 +145,12 @@ namespace UnityEngine
 			else rotation = q * rotation;
 		}
 		public void Rotate( float x, float y, float z ) { Rotate( new Vector3( x, y, z ), Space.Self ); }
-		public void Rotate( float x, float y, float z, Space relativeTo ) { Rotate( new Vector3( x, y, z ), relativeTo ); }
 		public void Translate( Vector3 t ) { Translate( t, Space.Self ); }
 		public void Translate( Vector3 t, Space relativeTo )
 		{
 			position = position + ( relativeTo == Space.Self ? rotation * t : t );
 		}
 		public void Translate( float x, float y, float z ) { Translate( new Vector3( x, y, z ), Space.Self ); }
-		public void Translate( float x, float y, float z, Space relativeTo ) { Translate( new Vector3( x, y, z ), relativeTo ); }
 	}
 
 	public class RectTransform : Transform

@@ -1,5 +1,5 @@
 // Stand-in for uGUI (UnityEngine.UI, UnityEngine.EventSystems) and UnityEngine.Events: the
-// components hold what is set; a button's onClick calls its listeners when invoked.
+// components hold what is set; a button's onClick keeps the listeners added to it.
 using System;
 using System.Collections.Generic;
 using UnityEngine.Events;
@@ -20,10 +20,6 @@ namespace UnityEngine.Events
 	public class UnityEvent : UnityEventBase
 	{
 		public void AddListener( UnityAction call ) { m_Listeners.Add( call ); }
-		public void Invoke()
-		{
-			foreach( Delegate d in m_Listeners.ToArray() ) ( (UnityAction)d )();
-		}
 	}
 
 	[Serializable]
@@ -63,7 +59,6 @@ namespace UnityEngine.UI
 	public class Image : Graphic
 	{
 		public float fillAmount = 1f;
-		public Sprite sprite;
 	}
 
 	public class RawImage : Graphic
@@ -85,7 +80,7 @@ namespace UnityEngine.UI
 
 	public class ScrollRect : EventSystems.UIBehaviour
 	{
-		public enum MovementType { Unrestricted, Elastic, Clamped }
+		public enum MovementType { Unrestricted, Elastic }
 		public MovementType movementType = MovementType.Elastic;
 	}
 
