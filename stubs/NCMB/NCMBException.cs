@@ -34,7 +34,11 @@ namespace NCMB
 		internal NCMBException( string code, string message ) : this( message ) { ErrorCode = code; }
 
 		public string ErrorCode { get; set; }
-		public string ErrorMessage { get { return m_ErrorMessage; } }
+		public string ErrorMessage
+		{
+			get { return m_ErrorMessage; }
+			set { m_ErrorMessage = value ?? ""; }
+		}
 		public override string Message { get { return m_ErrorMessage; } }
 		public override string ToString() { return "NCMBException " + ErrorCode + ": " + m_ErrorMessage; }
 	}

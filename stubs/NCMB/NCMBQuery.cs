@@ -26,6 +26,7 @@ namespace NCMB
 		// 1 to 1000, 100 when not set
 		public int Limit
 		{
+			get { return m_Limit; }
 			set
 			{
 				if( value < 1 || value > NCMBBackend.MAX_LIMIT ) throw new NCMBException( new ArgumentException( "Limit must be between 1 and 1000." ) );
@@ -35,6 +36,7 @@ namespace NCMB
 
 		public int Skip
 		{
+			get { return m_Skip; }
 			set
 			{
 				if( value < 0 ) throw new NCMBException( new ArgumentException( "Skip must not be negative." ) );

@@ -9,6 +9,7 @@ namespace NCMB
 {
 	public class NCMBUser : NCMBObject
 	{
+		private string m_Password;
 		private string m_PendingPassword;
 
 		public NCMBUser() : base( NCMBBackend.USER_CLASS ) { }
@@ -28,7 +29,12 @@ namespace NCMB
 		// Sent with the next sign-up or save; the backend never gives it back
 		public string Password
 		{
-			set { m_PendingPassword = value; }
+			get { return m_Password; }
+			set
+			{
+				m_Password = value;
+				m_PendingPassword = value;
+			}
 		}
 
 		public static NCMBQuery<NCMBUser> GetQuery() { return new NCMBQuery<NCMBUser>( NCMBBackend.USER_CLASS ); }
