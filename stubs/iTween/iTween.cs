@@ -157,17 +157,6 @@ public static partial class iTween
 		CheckTarget( target );
 	}
 
-	// Tweens running or waiting out their delay on the object (for the host).
-	internal static int Count( GameObject target, string type )
-	{
-		int n = 0;
-		foreach( Tween tween in target.GetComponents<Tween>() )
-		{
-			if( !tween.m_Stopped && ( type == null || tween.m_Type == type ) ) ++n;
-		}
-		return n;
-	}
-
 	private static void Launch( GameObject target, Hashtable args, string type, string method )
 	{
 		CheckTarget( target );
