@@ -1,6 +1,5 @@
 // Stand-in for UnityEngine.Component, Behaviour and MonoBehaviour: the component's object,
 // enabled with OnEnable/OnDisable, coroutines and Invoke on the engine's frame loop.
-using System;
 using System.Collections;
 using System.Collections.Generic;
 
