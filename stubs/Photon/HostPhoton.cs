@@ -9,17 +9,15 @@ namespace UnityEngine.StandIn
 {
 	public static partial class Host
 	{
-		// One RPC this client sent: its view, method, targets and arguments.
+		// One RPC this client sent: its method, targets and arguments.
 		public class PhotonRpc
 		{
-			public readonly PhotonView view;
 			public readonly string method;
 			public readonly PhotonTargets target;
 			public readonly object[] args;
 
-			internal PhotonRpc( PhotonView view, string method, PhotonTargets target, object[] args )
+			internal PhotonRpc( string method, PhotonTargets target, object[] args )
 			{
-				this.view = view;
 				this.method = method;
 				this.target = target;
 				this.args = args;

@@ -295,7 +295,7 @@ public static class PhotonNetwork
 			Debug.LogWarning( "RPC \"" + method + "\" not sent: the client is not in a room." );
 			return;
 		}
-		s_SentRpcs.Add( new Host.PhotonRpc( view, method, target, (object[])args.Clone() ) );
+		s_SentRpcs.Add( new Host.PhotonRpc( method, target, (object[])args.Clone() ) );
 		switch( target )
 		{
 			case PhotonTargets.All:
