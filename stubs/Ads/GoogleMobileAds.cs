@@ -31,8 +31,9 @@ namespace GoogleMobileAds.Api
 	{
 		private bool m_Destroyed;
 
-		public event EventHandler<EventArgs> OnAdLoaded;
 		public event EventHandler<AdFailedToLoadEventArgs> OnAdFailedToLoad;
+		// Never raised here (no ad loads): nothing is kept.
+		public event EventHandler<EventArgs> OnAdLoaded { add { } remove { } }
 
 		public BannerView( string adUnitId, AdSize adSize, AdPosition position ) { }
 

@@ -16,12 +16,13 @@ public static class Maio
 	private const int SKIP_SECONDS = 5;
 
 	public static event Action OnInitialized;
-	public static event Action<string, bool> OnChangedCanShow;
 	public static event Action<string> OnStartAd;
 	public static event Action<string, int, bool, string> OnFinishedAd;
-	public static event Action<string> OnClickedAd;
 	public static event Action<string> OnClosedAd;
 	public static event Action<string, FailReason> OnFailed;
+	// Never raised here (no ad comes or goes on its own, none is clicked): nothing is kept.
+	public static event Action<string, bool> OnChangedCanShow { add { } remove { } }
+	public static event Action<string> OnClickedAd { add { } remove { } }
 
 	// The zone ads come from once Start was called; null before.
 	private static string s_ZoneId;
@@ -34,10 +35,8 @@ public static class Maio
 	private static void Reset()
 	{
 		OnInitialized = null;
-		OnChangedCanShow = null;
 		OnStartAd = null;
 		OnFinishedAd = null;
-		OnClickedAd = null;
 		OnClosedAd = null;
 		OnFailed = null;
 		s_ZoneId = null;

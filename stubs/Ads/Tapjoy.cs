@@ -11,35 +11,27 @@ namespace TapjoyUnity
 	{
 		private const string NOT_CONNECTED = "Tapjoy is not connected";
 
-		public static event Action OnConnectSuccess;
 		public static event Action OnConnectFailure;
-		public static event Action OnVideoStart;
-		public static event Action OnVideoComplete;
-		public static event Action<string> OnVideoError;
-		public static event Action<string, int> OnAwardCurrencyResponse;
-		public static event Action<string> OnAwardCurrencyResponseFailure;
-		public static event Action<string, int> OnSpendCurrencyResponse;
 		public static event Action<string> OnSpendCurrencyResponseFailure;
-		public static event Action<string, int> OnGetCurrencyBalanceResponse;
 		public static event Action<string> OnGetCurrencyBalanceResponseFailure;
-		public static event Action<string, int> OnEarnedCurrency;
+		// Never raised here (nothing connects, no video plays, no currency comes): nothing is kept.
+		public static event Action OnConnectSuccess { add { } remove { } }
+		public static event Action OnVideoStart { add { } remove { } }
+		public static event Action OnVideoComplete { add { } remove { } }
+		public static event Action<string> OnVideoError { add { } remove { } }
+		public static event Action<string, int> OnAwardCurrencyResponse { add { } remove { } }
+		public static event Action<string> OnAwardCurrencyResponseFailure { add { } remove { } }
+		public static event Action<string, int> OnSpendCurrencyResponse { add { } remove { } }
+		public static event Action<string, int> OnGetCurrencyBalanceResponse { add { } remove { } }
+		public static event Action<string, int> OnEarnedCurrency { add { } remove { } }
 
 		static Tapjoy() { Engine.ResetHooks.Add( Reset ); }
 
 		private static void Reset()
 		{
-			OnConnectSuccess = null;
 			OnConnectFailure = null;
-			OnVideoStart = null;
-			OnVideoComplete = null;
-			OnVideoError = null;
-			OnAwardCurrencyResponse = null;
-			OnAwardCurrencyResponseFailure = null;
-			OnSpendCurrencyResponse = null;
 			OnSpendCurrencyResponseFailure = null;
-			OnGetCurrencyBalanceResponse = null;
 			OnGetCurrencyBalanceResponseFailure = null;
-			OnEarnedCurrency = null;
 		}
 
 		public static void Connect()
@@ -74,26 +66,18 @@ namespace TapjoyUnity
 	{
 		private readonly string m_Name;
 
-		public static event Action<TJPlacement> OnRequestSuccess;
 		public static event Action<TJPlacement, string> OnRequestFailure;
-		public static event Action<TJPlacement> OnContentReady;
-		public static event Action<TJPlacement> OnContentShow;
-		public static event Action<TJPlacement> OnContentDismiss;
-		public static event Action<TJPlacement, TJActionRequest, string> OnPurchaseRequest;
-		public static event Action<TJPlacement, TJActionRequest, string, int> OnRewardRequest;
+		// Never raised here (no content comes): nothing is kept.
+		public static event Action<TJPlacement> OnRequestSuccess { add { } remove { } }
+		public static event Action<TJPlacement> OnContentReady { add { } remove { } }
+		public static event Action<TJPlacement> OnContentShow { add { } remove { } }
+		public static event Action<TJPlacement> OnContentDismiss { add { } remove { } }
+		public static event Action<TJPlacement, TJActionRequest, string> OnPurchaseRequest { add { } remove { } }
+		public static event Action<TJPlacement, TJActionRequest, string, int> OnRewardRequest { add { } remove { } }
 
 		static TJPlacement() { Engine.ResetHooks.Add( Reset ); }
 
-		private static void Reset()
-		{
-			OnRequestSuccess = null;
-			OnRequestFailure = null;
-			OnContentReady = null;
-			OnContentShow = null;
-			OnContentDismiss = null;
-			OnPurchaseRequest = null;
-			OnRewardRequest = null;
-		}
+		private static void Reset() { OnRequestFailure = null; }
 
 		private TJPlacement( string name ) { m_Name = name ?? ""; }
 
