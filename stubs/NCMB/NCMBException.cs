@@ -21,7 +21,6 @@ namespace NCMB
 
 		private string m_ErrorMessage;
 
-		public NCMBException() : this( "" ) { }
 		public NCMBException( string message )
 		{
 			ErrorCode = "";

@@ -1,6 +1,5 @@
 // Stand-in for UnityEngine.Component, Behaviour and MonoBehaviour: the component's object,
 // enabled with OnEnable/OnDisable, coroutines and Invoke on the engine's frame loop.
-using System;
 using System.Collections;
 using System.Collections.Generic;
 
@@ -25,8 +24,6 @@ namespace UnityEngine
 			set { m_GameObject.tag = value; }
 		}
 		public T GetComponent<T>() { return m_GameObject.GetComponent<T>(); }
-		public Component GetComponent( Type type ) { return m_GameObject.GetComponent( type ); }
-		public T GetComponentInChildren<T>() { return m_GameObject.GetComponentInChildren<T>(); }
 		public T GetComponentInChildren<T>( bool includeInactive ) { return m_GameObject.GetComponentInChildren<T>( includeInactive ); }
 		public T[] GetComponentsInChildren<T>() { return m_GameObject.GetComponentsInChildren<T>(); }
 		public T[] GetComponentsInChildren<T>( bool includeInactive ) { return m_GameObject.GetComponentsInChildren<T>( includeInactive ); }

@@ -2,7 +2,6 @@
 // a body and no collision message is sent unless the host sends it. Raycast tests the ray
 // against the active colliders' boxes and spheres.
 using System;
-using System.Collections.Generic;
 
 namespace UnityEngine
 {
@@ -13,8 +12,8 @@ namespace UnityEngine
 	{
 		None = 0,
 		FreezePositionX = 2, FreezePositionY = 4, FreezePositionZ = 8,
-		FreezeRotationX = 16, FreezeRotationY = 32, FreezeRotationZ = 64,
-		FreezePosition = 14, FreezeRotation = 112, FreezeAll = 126
+		FreezeRotationX = 16, FreezeRotationY = 32,
+		FreezeRotation = 112, FreezeAll = 126
 	}
 
 	public class Rigidbody : Component
@@ -27,20 +26,18 @@ namespace UnityEngine
 		public float maxAngularVelocity = 7f;
 		public Vector3 centerOfMass;
 		public RigidbodyConstraints constraints;
-		// Forces and torques asked for, for the host to read; no simulation applies them.
-		internal Vector3 m_Force, m_Torque;
-		internal bool m_Sleeping;
 		public Vector3 position
 		{
 			get { return transform.position; }
 			set { transform.position = value; }
 		}
-		public void AddForce( Vector3 force, ForceMode mode ) { m_Force += force; }
-		public void AddForce( float x, float y, float z ) { m_Force += new Vector3( x, y, z ); }
-		public void AddTorque( Vector3 torque, ForceMode mode ) { m_Torque += torque; }
-		public void AddRelativeTorque( float x, float y, float z, ForceMode mode ) { m_Torque += new Vector3( x, y, z ); }
+		// No simulation: forces, torques and sleep change nothing.
+		public void AddForce( Vector3 force, ForceMode mode ) { }
+		public void AddForce( float x, float y, float z ) { }
+		public void AddTorque( Vector3 torque, ForceMode mode ) { }
+		public void AddRelativeTorque( float x, float y, float z, ForceMode mode ) { }
 		public void MovePosition( Vector3 p ) { transform.position = p; }
-		public void Sleep() { m_Sleeping = true; }
+		public void Sleep() { }
 	}
 
 	public class PhysicMaterial : Object
@@ -64,7 +61,7 @@ namespace UnityEngine
 		{
 			float d = 0f;
 			bool hit = enabled && Hit( ray, maxDistance, out d );
-			hitInfo = hit ? new RaycastHit { point = ray.origin + ray.direction * d, distance = d, collider = this } : default( RaycastHit );
+			hitInfo = hit ? new RaycastHit { point = ray.origin + ray.direction * d } : default( RaycastHit );
 			return hit;
 		}
 	}
@@ -127,26 +124,17 @@ namespace UnityEngine
 		public Vector3 relativeVelocity;
 		public ContactPoint[] contacts = new ContactPoint[0];
 		public Transform transform { get { return gameObject != null ? gameObject.transform : null; } }
-		public Collider collider { get { return gameObject != null ? gameObject.GetComponent<Collider>() : null; } }
 	}
 
 	public struct RaycastHit
 	{
 		public Vector3 point;
-		public float distance;
-		public Collider collider;
-		public Transform transform { get { return collider != null ? collider.transform : null; } }
 	}
 
 	public struct LayerMask
 	{
-		// Layer names the host gives; unnamed layers are not found.
-		internal static readonly Dictionary<string, int> s_Layers = new Dictionary<string, int>();
-		public static int NameToLayer( string layerName )
-		{
-			int layer;
-			return s_Layers.TryGetValue( layerName, out layer ) ? layer : -1;
-		}
+		// No layer is named here, so none is found.
+		public static int NameToLayer( string layerName ) { return -1; }
 	}
 
 	public static class Physics
@@ -165,7 +153,7 @@ namespace UnityEngine
 				if( c.Hit( ray, maxDistance, out d ) && d < best )
 				{
 					best = d;
-					hitInfo = new RaycastHit { point = ray.origin + ray.direction * d, distance = d, collider = c };
+					hitInfo = new RaycastHit { point = ray.origin + ray.direction * d };
 				}
 			}
 			return best < float.MaxValue;
