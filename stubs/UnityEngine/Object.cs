@@ -66,6 +66,7 @@ namespace UnityEngine
 			all.CopyTo( array );
 			return array;
 		}
+		public static T[] FindObjectsOfType<T>() where T : Object { return Engine.FindAll( typeof( T ) ).ConvertAll( o => (T)o ).ToArray(); }
 
 		//------------------------------------------------------------------
 		// Instantiate

@@ -2,6 +2,7 @@
 // a body and no collision message is sent unless the host sends it. Raycast tests the ray
 // against the active colliders' boxes and spheres.
 using System;
+using System.Collections.Generic;
 
 namespace UnityEngine
 {
@@ -133,8 +134,13 @@ namespace UnityEngine
 
 	public struct LayerMask
 	{
-		// No layer is named here, so none is found.
-		public static int NameToLayer( string layerName ) { return -1; }
+		// Layer names the host gives; unnamed layers are not found.
+		internal static readonly Dictionary<string, int> s_Layers = new Dictionary<string, int>();
+		public static int NameToLayer( string layerName )
+		{
+			int layer;
+			return s_Layers.TryGetValue( layerName, out layer ) ? layer : -1;
+		}
 	}
 
 	public static class Physics

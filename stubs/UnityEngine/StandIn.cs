@@ -60,6 +60,9 @@ namespace UnityEngine.StandIn
 		public static void NameLayer( string name, int layer ) { LayerMask.s_Layers[name] = layer; }
 
 		public static void PressKey( KeyCode key ) { Input.PressKey( key ); }
+		public static void TouchDown( float x, float y ) { Input.SetTouch( TouchPhase.Began, new Vector2( x, y ) ); }
+		public static void TouchMove( float x, float y ) { Input.SetTouch( TouchPhase.Moved, new Vector2( x, y ) ); }
+		public static void TouchUp( float x, float y ) { Input.SetTouch( TouchPhase.Ended, new Vector2( x, y ) ); }
 
 		// Messages by name, as the engine would send them (collisions, for one).
 		public static bool SendMessage( GameObject target, string method, params object[] args ) { return Messages.SendToAll( target, method, args ); }
