@@ -192,9 +192,10 @@ public static partial class World
 		Prefab( "Scene_Challenge", Join( new[] { "Scene_Challenge", "+ChallengeGameManager", "+ChallengeStageManager", "+ChallengePlayerManager" }, game ) );
 		Prefab( "Scene_Gacha", Join( new[] { "Scene_Gacha", "+GachaGameManager" }, game ) );
 		// The mini game's lane holds its hundred pins, and is wide enough for them.
+		int lanePins = Wiring.Lengths["MainStageManager.pinAnchorList"];
 		Wiring.Lengths["MainStageManager.pinAnchorList"] = MINI_GAME_PIN_NUM;
 		GameObject miniGame = Prefab( "Scene_MiniGame", Join( new[] { "Scene_MiniGame", "+MiniGameManager" }, game ) );
-		Wiring.Lengths["MainStageManager.pinAnchorList"] = 10;
+		Wiring.Lengths["MainStageManager.pinAnchorList"] = lanePins;
 		( (MainStageManager.LaneCollider)Wiring.Get( miniGame.GetComponentInChildren<MainStageManager>( true ), "laneCollider" ) ).center.size = new Vector3( 5f, 1f, 1f );
 		Prefab( "Scene_OnlineBattle", "Scene_Online" );
 		Prefab( "Scene_RoomMatch", "Scene_RoomMatch", "PhotonView" );

@@ -1,6 +1,6 @@
 // Stand-in for Unity's runtime services: Time from the host's frame steps, coroutine yields,
 // Debug (errors kept for the host), PlayerPrefs in memory, Resources from what the host
-// registered, Application, Screen and Input from the host's key presses.
+// registered, Application, Screen and Input from the host's key presses and touches.
 using System;
 using System.Collections;
 using System.Collections.Generic;
