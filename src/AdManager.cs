@@ -1637,7 +1637,7 @@ public class AdManager : MonoBehaviour
                     //広告が見つかったら通知
                     adMobRectangleViewTop.OnAdLoaded += (object sender, System.EventArgs args) =>
                     {
-                        if (!isLoadedAdMobRectangleViewTop)
+                        if (!isShowAdMobRectangleViewTop)
                         {
                             adMobRectangleViewTop.Hide();
                         }
@@ -1672,7 +1672,7 @@ public class AdManager : MonoBehaviour
                     //広告が見つかったら通知
                     adMobRectangleViewBottom.OnAdLoaded += (object sender, System.EventArgs args) =>
                     {
-                        if (!isLoadedAdMobRectangleViewBottom)
+                        if (!isShowAdMobRectangleViewBottom)
                         {
                             adMobRectangleViewBottom.Hide();
                         }
