@@ -312,6 +312,7 @@ public class AudioManager : SingletonCustom<AudioManager> {
 	private int selectBgmNo;
 	private int lastVoiceGirlNo;
 	private int selectVoiceGirlNo;
+	private bool isVoiceGirlFadeOut;
 	private int lastVoiceBoyNo;
 	private int selectVoiceBoyNo;
 	
@@ -581,6 +582,7 @@ public class AudioManager : SingletonCustom<AudioManager> {
 			// 再生
 			mBgmObjs[(int)_bgmIndex].Play();
 			mBgmObjs[(int)_bgmIndex].loop = _loop;
+			mBgmObjs[(int)_bgmIndex].pitch = _pitch;
 			// selectBgmNo must point at this index, because SetBgmFade writes the fade value only
 			// to mBgmObjs[selectBgmNo].
 			lastBgmNo = (int)_bgmIndex;
@@ -852,8 +854,11 @@ public class AudioManager : SingletonCustom<AudioManager> {
 			// 再生
 			mVoiceGirlObjs[(int)_voiceIndex].Play();
 			mVoiceGirlObjs[(int)_voiceIndex].loop = _loop;
+			mVoiceGirlObjs[(int)_voiceIndex].pitch = _pitch;
 			// selectVoiceGirlNo must match the index being faded, because SetVoiceGirlFade writes
 			// only to that source.
+			EndVoiceGirlFade( (int)_voiceIndex );
+			isVoiceGirlFadeOut = false;
 			lastVoiceGirlNo = (int)_voiceIndex;
 			selectVoiceGirlNo = (int)_voiceIndex;
 		}else
@@ -924,6 +929,7 @@ public class AudioManager : SingletonCustom<AudioManager> {
 			// 再生
 			mVoiceBoyObjs[(int)_voiceIndex].Play();
 			mVoiceBoyObjs[(int)_voiceIndex].loop = _loop;
+			mVoiceBoyObjs[(int)_voiceIndex].pitch = _pitch;
 			lastVoiceBoyNo = (int)_voiceIndex;
 			selectVoiceBoyNo = (int)_voiceIndex;
 		}else
@@ -964,6 +970,7 @@ public class AudioManager : SingletonCustom<AudioManager> {
 			}else{
 				// MAX_NUM puts the fade callbacks into all-sources mode.
 				selectVoiceGirlNo = (int)_voiceIndex;
+				isVoiceGirlFadeOut = true;
 				for( int i = 0; i < mVoiceGirlObjs.Length; i++)
 				{
 					// nullでなければ停止。
@@ -995,7 +1002,9 @@ public class AudioManager : SingletonCustom<AudioManager> {
 					if(!_fade){
 						mVoiceGirlObjs[(int)_voiceIndex].Stop();
 					}else{
+						EndVoiceGirlFade( (int)_voiceIndex );
 						selectVoiceGirlNo = (int)_voiceIndex;
+						isVoiceGirlFadeOut = true;
 						// Unlike the BGM and boy-voice versions, this fades the source even when
 						// it is not playing. CompleteFadeVoiceGirl then stops it after 0.5 s.
 						if(mVoiceGirlObjs[selectVoiceGirlNo]){
@@ -1089,6 +1098,20 @@ public class AudioManager : SingletonCustom<AudioManager> {
 			}else
 			{
 				Debug.Log( "Over Index" );
+			}
+		}
+	}
+
+	// Ends tweens on the other girl voices before the selected index changes, and stops the
+	// voices whose fade-out was still running.
+	private void EndVoiceGirlFade( int _nextNo ){
+		for( int i = 0; i < mVoiceGirlObjs.Length; i++ )
+		{
+			if( i != _nextNo && mVoiceGirlObjs[i] ){
+				iTween.Stop( mVoiceGirlObjs[i].gameObject );
+				if( isVoiceGirlFadeOut && ( selectVoiceGirlNo == i || selectVoiceGirlNo == (int)VOICE_GIRL_INDEX.MAX_NUM ) ){
+					mVoiceGirlObjs[i].Stop();
+				}
 			}
 		}
 	}
