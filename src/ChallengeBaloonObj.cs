@@ -119,6 +119,7 @@ public class ChallengeBaloonObj : StateBaseClass
 				if (IS_TRANSFORM)
 				{
 					this.transform.localPosition += upperMove * Time.deltaTime;
+					break;
 				}
 				if (IS_WIND_IMPACT)
 				{
