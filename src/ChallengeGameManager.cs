@@ -217,8 +217,8 @@ public class ChallengeGameManager : SingletonCustom<ChallengeGameManager> {
 	// ゲーム終了チェック
 	public bool CheckGameEnd() {
 		// NowThrowNo counts from 0: with stockNum 3 the game ends at throw 2, the third throw. A
-		// negative stockNum ends it after the first.
-		return SingletonCustom<MainPlayerManager>.Instance.NowThrowNo >= NowStage.stockNum - 1;
+		// negative stockNum sets no throw limit.
+		return NowStage.stockNum >= 0 && SingletonCustom<MainPlayerManager>.Instance.NowThrowNo >= NowStage.stockNum - 1;
 	}
 
 	// 次のプレイスタンバイ

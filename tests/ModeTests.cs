@@ -112,6 +112,23 @@ public class ModeTests : GameTest
 		Settle();
 		AssertScene( SceneManager.SceneType.TITLE );
 
+		// A stage with a negative stock has no throw limit: more throws than the usual stock do not end it.
+		SingletonCustom<ChallengeStageData>.Instance.GetStagePrefab( 0, World.STAGE_SPLIT ).stockNum = -1;
+		ToChallengeSelect();
+		PlayStage( World.STAGE_SPLIT );
+		for( int i = 0; i <= World.CHALLENGE_STOCK; ++i )
+		{
+			Assert.True( Bowling.WaitForThrowWait() );
+			Bowling.Throw();
+			Bowling.Knock( World.SplitPins[0] );
+		}
+		Assert.True( Bowling.WaitForThrowWait() );
+		Assert.False( Scene_Challenge.isGameEnd );
+		Find<Scene_Challenge>().ClickPauseBtn();
+		Find<ChallengePause>().ClickTitleBtn();
+		Settle();
+		AssertScene( SceneManager.SceneType.TITLE );
+
 		// A time-limited stage fails when its time is up, with no throw, and not while it is paused;
 		// retry starts it again at once.
 		ToChallengeSelect();
