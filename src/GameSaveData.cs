@@ -1001,7 +1001,7 @@ public class GameSaveData : MonoBehaviour {
     /// </summary>
     public static bool UpdateRecordScore(int _score, int _frameNo, bool _save = true) {
         // A lower score counts as a better record, matching stroke counting.
-        if(_score < GetRecordScore(_frameNo)) {
+        if(GetRecordScore(_frameNo) == NOT_PLAY_SCORE || _score < GetRecordScore(_frameNo)) {
             SetRecordScore(_score, _frameNo, _save);
             return true;
         }
