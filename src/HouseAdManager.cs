@@ -422,7 +422,7 @@ public class HouseAdManager : SingletonCustom<HouseAdManager>
 
 	public string GetAppUrl(HouseAdType _appType = HouseAdType.MAX)
 	{
-		return appDataList[(int)_appType].GetUrl();
+		return appDataList[_appType == HouseAdType.MAX ? showRecommendAppNo : (int)_appType].GetUrl();
 	}
 
 	string PrefNativeAdData
