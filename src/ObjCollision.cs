@@ -129,7 +129,7 @@ public class ObjCollision : MonoBehaviour
 			if ((IS_BALL && _coll.gameObject.tag == "Ball") || 
 				(IS_TARGET && _coll.gameObject.tag == "Target") || 
 				(IS_OBJECT && _coll.gameObject.tag == "Object") ||
-				(IS_CHALLENGE_TARGET && _coll.gameObject.tag == "Target"))
+				(IS_CHALLENGE_TARGET && _coll.gameObject.tag == "ChallengeTarget"))
 			{
 				IS_COLLISION = true;
 				// Collision and trigger hits add to the same counter.
@@ -182,7 +182,7 @@ public class ObjCollision : MonoBehaviour
 			if ((IS_BALL && _coll.gameObject.tag == "Ball") || 
 				(IS_TARGET && _coll.gameObject.tag == "Target") || 
 				(IS_OBJECT && _coll.gameObject.tag == "Object") ||
-				(IS_CHALLENGE_TARGET && _coll.gameObject.tag == "Target"))
+				(IS_CHALLENGE_TARGET && _coll.gameObject.tag == "ChallengeTarget"))
 			{
 				IS_COLLIDER = true;
 				collCount++;
@@ -228,12 +228,12 @@ public class ObjCollision : MonoBehaviour
 	private void OnCollisionStay(Collision _coll)
 	{
 		stayCount = 1;
-		if (typeColl == TYPE_COLL.COLLISION_ENTER)
+		if (typeColl == TYPE_COLL.COLLISION_STAY)
 		{
 			if ((IS_BALL && _coll.gameObject.tag == "Ball") || 
 				(IS_TARGET && _coll.gameObject.tag == "Target") || 
 				(IS_OBJECT && _coll.gameObject.tag == "Object") ||
-				(IS_CHALLENGE_TARGET && _coll.gameObject.tag == "Target"))
+				(IS_CHALLENGE_TARGET && _coll.gameObject.tag == "ChallengeTarget"))
 			{
 				IS_COLLISION = true;
 				stayCount = 0;
@@ -250,7 +250,7 @@ public class ObjCollision : MonoBehaviour
 			if ((IS_BALL && _coll.gameObject.tag == "Ball") || 
 				(IS_TARGET && _coll.gameObject.tag == "Target") || 
 				(IS_OBJECT && _coll.gameObject.tag == "Object") ||
-				(IS_CHALLENGE_TARGET && _coll.gameObject.tag == "Target"))
+				(IS_CHALLENGE_TARGET && _coll.gameObject.tag == "ChallengeTarget"))
 			{
 				IS_COLLIDER = true;
 				stayCount = 0;
