@@ -105,7 +105,7 @@ public class ObjMovePath : MonoBehaviour {
 			delayTime -= Time.deltaTime;
 		}
 		// iTweenで移動開始
-		else if(!isMoveStart) {
+		else if(!isMoveStart && !isItweenStop) {
 			// 自身をパスに沿って動かす
 			iTween.MoveTo(gameObject, iTween.Hash(
 				iTween.PARAM_LIST.TIME, MOVE_TIME,
