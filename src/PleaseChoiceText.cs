@@ -34,6 +34,7 @@ public class PleaseChoiceText : MonoBehaviour
         // The start position is captured once so repeated calls reset to it instead of
         // accumulating the -10 offset.
         textDefLocalPos = pleaseText.transform.localPosition;
+        pleaseTextBaseName = pleaseText.TextureName.Replace("0", string.Empty);
     }
 
     /// <summary>
@@ -42,9 +43,9 @@ public class PleaseChoiceText : MonoBehaviour
     /// <param name="_no">プレイヤー番号</param>
     public void SetPlayer(int _no)
     {
-        // The base name is built once from the current sprite name with every "0" removed. If
-        // SetChoiceStage runs before the first SetPlayer, the base comes from the lane-select
-        // name.
+        // The base name is built once from the initial sprite name with every "0" removed. It is
+        // captured in Awake, so SetChoiceStage running before the first SetPlayer does not
+        // change it.
         if(pleaseTextBaseName == string.Empty)
         {
             pleaseTextBaseName = pleaseText.TextureName.Replace("0", string.Empty);
