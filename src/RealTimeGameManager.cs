@@ -86,6 +86,7 @@ public class RealTimeGameManager : SingletonPhoton<RealTimeGameManager>
             double goTime = PhotonNetwork.time;
             goTime += 0.5d;
             photonView.RPC("StartCountdown", PhotonTargets.All, goTime);
+            loadedPlayers = 0;
         }
     }
 

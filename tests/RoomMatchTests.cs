@@ -108,6 +108,9 @@ public class RoomMatchTests : GameTest
 	public void AThrowsResultGoesToEveryPlayerAndTheTurnPasses()
 	{
 		StartRealTimeGame();
+		// The master counts down once, however many frames the countdown takes.
+		Host.StepSeconds( 1f );
+		Assert.Single( Host.PhotonSentRpcs, r => r.method == "StartCountdown" );
 		Assert.Equal( 0, Bowling.Players.NowMemberNo );
 		Assert.True( Bowling.Players.IsPlayer( 0 ) );
 		Assert.False( Bowling.Players.IsPlayer( 1 ) );
