@@ -258,7 +258,7 @@ public class RealTimeResultManager : Photon.PunBehaviour {
 				rankData [i].Exit ();
 
 				// データをコピー
-				Scene_RoomMatch.PLAYER_DATA player_Data_Copy = Scene_RoomMatch.playerDataList [i];
+				Scene_RoomMatch.PLAYER_DATA player_Data_Copy = Scene_RoomMatch.playerDataList [_playerNo];
 
 				// 切断
 				player_Data_Copy.connect = false;
@@ -266,7 +266,7 @@ public class RealTimeResultManager : Photon.PunBehaviour {
 				player_Data_Copy.rematch = false;
 
 				// 上書き
-				Scene_RoomMatch.playerDataList [i] = player_Data_Copy;
+				Scene_RoomMatch.playerDataList [_playerNo] = player_Data_Copy;
 				break;
 			}
 		}
