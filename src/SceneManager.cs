@@ -280,7 +280,7 @@ public class SceneManager : SingletonCustom<SceneManager>
 		// Updated before activation so that OnEnable in the new scene already sees it as the
 		// current scene.
 		mPrevScene = mNowScene;
-		mNowScene = mNextScene;
+		mNowScene = _scene;
 
 		//	既にあったらアクティブオンにする(アニメーションも再生するため)
 		if( mSceneObject[(int)_scene] != null )
