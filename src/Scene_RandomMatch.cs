@@ -434,6 +434,19 @@ public class Scene_RandomMatch : Photon.PunBehaviour
             connectInterval = 0.0f;
         }
 
+        if (matchingFlg && messageState == MESSAGE.MATCHING)
+        {
+            matchingTime -= Time.deltaTime;
+            if (matchingTime <= 0.0f && roomMatchState == RoomMatchState.ROOM)
+            {
+                PhotonNetwork.room.IsOpen = false;
+                PhotonNetwork.room.IsVisible = false;
+                SINGLE_PLAY = true;
+                messageState = MESSAGE.NOT_FOUND;
+                StartCoroutine(_Ready());
+            }
+        }
+
         // messageList is indexed by messageState, so its entries must stay in MESSAGE order.
         // HORIZONTAL has no entry and would throw IndexOutOfRangeException if it were ever set.
         string strMessage = messageList[(int)messageState];
