@@ -124,6 +124,7 @@ public class Scene_SchoolSeries : MonoBehaviour {
 		// Registered on every enable; LoadScene clears the stack before each activation, so
 		// entries do not pile up.
 		OpenLayer();
+		isApperPanel = false;
 		// Random shaking begins only after 4 seconds, once the fade-in of every panel is done.
 		StartCoroutine( _OnApperPanel( 4.0f ) );
 	}
