@@ -120,8 +120,8 @@ public class Scene_StageSelect : MonoBehaviour {
 		// Scroll position is set a moment after enable, not in the same frame.
 		yield return new WaitForSeconds( 0.01f );
 
-		// Page of the saved lane; for example, lane 7 / 6 = page 1. Only page 0 and one -1000
-		// offset are handled, so every later page goes to -1000.
+		// Page of the saved lane; for example, lane 7 / 6 = page 1. Each page is offset by a
+		// further -1000.
 		int no = GameSaveData.GetSelectStageNo() / SHOW_STAGE_NUM_ALL_AT_ONCE;
 
 		if( no == 0 )
@@ -130,7 +130,7 @@ public class Scene_StageSelect : MonoBehaviour {
 		}
 		else
 		{
-			scrollManager.SetScrollObjPos( -1000.0f, 0.0f, 0.0f );
+			scrollManager.SetScrollObjPos( -1000.0f * no, 0.0f, 0.0f );
 		}
 	}
 
