@@ -469,6 +469,7 @@ public class ScoreBoard : MonoBehaviourExtension
             // stored total, and the board is recentred by half the width difference.
             if (totalScoreList[0].gameObject.activeSelf == false)
             {
+                useTotalScoreFrameNo = 0;
                 totalScoreList[1].gameObject.SetActive(false);
                 totalScoreList[0].transform.localPosition = totalScoreList[1].transform.localPosition;
                 totalScoreList[0].transform.AddLocalPositionX((totalScoreList[0].FrameSize.x - totalScoreList[1].FrameSize.x) * 0.5f);
@@ -512,6 +513,7 @@ public class ScoreBoard : MonoBehaviourExtension
 
             if (totalScoreList[0].gameObject.activeSelf == false)
             {
+                useTotalScoreFrameNo = 0;
                 totalScoreList[1].gameObject.SetActive(false);
                 totalScoreList[0].transform.localPosition = totalScoreList[1].transform.localPosition;
                 totalScoreList[0].transform.AddLocalPositionX((totalScoreList[0].FrameSize.x - totalScoreList[1].FrameSize.x) * 0.5f);
@@ -571,7 +573,7 @@ public class ScoreBoard : MonoBehaviourExtension
                     {
                         if (i != 0)
                         {
-                            TotalScoreFrame.SetFoulData(i + 1);
+                            TotalScoreFrame.SetFoulData(i);
                         }
                         break;
                     }

@@ -197,8 +197,9 @@ public class RoomMatchTests : GameTest
 		NoErrors();
 	}
 
-	// The game played out: both players' throws, as in a real match.
-	private static RealTimeResultManager PlayToResult()
+	// The game played out: both players' throws, as in a real match; with `foul`, this client's
+	// first ball times out.
+	private static RealTimeResultManager PlayToResult( bool foul = false )
 	{
 		StartRealTimeGame();
 		while( !SingletonCustom<GameUiManager>.Instance.IsShowResult )
@@ -210,8 +211,16 @@ public class RoomMatchTests : GameTest
 				RivalThrow();
 				continue;
 			}
-			Bowling.Throw();
-			Bowling.KnockCount( 10 );
+			if( foul )
+			{
+				foul = false;
+				Assert.True( Host.StepUntil( () => ScoreManager.Instance.GetFoulCnt( 0 ) == 1, 1200 ), "no foul" );
+			}
+			else
+			{
+				Bowling.Throw();
+				Bowling.KnockCount( 10 );
+			}
 			Host.StepUntil( () => State != RealTimeGameManager.GameStateType.THROW_WAIT, 600 );
 		}
 		RealTimeResultManager result = Find<RealTimeResultManager>();
@@ -235,7 +244,11 @@ public class RoomMatchTests : GameTest
 	[Fact]
 	public void LeavingTheResultGoesBackToTheRoomMatch()
 	{
-		RealTimeResultManager result = PlayToResult();
+		RealTimeResultManager result = PlayToResult( true );
+		// The score view moves the board's foul marks onto its total: one foul, one mark.
+		result.ClickChangeShowData();
+		GameObject[] marks = (GameObject[])Wiring.Get( ScoreManager.Instance.GetBoard( 0 ).TotalScoreFrame, "foulTexList" );
+		Assert.Single( marks, m => m.activeSelf );
 		result.ClickLobbyButton();
 		Settle();
 		AssertScene( SceneManager.SceneType.ROOM_MATCH );
