@@ -210,7 +210,7 @@ public class ScrollManager : StateBaseClass
 		// anchor overrides endAnchor as the end of the range.
 		if( autoScrollAnchor.Length > 0 )
 		{
-			endPos = autoScrollAnchor[autoScrollAnchor.Length-1];
+			endPos = autoScrollAnchor[autoScrollAnchor.Length-1] + startPos;
 		}
 		else if( endAnchor != null )
 		{
@@ -503,13 +503,13 @@ public class ScrollManager : StateBaseClass
 					// touch-down, it returns to the nearest anchor. Otherwise a short drag still
 					// advances one anchor toward the drag side, with the index clamped to the
 					// array.
-					if( Mathf.Abs( scrollObj.transform.localPosition.x - autoScrollAnchor[ nowAnchorNo ].x ) <= autoScrollNeedLength || nowAnchorNo != anchorNoWhenTouch )
+					if( Mathf.Abs( scrollObj.transform.localPosition.x - ( autoScrollAnchor[ nowAnchorNo ].x + startPos.x ) ) <= autoScrollNeedLength || nowAnchorNo != anchorNoWhenTouch )
 					{
 						ForcingMove( nowAnchorNo );
 					}
 					else
 					{
-						if( scrollObj.transform.localPosition.x < autoScrollAnchor[ nowAnchorNo ].x )
+						if( scrollObj.transform.localPosition.x < autoScrollAnchor[ nowAnchorNo ].x + startPos.x )
 						{
 							ForcingMove( Mathf.Max( 0, Mathf.Min( nowAnchorNo + 1, autoScrollAnchor.Length - 1 ) ) );
 						}
@@ -1001,8 +1001,8 @@ public class ScrollManager : StateBaseClass
 
 		_anchorNo = Mathf.Min( Mathf.Max( _anchorNo, 0 ), autoScrollAnchor.Length - 1 );
 
-		// The stored anchor offset is used as the local target as it stands.
-		autoScrollPos = autoScrollAnchor[_anchorNo];
+		// The stored anchor offset is added to startPos to give the local target.
+		autoScrollPos = autoScrollAnchor[_anchorNo] + startPos;
 
 		SetState(StateAutoScroll);
 	}
