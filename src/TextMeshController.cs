@@ -28,7 +28,7 @@ public class TextMeshController : MonoBehaviour {
     /// re-enabled.
     /// </summary>
     void OnEnable() {
-        if( Define.IsEnglishLanguage() ) {
+        if( IS_ENGLISH_CHANGE && Define.IsEnglishLanguage() ) {
             Instance.text = ENGLISH_TEXT;
             Instance.characterSize = ENGLISH_SIZE;
         } else {
