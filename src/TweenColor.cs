@@ -50,6 +50,11 @@ public class TweenColor : MonoBehaviour {
 	/// </summary>
 	float startTime;
 
+	/// <summary>
+	/// ポーズした時間
+	/// </summary>
+	float pauseTime;
+
 
 	/// <summary>
 	/// State
@@ -79,7 +84,7 @@ public class TweenColor : MonoBehaviour {
 		}
 
 		// Waits m_Delay seconds after Play, in scaled time since the level loaded. Pause stops
-		// updates but not this clock, so Resume jumps ahead.
+		// updates; Resume shifts startTime by the paused interval.
 		if(m_Delay + startTime > Time.timeSinceLevelLoad) {
 			return;
 		}
@@ -125,6 +130,7 @@ public class TweenColor : MonoBehaviour {
 	/// </summary>
 	public void Resume () {
 		if(m_PlayState == State.Pause) {
+			startTime += Time.timeSinceLevelLoad - pauseTime;
 			m_PlayState = State.Play;
 		}
 	}
@@ -134,6 +140,7 @@ public class TweenColor : MonoBehaviour {
 	/// </summary>
 	public void Pause () {
 		if(m_PlayState == State.Play) {
+			pauseTime = Time.timeSinceLevelLoad;
 			m_PlayState = State.Pause;
 		}
 	}
