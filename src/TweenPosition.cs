@@ -53,6 +53,11 @@ public class TweenPosition : MonoBehaviour {
 	float startTime;
 
 	/// <summary>
+	/// ポーズした時間
+	/// </summary>
+	float pauseTime;
+
+	/// <summary>
 	/// 起動時に一度
 	/// </summary>
 	void Start () {
@@ -70,8 +75,7 @@ public class TweenPosition : MonoBehaviour {
 			return ;
 		}
 
-		// Waits m_Delay seconds after Play; Pause halts movement but not this clock, so Resume
-		// jumps ahead.
+		// Waits m_Delay seconds after Play; Resume shifts this clock by the paused interval.
 		if(m_Delay + startTime > Time.timeSinceLevelLoad) {
 			return;
 		}
@@ -118,6 +122,7 @@ public class TweenPosition : MonoBehaviour {
 	/// </summary>
 	public void Resume () {
 		if(m_PlayState == State.Pause) {
+			startTime += Time.timeSinceLevelLoad - pauseTime;
 			m_PlayState = State.Play;
 		}
 	}
@@ -127,6 +132,7 @@ public class TweenPosition : MonoBehaviour {
 	/// </summary>
 	public void Pause () {
 		if(m_PlayState == State.Play) {
+			pauseTime = Time.timeSinceLevelLoad;
 			m_PlayState = State.Pause;
 		}
 	}
