@@ -248,17 +248,15 @@ public class SceneManager : SingletonCustom<SceneManager>
 		AdManager.Instance.RequestNativeAd( 2 );
 
 		//	鳴っているSE停止
-		for( int i = 0; i < 72; ++i )
+		for( int i = 0; i < (int)AudioManager.SE_INDEX.MAX_NUM; ++i )
 		{
-			// The loop bounds 72, 11 and 21 set how many enum values are stepped through; values
-			// past them are not stopped here.
 			if( SingletonCustom<AudioManager>.Instance.IsSePlaying( (AudioManager.SE_INDEX)i ) )
 			{
 				SingletonCustom<AudioManager>.Instance.SeStop( (AudioManager.SE_INDEX)i );
 			}
 		}
 		//	鳴っているボイス停止
-		for( int i = 0; i < 11; ++i )
+		for( int i = 0; i < (int)AudioManager.VOICE_BOY_INDEX.MAX_NUM; ++i )
 		{
 			if( SingletonCustom<AudioManager>.Instance.IsVoicePlaying( (AudioManager.VOICE_BOY_INDEX)i ) )
 			{
@@ -266,7 +264,7 @@ public class SceneManager : SingletonCustom<SceneManager>
 			}
 		}
 		//	鳴っているボイス停止
-		for( int i = 0; i < 21; ++i )
+		for( int i = 0; i < (int)AudioManager.VOICE_GIRL_INDEX.MAX_NUM; ++i )
 		{
 			if( SingletonCustom<AudioManager>.Instance.IsVoicePlaying( (AudioManager.VOICE_GIRL_INDEX)i ) )
 			{
