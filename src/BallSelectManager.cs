@@ -244,7 +244,7 @@ public class BallSelectManager : MonoBehaviour
         // The full fill takes 5 × 0.05 = 0.25 s.
         for (int i = 0; i < 5; i++)
         {
-            for (int j = 0; j < 5; j++)
+            for (int j = 0; j < (int)GameDataParams.ThrowType.MAX; j++)
             {
                 paramGauge[j].param[i].SetActive(i < _param[j]);
             }

@@ -550,7 +550,7 @@ public class BallThrowUI : SingletonCustom<BallThrowUI>
     [SerializeField, Header("ボールタッチエリア")]
     private GameObject      ballMoveTouchArea;
 
-    private float[] curveRestrictAngle = new float[5];
+    private float[] curveRestrictAngle = new float[(int)GameDataParams.ThrowType.MAX];
 
     private bool isCanTouch = true;
 

@@ -159,7 +159,7 @@ public class GachaMenu : MonoBehaviour
 		if (AdManager.Instance.IsCanPlayVideoAds(false))
 		{
 			DM.Instance.OpenDialog(
-				DM.PARAM_LIST.DIALOG_TEXT, "動画を見て" + 100 + "Pを" + Environment.NewLine + "獲得しますか？",
+				DM.PARAM_LIST.DIALOG_TEXT, "動画を見て" + GameDataParams.VIDEO_AD_POINT + "Pを" + Environment.NewLine + "獲得しますか？",
 				DM.PARAM_LIST.SHOW_BACK_FADE, true,
 				DM.PARAM_LIST.DIALOG_SIZE_H, 380f,
 				DM.PARAM_LIST.DIALOG_SIZE_W, 600f,
@@ -223,10 +223,10 @@ public class GachaMenu : MonoBehaviour
 		if (_success)
 		{
 			//ポイントを付与
-			GameSaveData.AddHavePoint(100, true);
+			GameSaveData.AddHavePoint(GameDataParams.VIDEO_AD_POINT, true);
 			// Redrawn at once instead of waiting up to a second for the Update refresh.
 			textHavePoint.SetNumber(GameSaveData.GetHavePoint().ToString(), -1, -1, NumberSpriteManager.FONT_TYPE.MAX);
-			PointGetProduction.Instance.Play(100, false);
+			PointGetProduction.Instance.Play(GameDataParams.VIDEO_AD_POINT, false);
 		}
 
 		// Music is restarted whether or not the ad succeeded, since the ad may have taken over

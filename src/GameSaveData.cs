@@ -1063,7 +1063,7 @@ public class GameSaveData : MonoBehaviour {
         int num = 0;
 
         // Counts only COLOR_1 and COLOR_2, leaving out the default color.
-        for(int i = 1; i < 3; i++) {
+        for(int i = 1; i < (int)RACKET_COLOR_TYPE.MAX; i++) {
             if(IsUnlockBall(_no, (RACKET_COLOR_TYPE)i)) {
                 num++;
             }

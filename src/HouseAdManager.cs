@@ -216,7 +216,7 @@ public class HouseAdManager : SingletonCustom<HouseAdManager>
 						// This condition is true whenever showRecommendAppNo is -1 or above, so
 						// adType is only consulted when it is below -1.
 						if ((showRecommendAppNo >= -1)
-							|| (appDataList[showRecommendNativeNo].adType == 0))
+							|| (appDataList[showRecommendNativeNo].adType == AdType.APP_ICON))
 						{
 							break;
 						}
@@ -274,12 +274,12 @@ public class HouseAdManager : SingletonCustom<HouseAdManager>
 						// least one such entry in ShowAppData.
 						showRecommendAppNo = UnityEngine.Random.Range(0, (int)HouseAdType.MAX);
 					}
-					while (!CheckShowAppAd(showRecommendAppNo) || (appDataList[showRecommendAppNo].adType != 0));
+					while (!CheckShowAppAd(showRecommendAppNo) || (appDataList[showRecommendAppNo].adType != AdType.APP_ICON));
 				}
 			}
 			else
 			{
-				if (!CheckShowAppAd(showRecommendAppNo) || (appDataList[showRecommendAppNo].adType != 0))
+				if (!CheckShowAppAd(showRecommendAppNo) || (appDataList[showRecommendAppNo].adType != AdType.APP_ICON))
 				{
 					showRecommendAppNo = -1;
 					continue;

@@ -540,11 +540,11 @@ public class OnlineMain : MonoBehaviour
 
                     sceneOnline.accessDialog.Hide();
                     StateType = STATE_TYPE.NONE;
-                    if (PlayerPrefs.GetInt(DEFINE_BATTLE_RESULT, 0) == 0)
+                    if (PlayerPrefs.GetInt(DEFINE_BATTLE_RESULT, 0) == (int)NiftyNetwork.BATTLE_RESULT.WIN)
                     {
                         sceneOnline.battleDialog.Show(OnlineBattleDialog.DIALOG_TYPE.BATTLE_WIN);
                     }
-                    else if (PlayerPrefs.GetInt(DEFINE_BATTLE_RESULT, 0) == 1)
+                    else if (PlayerPrefs.GetInt(DEFINE_BATTLE_RESULT, 0) == (int)NiftyNetwork.BATTLE_RESULT.LOSE)
                     {
                         sceneOnline.battleDialog.Show(OnlineBattleDialog.DIALOG_TYPE.BATTLE_LOSE);
                     }

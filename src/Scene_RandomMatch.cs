@@ -869,7 +869,7 @@ public class Scene_RandomMatch : Photon.PunBehaviour
         if (AdManager.Instance.IsCanPlayVideoAds(false))
         {
             SingletonCustom<DM>.Instance.OpenDialog(
-                  DM.PARAM_LIST.DIALOG_TEXT, "動画を見て" + 100 + "Pを" + System.Environment.NewLine + "獲得しますか？"
+                  DM.PARAM_LIST.DIALOG_TEXT, "動画を見て" + GameDataParams.VIDEO_AD_POINT + "Pを" + System.Environment.NewLine + "獲得しますか？"
                 , DM.PARAM_LIST.SHOW_BACK_FADE, true
                 , DM.PARAM_LIST.DIALOG_SIZE_H, 380.0f
                 , DM.PARAM_LIST.DIALOG_SIZE_W, 600.0f
@@ -924,12 +924,12 @@ public class Scene_RandomMatch : Photon.PunBehaviour
         if (_success == true)
         {
             // 動画リワード
-            GameSaveData.AddHavePoint(100, true);
+            GameSaveData.AddHavePoint(GameDataParams.VIDEO_AD_POINT, true);
             // The display is refreshed right away instead of waiting up to 1 s for the next Update
             // refresh.
             textHavePoint.SetNumber(GameSaveData.GetHavePoint().ToString(), -1.0f, -1.0f, NumberSpriteManager.FONT_TYPE.MAX);
 
-            SingletonCustom<PointGetProduction>.Instance.Play(100, false, null);
+            SingletonCustom<PointGetProduction>.Instance.Play(GameDataParams.VIDEO_AD_POINT, false, null);
         }
 
         // サウンドが再生されていなかったら、再生

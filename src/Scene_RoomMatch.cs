@@ -456,8 +456,8 @@ public class Scene_RoomMatch : Photon.PunBehaviour
         ModeObject.SetActive( true );
 
         // 該当セルの画面にフレーム作成
-        SettingData( 1 );
-        SettingData( 0 );
+        SettingData( (int)ButtonType.PLAYER_NUM );
+        SettingData( (int)ButtonType.FRAME_NUM );
     }
 
     /// <summary>
@@ -480,7 +480,7 @@ public class Scene_RoomMatch : Photon.PunBehaviour
         GameSaveData.SetMemberNum( _no, true );
         PlayerMax = _no;
 
-        SettingData( 1 );
+        SettingData( (int)ButtonType.PLAYER_NUM );
 
         SingletonCustom<AudioManager>.Instance.SePlay( AudioManager.SE_INDEX.BUTTON_COMMON, false, 0f, 1f, 1f, 0f );
     }
@@ -495,7 +495,7 @@ public class Scene_RoomMatch : Photon.PunBehaviour
 
         GameSaveData.SetPlayFrameNum( _no );
 
-        SettingData( 0 );
+        SettingData( (int)ButtonType.FRAME_NUM );
 
         SingletonCustom<AudioManager>.Instance.SePlay( AudioManager.SE_INDEX.BUTTON_COMMON, false, 0f, 1f, 1f, 0f );
     }
@@ -512,7 +512,7 @@ public class Scene_RoomMatch : Photon.PunBehaviour
         switch (_type)
         {
             // 対戦人数ボタン
-            case 1:
+            case (int)ButtonType.PLAYER_NUM:
                 // Member counts start at 2, so count 2 maps to the first button; a count above 1 +
                 // playerNumBtn.Length would index past the array.
                 playerNumSeleFrame.parent = playerNumBtn[GameSaveData.GetMemberNum() - 2];
@@ -522,7 +522,7 @@ public class Scene_RoomMatch : Photon.PunBehaviour
 
 
             // フレーム数ボタン
-            case 0:
+            case (int)ButtonType.FRAME_NUM:
                 // The saved frame setting is an index into frameList and frameNumBtn, not the
                 // frame count itself; index 1 means 5 frames.
                 frameNumSeleFrame.parent = frameNumBtn[GameSaveData.GetPlayFrameNum()];
