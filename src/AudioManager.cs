@@ -511,8 +511,8 @@ public class AudioManager : SingletonCustom<AudioManager> {
 	public void BgmVolumeChange( float _volume=1.0f ){
 		// lastBgmNo starts at 0 (MENU), so this only has an effect once that source exists or
 		// another BGM has played.
-		if(this.mBgmObjs[(int)lastBgmNo] != null){
-			this.mBgmObjs[(int)lastBgmNo].volume = _volume;
+		if(this.mBgmObjs[lastBgmNo] != null){
+			this.mBgmObjs[lastBgmNo].volume = _volume;
 		}
 	}
 	

@@ -227,15 +227,15 @@ public class BallThrowUI : SingletonCustom<BallThrowUI>
                 {
                     // CPUの番号
                     playerNo.TextureName = playerNo.TextureName.Remove(playerNo.TextureName.Length - 1, 1) + "4";
-                    playerNoArrow.Color  = (Color)GameDataParams.PlayerColor[GameDataParams.PlayerColor.Length - 1];
+                    playerNoArrow.Color  = GameDataParams.PlayerColor[GameDataParams.PlayerColor.Length - 1];
 
                 }
                 else
                 {
                     // For a human the suffix and the colour both come from that member's
                     // MemberOlder entry.
-                    playerNo.TextureName = playerNo.TextureName.Remove(playerNo.TextureName.Length - 1, 1) + SingletonCustom<MainPlayerManager>.Instance.MemberOlder[(int)SingletonCustom<MainPlayerManager>.Instance.NowMemberNo];
-                    playerNoArrow.Color = (Color)GameDataParams.PlayerColor[SingletonCustom<MainPlayerManager>.Instance.MemberOlder[(int)SingletonCustom<MainPlayerManager>.Instance.NowMemberNo]];
+                    playerNo.TextureName = playerNo.TextureName.Remove(playerNo.TextureName.Length - 1, 1) + SingletonCustom<MainPlayerManager>.Instance.MemberOlder[SingletonCustom<MainPlayerManager>.Instance.NowMemberNo];
+                    playerNoArrow.Color = GameDataParams.PlayerColor[SingletonCustom<MainPlayerManager>.Instance.MemberOlder[SingletonCustom<MainPlayerManager>.Instance.NowMemberNo]];
                 }
                 playerNo.ColorA = 1f;
                 playerNoArrow.ColorA = 1f;

@@ -102,8 +102,8 @@ public class BicycleCharacter : MonoBehaviour
             }
             // Pedal i drives leg LEG_L+i, so pedals must be ordered left then right. More than two
             // pedals would go past the enum.
-            bodyParts.Parts((BodyPartsList)(BodyPartsList.LEG_L + i)).position = bicycle.pedals[i].position;
-            bodyParts.Parts((BodyPartsList)(BodyPartsList.LEG_L + i)).position += Vector3.up * 0.0490134f;
+            bodyParts.Parts(BodyPartsList.LEG_L + i).position = bicycle.pedals[i].position;
+            bodyParts.Parts(BodyPartsList.LEG_L + i).position += Vector3.up * 0.0490134f;
             bicycle.pedals[i].forward = actionAnchor.forward;
         }
 

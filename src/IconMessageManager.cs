@@ -47,7 +47,7 @@ public class IconMessageManager : SingletonCustom<IconMessageManager>
 		{
 			return;
 		}
-		GameObject icon = (GameObject)Instantiate(iconPrefab[_iconNo], playerAnchor[_player].position, Quaternion.identity, playerAnchor[_player]);
+		GameObject icon = Instantiate(iconPrefab[_iconNo], playerAnchor[_player].position, Quaternion.identity, playerAnchor[_player]);
 		Destroy(icon, SHOW_TIME);
 	}
 }

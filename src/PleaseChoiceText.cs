@@ -54,7 +54,7 @@ public class PleaseChoiceText : MonoBehaviour
         pleaseText.TextureName = pleaseTextBaseName + _no.ToString();
         pleaseText.transform.localPosition = textDefLocalPos;
         // _no indexes both PlayerColor and the sprite name suffix.
-        back.Color = (Color)GameDataParams.PlayerColor[_no];
+        back.Color = GameDataParams.PlayerColor[_no];
     }
 
     /// <summary>

@@ -519,7 +519,7 @@ public class ResultManager : MonoBehaviour
                 {
                     //保持してるボードを生成位置に置く
                     SingletonCustom<ScoreManager>.Instance.SetParent(i, multiDataCreateAnchor[1]);
-                    SingletonCustom<ScoreManager>.Instance.MoveSocreBoard(i, (Vector3)multiDataCreateAnchor[1].position + offset);
+                    SingletonCustom<ScoreManager>.Instance.MoveSocreBoard(i, multiDataCreateAnchor[1].position + offset);
                     SingletonCustom<ScoreManager>.Instance.ChangeShowType(i, 0);
                     offset.y -= 146.0f;
                     SingletonCustom<ScoreManager>.Instance.SetScal(i ,0.65f);

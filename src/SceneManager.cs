@@ -296,7 +296,7 @@ public class SceneManager : SingletonCustom<SceneManager>
 			}
 			
 			//	インスタンス生成
-			mSceneObject[(int)_scene] = Instantiate( mSceneObjectPref[(int)_scene], transform.position, Quaternion.identity ) as GameObject;
+			mSceneObject[(int)_scene] = Instantiate( mSceneObjectPref[(int)_scene], transform.position, Quaternion.identity );
 			// Parented to the manager so that the manager's deactivation or destruction carries
 			// the scene with it.
 			mSceneObject[(int)_scene].transform.parent = transform;

@@ -50,7 +50,7 @@ public class Scene_MainGame : StateBaseClass
 	{
 		// True only while LayerEnd is still the current close callback. Pause taps are ignored
 		// once another callback has replaced it.
-		return ((SceneManager.LayerClose)SingletonCustom<SceneManager>.Instance.GetNowLayerCloseCallBack() == this.LayerEnd);
+		return (SingletonCustom<SceneManager>.Instance.GetNowLayerCloseCallBack() == this.LayerEnd);
 	}
 
 	

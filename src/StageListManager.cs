@@ -26,7 +26,7 @@ public class StageListManager : SingletonCustom<StageListManager>
 	/// </summary>
 	public T InstantiateObj<T>(int _no, Vector3 _pos, Quaternion _rot, Transform _parent = null)
 	{
-		GameObject obj = (GameObject)Instantiate(stageList[_no].gameObject, _pos, _rot, _parent);
+		GameObject obj = Instantiate(stageList[_no].gameObject, _pos, _rot, _parent);
 		return obj.GetComponent<T>();
 	}
 }

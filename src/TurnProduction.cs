@@ -144,7 +144,7 @@ public class TurnProduction : MonoBehaviour {
 					}
 					else
 					{
-						text[0].Color = (Color)GameDataParams.PlayerColor[1];
+						text[0].Color = GameDataParams.PlayerColor[1];
 					}
 
 					Debug.Log( "あいての番" );
