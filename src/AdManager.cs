@@ -1558,9 +1558,7 @@ public class AdManager : MonoBehaviour
 #endif
         adMobInterstitialAd = new InterstitialAd(id);
 
-        var request = new AdRequest.Builder().Build();
-
-        adMobInterstitialAd.LoadAd(request);
+        adMobInterstitialAd.LoadAd(new AdRequest.Builder().Build());
     }
 
     /// <summary>
@@ -1580,9 +1578,7 @@ public class AdManager : MonoBehaviour
 #endif
                 adMobInterstitialAd = new InterstitialAd(id);
 
-                var request = new AdRequest.Builder().Build();
-
-                adMobInterstitialAd.LoadAd(request);
+                adMobInterstitialAd.LoadAd(new AdRequest.Builder().Build());
             }
         }
 

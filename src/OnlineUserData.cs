@@ -663,9 +663,7 @@ public class OnlineUserData : MonoBehaviour
 			strArray[i] = intArrary[i].ToString();
 		}
 
-		string _str =  string.Join(",",strArray);
-
-		PlayerPrefs.SetString("NEW_ACHIEVE_FLG", _str);
+		PlayerPrefs.SetString("NEW_ACHIEVE_FLG", string.Join(",",strArray));
 	}
 
 	public static void LoadNewAchieve()

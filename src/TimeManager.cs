@@ -114,12 +114,6 @@ public class TimeManager : SingletonCustom<TimeManager>
             return false;
         }
 
-        bool flg = false;
-        if (time <= 0f)
-        {
-            flg = true;
-        }
-
-        return flg;
+        return time <= 0f;
     }
 }
