@@ -343,13 +343,13 @@ public class RealTimeResultManager : Photon.PunBehaviour {
 			remainingTime.SetNumber (Mathf.CeilToInt (Mathf.Max (time, 0f)).ToString (), -1f, -1f, NumberSpriteManager.FONT_TYPE.MAX);
 			if (time <= 0f) {
 				timeUpFlg = true;
-				int up = 0;
+				int rematchCount = 0;
 				for (int i = 0; i < Scene_RoomMatch.playerDataList.Count; ++i) {
 					if (Scene_RoomMatch.playerDataList [i].rematch) {
-						up++;
+						rematchCount++;
 					}
 				}
-				if (up == PhotonNetwork.playerList.Length) {
+				if (rematchCount == PhotonNetwork.playerList.Length) {
 					StartCoroutine (Rematch ());
 				} else {
 					rematchFlg = false;
@@ -393,39 +393,39 @@ public class RealTimeResultManager : Photon.PunBehaviour {
 	void UpdatePlayerNum() {
 		// Only players who voted for a rematch are kept, ordered by Photon ID. Their index becomes
 		// the new player number.
-		List<Scene_RoomMatch.PLAYER_DATA> uf = new List<Scene_RoomMatch.PLAYER_DATA>();
-		List<int> up = new List<int>();
+		List<Scene_RoomMatch.PLAYER_DATA> rematchPlayers = new List<Scene_RoomMatch.PLAYER_DATA>();
+		List<int> rematchIds = new List<int>();
 		for (int i = 0; i < Scene_RoomMatch.playerDataList.Count; ++i) {
 			if (Scene_RoomMatch.playerDataList [i].rematch) {
-				up.Add (Scene_RoomMatch.playerDataList [i].id);
-				uf.Add (Scene_RoomMatch.playerDataList [i]);
+				rematchIds.Add (Scene_RoomMatch.playerDataList [i].id);
+				rematchPlayers.Add (Scene_RoomMatch.playerDataList [i]);
 			}
 		}
 		// IDでソートかける
-		up.Sort ();
+		rematchIds.Sort ();
 
-		Debug.Log ("IdListのサイズ:" + up.Count);
+		Debug.Log ("IdListのサイズ:" + rematchIds.Count);
 		Scene_RoomMatch.playerDataList = new List<Scene_RoomMatch.PLAYER_DATA> ();
-		for (int i = 0; i < up.Count; ++i) {
-			for (int j = 0; j < uf.Count; ++j) {
-				if (up [i] == uf [j].id) {
+		for (int i = 0; i < rematchIds.Count; ++i) {
+			for (int j = 0; j < rematchPlayers.Count; ++j) {
+				if (rematchIds [i] == rematchPlayers [j].id) {
 					// This swaps the entry with the matching ID into position i, a selection pass
 					// ordered by the sorted IDs.
-					Scene_RoomMatch.PLAYER_DATA PlayerData = uf [i];
-					uf [i] = uf [j];
-					uf [j] = PlayerData;
+					Scene_RoomMatch.PLAYER_DATA PlayerData = rematchPlayers [i];
+					rematchPlayers [i] = rematchPlayers [j];
+					rematchPlayers [j] = PlayerData;
 				}
 			}
 		}
 
 		// 自分の番号を確認して代入
-		for (int i = 0; i < uf.Count; ++i) {
-			if (uf [i].id == PhotonNetwork.player.ID) {
+		for (int i = 0; i < rematchPlayers.Count; ++i) {
+			if (rematchPlayers [i].id == PhotonNetwork.player.ID) {
 				Scene_RoomMatch.playerNum = (Scene_RoomMatch.PLAYER_NUM)i;
 				Debug.Log ("あなたのプレイヤー番号は... " + Scene_RoomMatch.playerNum);
 			}
 		}
-		Scene_RoomMatch.playerDataList = uf;
+		Scene_RoomMatch.playerDataList = rematchPlayers;
         // The new member count is saved and copied to PlayerMax so the next match is sized to the
         // players who stayed.
         GameSaveData.SetMemberNum(Scene_RoomMatch.playerDataList.Count, true);
@@ -437,22 +437,22 @@ public class RealTimeResultManager : Photon.PunBehaviour {
 			// This branch runs only when the last entry in the player list is not the master
 			// client.
 			if(!PhotonNetwork.playerList[PhotonNetwork.playerList.Length - 1].IsMasterClient) {
-				int uf = 0;
-				int up = 0;
+				int disconnectCount = 0;
+				int rematchCount = 0;
 				for (int i = PhotonNetwork.playerList.Length - 1; i >= 0 ; --i) {
 					if (Scene_RoomMatch.playerDataList [i].rematch) {
-						up++;
+						rematchCount++;
 					} else if(!Scene_RoomMatch.playerDataList[i].connect){
-						uf++;
+						disconnectCount++;
 					}
 				}
 				if (!timeUpFlg && !titleFlg) {
 					// If every remaining player voted for a rematch, it starts. If not, the match
 					// ends, except when only this player is still connected.
-					if (PhotonNetwork.playerList.Length == up) {
+					if (PhotonNetwork.playerList.Length == rematchCount) {
 						timeUpFlg = true;
 						StartCoroutine (Rematch ());
-					} else if(uf != PhotonNetwork.playerList.Length - 1) {
+					} else if(disconnectCount != PhotonNetwork.playerList.Length - 1) {
 						rematchFlg = false;
 						timeUpFlg = true;
 						StartCoroutine (End ());
@@ -603,10 +603,10 @@ public class RealTimeResultManager : Photon.PunBehaviour {
 	/// the coroutine stops.
 	/// </summary>
 	public void DelayCallMethod(System.Action _method, float _waitTime ) {
-		StartCoroutine(_ShowReview(_method, _waitTime));
+		StartCoroutine(_DelayCallMethod(_method, _waitTime));
 	}
 
-	IEnumerator _ShowReview(System.Action _method, float _waitTime)
+	IEnumerator _DelayCallMethod(System.Action _method, float _waitTime)
 	{
 		yield return new WaitForSeconds (_waitTime);
 

@@ -793,10 +793,10 @@ public class ResultManager : MonoBehaviour
     /// </summary>
     public void DelayCallMethod(Action _method, float _waitTime)
     {
-        StartCoroutine(_ShowReview(_method, _waitTime));
+        StartCoroutine(_DelayCallMethod(_method, _waitTime));
     }
 
-    private IEnumerator _ShowReview(Action _method, float _waitTime)
+    private IEnumerator _DelayCallMethod(Action _method, float _waitTime)
     {
         yield return new WaitForSeconds(_waitTime);
 
