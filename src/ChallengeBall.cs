@@ -603,10 +603,10 @@ public class ChallengeBall : StateBaseClass
 	/// <summary>
 	/// ボールの描画に関係する
 	/// </summary>
-	/// <param name="_drawing">If set to <c>true</c> drawing.</param>
-	public void BallInvisible(bool _drawing = true, bool _collider = false)
+	/// <param name="_invisible">If set to <c>true</c>, the ball is not drawn.</param>
+	public void BallInvisible(bool _invisible = true, bool _collider = false)
 	{
-		renderer.enabled = !_drawing;
+		renderer.enabled = !_invisible;
 		collider.isTrigger = _collider;
 	}
 

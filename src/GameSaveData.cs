@@ -267,8 +267,8 @@ public class GameSaveData : MonoBehaviour {
         return PlayerPrefs.GetInt(SINGLE_VIDEO_CONTINUE, 0);
     }
 
-    public static void SetVideoContinue(int _area_num) {
-        PlayerPrefs.SetInt(SINGLE_VIDEO_CONTINUE, _area_num);
+    public static void SetVideoContinue(int _flg) {
+        PlayerPrefs.SetInt(SINGLE_VIDEO_CONTINUE, _flg);
         PlayerPrefs.Save();
     }
 
@@ -798,25 +798,25 @@ public class GameSaveData : MonoBehaviour {
 
         // Holds the indexes of all players tied for the lowest score. Index 0 is the starting
         // candidate.
-        List<int> scores2 = new List<int>();
-        scores2.Add(0);
+        List<int> winnerNos = new List<int>();
+        winnerNos.Add(0);
 
         // 点数比較（同点はリストに追加する）
         for(int i = 1; i < scores.Length; i++) {
-            if(scores[i] == scores[scores2[0]]) {
-                scores2.Add(i);
-            } else if(scores[i] < scores[scores2[0]]) {
-                scores2.Clear();
-                scores2.Add(i);
+            if(scores[i] == scores[winnerNos[0]]) {
+                winnerNos.Add(i);
+            } else if(scores[i] < scores[winnerNos[0]]) {
+                winnerNos.Clear();
+                winnerNos.Add(i);
             }
         }
 
         // 全員引き分けの場合はスルー
-        if (scores2.Count != _memberNum) {
+        if (winnerNos.Count != _memberNum) {
             string winStr = string.Empty;
             for(int i = 0; ; i++) {
-                winStr += scores2[i];
-                if(i == scores2.Count - 1) {
+                winStr += winnerNos[i];
+                if(i == winnerNos.Count - 1) {
                     break;
                 } else {
                     winStr += ",";

@@ -197,16 +197,16 @@ public class GameUiManager : SingletonCustom
 				SingletonCustom<MainPlayerManager>.Instance.NowMemberNo ).GetContinuousStrikeNum() >= 2 )
 			{
 				//2連続ストライクだったら
-				int	pinNum ;
+				int	frameNum ;
 				// The frame count comes from the Photon game manager in REAL_TIME mode and from
 				// the local manager otherwise; both must agree on the same counting.
 				if( GameSaveData.CheckSelectGameMode(GameSaveData.MainGameMode.REAL_TIME) )
 				{
-					pinNum = global::SingletonPhoton<RealTimeGameManager>.Instance.FrameNum ;
+					frameNum = global::SingletonPhoton<RealTimeGameManager>.Instance.FrameNum ;
 				}
 				else
 				{
-					pinNum = global::SingletonCustom<MainGameManager>.Instance.FrameNum ;
+					frameNum = global::SingletonCustom<MainGameManager>.Instance.FrameNum ;
 				}
 				
 				// A perfect game needs FrameNum + 2 strikes in a row, the two extra coming from
@@ -214,7 +214,7 @@ public class GameUiManager : SingletonCustom
 				// frames, 7.
 				if( SingletonCustom<ScoreManager>.Instance.GetScoreData( 
 					SingletonCustom<MainPlayerManager>.Instance.NowMemberNo ).GetContinuousStrikeNum()
-					== ( pinNum + 2 ) )
+					== ( frameNum + 2 ) )
 				{
 					//パーフェクトだったら
 					path = "PerfectEffect" ;

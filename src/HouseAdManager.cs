@@ -26,13 +26,13 @@ public class HouseAdManager : SingletonCustom<HouseAdManager>
 		public AdType adType;
 
 		public AppData(string _appName, string _appDesc, string _packageId, string _appleId,
-			Texture2D _iconTexName = null, Texture2D _nativeAdTex = null, string _otherURL = "", bool _isReleased = false, AdType _adType = AdType.APP_ICON)
+			Texture2D _iconTex = null, Texture2D _nativeAdTex = null, string _otherURL = "", bool _isReleased = false, AdType _adType = AdType.APP_ICON)
 		{
 			appName = _appName;
 			appDesc = _appDesc;
 			packageId = _packageId;
 			appleId = _appleId;
-			iconTex = _iconTexName;
+			iconTex = _iconTex;
 			nativeAdTex = _nativeAdTex;
 			otherURL = _otherURL;
 			isReleased = _isReleased;
@@ -455,19 +455,19 @@ public class HouseAdManager : SingletonCustom<HouseAdManager>
 			showAppData = value;
 			// This flag is true when the given list already contains at least one showable game.
 			// Otherwise the default is rebuilt.
-			bool isNotSet = false;
+			bool hasShowableApp = false;
 			if (showAppData != "")
 			{
 				for (int i = 0; i < (int)HouseAdType.MAX; i++)
 				{
 					if (CheckShowAppAd(i, showAppData))
 					{
-						isNotSet = true;
+						hasShowableApp = true;
 						break;
 					}
 				}
 			}
-			if (!isNotSet)
+			if (!hasShowableApp)
 			{
 				// For example, with myType = GOLF_ON_DESK (2) and games 1 and 3 released, the
 				// result is ",0,1,3,". Index 0 is always listed unless this game is 0.
@@ -503,19 +503,19 @@ public class HouseAdManager : SingletonCustom<HouseAdManager>
 		set
 		{
 			showNativeData = value;
-			bool isNotSet = false;
+			bool hasShowableApp = false;
 			if (showNativeData != "")
 			{
 				for (int i = 0; i < (int)HouseAdType.MAX; i++)
 				{
 					if (CheckShowNativeAd(i, showNativeData))
 					{
-						isNotSet = true;
+						hasShowableApp = true;
 						break;
 					}
 				}
 			}
-			if (!isNotSet)
+			if (!hasShowableApp)
 			{
 				// When this game is DROP_ERASER, the loop appends to the value that was just
 				// assigned, with no leading ",0,".

@@ -348,19 +348,19 @@ public class MainStageManager : SingletonCustom<MainStageManager> {
 
                     int ownerId = findPin[i].GetComponent<PhotonView>().ownerId;
                     // Falls back to slot 0 when the owner id is not in playerDataList.
-                    int myInd = 0;
+                    int ownerInd = 0;
                     for (int p = 0; p < Scene_RoomMatch.playerDataList.Count; p++)
                     {
                         if (Scene_RoomMatch.playerDataList[p].id == ownerId)
                         {
-                            myInd = p;
+                            ownerInd = p;
                             break;
                         }
                     }
 
                     int pinNo = findPin[i].PinNo;
                     BowlingPinScript[] pinSelf = new BowlingPinScript[pinAnchorList.Length];
-                    switch (myInd)
+                    switch (ownerInd)
                     {
                         case 0:
                             dummyPinList_0[pinNo] = findPin[i];

@@ -248,32 +248,32 @@ public class Scene_Gacha : MonoBehaviour
 	public void SelectGetData()
 	{
 		// Stays NORMAL only when rareBall is SILVER and the roll is 30 or more.
-		GameDataParams.Rarity getR = GameDataParams.Rarity.NORMAL;
+		GameDataParams.Rarity rarity = GameDataParams.Rarity.NORMAL;
 
 		// Roll 0-99: SILVER gives SUPER_RARE under 10, RARE 10-29, NORMAL 30-99; any other ball
 		// gives SUPER_RARE under 30, else RARE.
-		int ram = Random.Range(0, 100);
+		int roll = Random.Range(0, 100);
 
 		if (rareBall == GachaBall.ColorType.SILVER)
 		{
-			if (ram < 10)
+			if (roll < 10)
 			{
-				getR = GameDataParams.Rarity.SUPER_RARE;
+				rarity = GameDataParams.Rarity.SUPER_RARE;
 			}
-			else if (ram < 30)
+			else if (roll < 30)
 			{
-				getR = GameDataParams.Rarity.RARE;
+				rarity = GameDataParams.Rarity.RARE;
 			}
 		}
 		else
 		{
-			if (ram < 30)
+			if (roll < 30)
 			{
-				getR = GameDataParams.Rarity.SUPER_RARE;
+				rarity = GameDataParams.Rarity.SUPER_RARE;
 			}
 			else
 			{
-				getR = GameDataParams.Rarity.RARE;
+				rarity = GameDataParams.Rarity.RARE;
 			}
 		}
 
@@ -282,7 +282,7 @@ public class Scene_Gacha : MonoBehaviour
 		// シークレットを除く
 		for( int i = 4; i < GameDataParams.GetBallNum(); i++ )
 		{
-			if( GameDataParams.GetBallData( i ).rarity == getR )
+			if( GameDataParams.GetBallData( i ).rarity == rarity )
 			{
 				idxList.Add(i);
 			}

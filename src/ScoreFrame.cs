@@ -84,12 +84,12 @@ public class ScoreFrame : MonoBehaviour
 	/// <summary>
 	/// 初期化
 	/// </summary>
-	/// <param name="_frameNum">フレーム数</param>
-	public void Init( int _frameNum )
+	/// <param name="_frameNo">フレーム番号</param>
+	public void Init( int _frameNo )
 	{
 		// Frame labels are one-based, so index 0 shows "1". The small font size and spacing (index
 		// 0) are used here, unlike the score digits.
-		laneNumText.SetNumber( ( _frameNum + 1 ).ToString() , fontSize[0] , fontSpace[0] , NumberSpriteManager.FONT_TYPE.MAX );
+		laneNumText.SetNumber( ( _frameNo + 1 ).ToString() , fontSize[0] , fontSpace[0] , NumberSpriteManager.FONT_TYPE.MAX );
 	}
 
 	/// <summary>
