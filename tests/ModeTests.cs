@@ -28,6 +28,18 @@ public class ModeTests : GameTest
 		return ( (GameObject[])Wiring.Get( Find<Scene_ChallengeSelect>(), "stageClearObj" ) )[stage].activeSelf;
 	}
 
+	// Throws that each knock down one of the split's two pins, the game still going before each.
+	private static void ThrowsLeavingASplitPin( int throws )
+	{
+		for( int i = 0; i < throws; ++i )
+		{
+			Assert.True( Bowling.WaitForThrowWait() );
+			Assert.False( Scene_Challenge.isGameEnd );
+			Bowling.Throw();
+			Bowling.Knock( World.SplitPins[0] );
+		}
+	}
+
 	private static void ToChallengeSelect()
 	{
 		Find<Scene_Title>().ClickChallenge();
@@ -97,13 +109,7 @@ public class ModeTests : GameTest
 		// A split with one of its two pins left on each throw: the stock runs out, nothing is saved.
 		ToChallengeSelect();
 		PlayStage( World.STAGE_SPLIT );
-		for( int i = 0; i < World.CHALLENGE_STOCK; ++i )
-		{
-			Assert.True( Bowling.WaitForThrowWait() );
-			Assert.False( Scene_Challenge.isGameEnd );
-			Bowling.Throw();
-			Bowling.Knock( World.SplitPins[0] );
-		}
+		ThrowsLeavingASplitPin( World.CHALLENGE_STOCK );
 		Assert.True( ResultShown() );
 		Assert.True( Scene_Challenge.isGameEnd );
 		Assert.False( Scene_Challenge.isStageClear );
@@ -116,12 +122,7 @@ public class ModeTests : GameTest
 		SingletonCustom<ChallengeStageData>.Instance.GetStagePrefab( 0, World.STAGE_SPLIT ).stockNum = -1;
 		ToChallengeSelect();
 		PlayStage( World.STAGE_SPLIT );
-		for( int i = 0; i <= World.CHALLENGE_STOCK; ++i )
-		{
-			Assert.True( Bowling.WaitForThrowWait() );
-			Bowling.Throw();
-			Bowling.Knock( World.SplitPins[0] );
-		}
+		ThrowsLeavingASplitPin( World.CHALLENGE_STOCK + 1 );
 		Assert.True( Bowling.WaitForThrowWait() );
 		Assert.False( Scene_Challenge.isGameEnd );
 		Find<Scene_Challenge>().ClickPauseBtn();
