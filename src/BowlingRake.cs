@@ -191,11 +191,12 @@ public class BowlingRake : MonoBehaviour
 		}
 	}
 	/// <summary>
-	/// This starts only the rake. The pin setter state is left unchanged.
+	/// This starts the rake, and the pin setter comes down to lift the standing pins.
 	/// </summary>
 	public float MoveStart()
 	{
 		moveType = MoveType.DOWN;
+		pinSetterMoveType = PinSetterMoveType.DOWN;
 		RakeObj(ObjType.BODY).MovePosition(moveAnchor[1].transform.position);
 		RakeObj(ObjType.BODY).isKinematic = false;
 		RakeObj(ObjType.HEAD).isKinematic = true;

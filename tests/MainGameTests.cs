@@ -65,6 +65,12 @@ public class MainGameTests : GameTest
 			Assert.Equal( 1, Bowling.Players.NowThrowNo );
 			Bowling.Throw();
 			Bowling.KnockCount( 2 );
+			if( frame == 0 )
+			{
+				// The frame ends with a pin standing: the pin setter comes down and lifts it.
+				Transform setter = (Transform)Wiring.Get( Wiring.Get( Bowling.Stage, "bowlingRake" ), "pinSetter" );
+				Assert.True( Host.StepUntil( () => System.Array.Exists( Bowling.Stage.PinList, p => p.transform.parent == setter ), 600 ) );
+			}
 
 			// The CPU's turn: no one throws for it.
 			Assert.True( Bowling.WaitForThrowWait() );
