@@ -150,12 +150,10 @@ public class Scene_MainGame : StateBaseClass
 			}
 		} else {	
 			if (GameSaveData.CheckSelectGameMode (GameSaveData.MainGameMode.NETWORK ) && isShowCutNetworkDialog == false) {
-				// The flag is set on the first network resume whatever the elapsed time, so this
-				// check runs at most once per scene instance.
-				isShowCutNetworkDialog = true;
 				// Only an absence of 60 seconds or more shows the disconnect dialog, which leads
-				// back to the title.
+				// back to the title. The flag keeps it from showing twice.
 				if ((System.DateTime.Now - saveTime).TotalSeconds >= 60) {
+					isShowCutNetworkDialog = true;
 					SingletonCustom<DM>.Instance.OpenDialog(
 						new object[]{ 
 							DM.PARAM_LIST.DIALOG_TEXT, "通信が切断されました" + System.Environment.NewLine + "タイトルへ戻ります",

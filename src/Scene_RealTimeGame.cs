@@ -171,11 +171,10 @@ public class Scene_RealTimeGame : StateBaseClass
             // ネットワーク対戦 バックグラウンド後復帰 再接続確認
             if (GameSaveData.CheckSelectGameMode(GameSaveData.MainGameMode.NETWORK) && !isShowCutNetworkDialog)
             {
-                isShowCutNetworkDialog = true;
-
                 // 一定時間を超えたならば
                 if ((System.DateTime.Now - saveTime).TotalSeconds >= 60)
                 {
+                    isShowCutNetworkDialog = true;
                     DM.Instance.OpenDialog(
                         DM.PARAM_LIST.DIALOG_TEXT, "通信が切断されました" + System.Environment.NewLine + "タイトルへ戻ります",
                         DM.PARAM_LIST.SHOW_BACK_FADE, true,

@@ -191,6 +191,32 @@ public class OnlineTests : GameTest
 	}
 
 	[Fact]
+	public void AGameLeftForAMinuteIsCutEvenAfterAShortAbsence()
+	{
+		Scene_Online online = SignUp();
+		Host.NcmbSignUp( "Rival", "pw" );
+		MainScreen( online ).ClickFind();
+		Assert.True( Host.StepUntil( () => Scene.GetFadeFlg(), 60 * 15 ) );
+		Settle();
+		AssertScene( SceneManager.SceneType.MAIN_GAME );
+		GameObject game = Find<Scene_MainGame>().gameObject;
+
+		// Back within a minute: the game goes on.
+		Host.SendMessage( game, "OnApplicationPause", true );
+		Host.SendMessage( game, "OnApplicationPause", false );
+		Assert.False( DM.Instance.IsOpen() );
+
+		// Later away for over a minute: the match is cut and leads back to the title.
+		Host.SendMessage( game, "OnApplicationPause", true );
+		Wiring.Set( game.GetComponent<Scene_MainGame>(), "saveTime", DateTime.Now.AddSeconds( -61 ) );
+		Host.SendMessage( game, "OnApplicationPause", false );
+		Assert.True( DM.Instance.IsOpen() );
+		DM.Instance.ClickButton( 0 );
+		Settle();
+		AssertScene( SceneManager.SceneType.TITLE );
+	}
+
+	[Fact]
 	public void AfterTheDaysBattlesASearchCostsPoints()
 	{
 		// The day is the backend's, not the device's.
