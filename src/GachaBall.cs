@@ -270,8 +270,7 @@ public class GachaBall : MonoBehaviourExtension {
     }
 
     /// <summary>
-    /// Expects both arrayTrail entries to be assigned before this runs, since each one's time is
-    /// set.
+    /// Sets each trail's time; the trails are the trail effect's, gathered in Awake.
     /// </summary>
     public void Standby( bool _is_toss_serve = false ) {
         for ( int i = 0; i < arrayTrail.Length; i++ ) {
@@ -395,6 +394,7 @@ public class GachaBall : MonoBehaviourExtension {
         // boundPoint must be assigned in the Inspector before Awake, since its MeshRenderer is
         // cached here.
         boundPointMeshRenderer = boundPoint.GetComponent< MeshRenderer >();
+        arrayTrail = trailEffect.GetComponentsInChildren< TrailRenderer >( true );
 
         baseBallColor = Color.white;
         baseOutLineColor = Color.black;
